@@ -3,7 +3,7 @@
  * count and property queries, reads and writes the shared deviceArray by index below deviceCount,
  * and sets or reads the shared error flag. Two helpers write an int's bits as '0' and '1'
  * characters into a caller's sbyte buffer, one of them after an arithmetic right shift.
- * free_deviceArray releases the array through DeviceModule.delete.
+ * free_deviceArray releases the array through DeviceModule.delete and clears it.
  */
 using System;
 using System.Runtime.InteropServices;
@@ -118,6 +118,7 @@ public class sysPropOutWrapper : IDisposable
         if (DeviceModule.deviceArray != null)
         {
             DeviceModule.delete((void*)DeviceModule.deviceArray, 4u);
+            DeviceModule.deviceArray = null;
         }
     }
 
