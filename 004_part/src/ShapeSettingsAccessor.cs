@@ -1048,6 +1048,17 @@ public class ShapeSettingsAccessor : IDisposable
 
 
     /// <summary>
+    /// Stores the chosen background colour as its red, green and blue values.
+    /// </summary>
+    public void get_bckgnd_sel(int r, int g, int b)
+    {
+        bckgnd_red = r;
+        bckgnd_green = g;
+        bckgnd_blue = b;
+    }
+
+
+    /// <summary>
     /// set_shapecol_flag is stored as given.
     /// </summary>
     public void get_set_shapecol_flag105(int a)
@@ -1059,6 +1070,17 @@ public class ShapeSettingsAccessor : IDisposable
     public int retrieve_set_shapecol_flag105()
     {
         return set_shapecol_flag;
+    }
+
+
+    /// <summary>
+    /// Stores the chosen shape colour as its red, green and blue values.
+    /// </summary>
+    public void get_shapecol_sel(int r, int g, int b)
+    {
+        shapecol_red = r;
+        shapecol_green = g;
+        shapecol_blue = b;
     }
 
 

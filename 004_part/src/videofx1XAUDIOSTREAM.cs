@@ -75,7 +75,8 @@ public class videofx1XAUDIOSTREAM : System.IDisposable
     /// </summary>
     public static void check_init()
     {
-        while (!init_ok)
+        // A volatile read, so that an optimised loop sees init_ok change on another thread.
+        while (!System.Threading.Volatile.Read(ref init_ok))
         {
         }
     }
