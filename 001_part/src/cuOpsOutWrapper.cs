@@ -168,7 +168,8 @@ public class cuOpsOutWrapper : IDisposable
     public short retrieve_NodeMatrix_copy_array_type(int i) { return Get(copy_type, i); }
 
     // ---- operations ----
-    // Builds the matrix (or takes the one read from a file when its dimensions match). Codes: 114 bad
+    // Builds the matrix (or takes the one read from a file when its dimensions match, until the first
+    // run uses it: the app creates again when it starts the engine). Codes: 114 bad
     // sizes or createInNodes, 117 createConnectors, 118 createOutNodes, 116 createBackConnectors,
     // 250 allocation failure.
     public void create_node_matrix_dll(int n_rows, int n_cols, int e_rows, int e_cols, int num_connections, int conn_depth)
@@ -188,7 +189,6 @@ public class cuOpsOutWrapper : IDisposable
                 Loaded f = loaded;
                 if (f != null && f.p[0] == n_rows && f.p[1] == n_cols && f.p[2] == e_rows && f.p[3] == e_cols && f.p[6] == num_connections)
                 {
-                    loaded = null;
                     values = f.values; aff = f.aff; types = f.types; links = f.links; num_cycles = (uint)f.p[15];
                 }
                 else
@@ -217,6 +217,7 @@ public class cuOpsOutWrapper : IDisposable
         Locked(() =>
         {
             if (matrix_defined != 1) { error_flag = 1008; return; }
+            loaded = null;
             if (input_region1 == 1) { InputRegion(0, ir1, bmp_in, repeat_factor_input); }
             if (input_region2 == 1) { InputRegion(ir1, ir2, audio_in, repeat_factor_input); }
             if (input_region3 == 1) { InputRegion(ir1 + ir2, ir3, null, repeat_factor); }

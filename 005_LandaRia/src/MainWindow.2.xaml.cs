@@ -10,12 +10,10 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Forms;
-using AForge.Video;
 using AForge.Video.DirectShow;
 using System.Drawing.Imaging;
 using System.Drawing;
 using Xceed.Wpf.Toolkit;
-using IrrKlang;
 
 
 namespace LandaRia
@@ -27,7 +25,6 @@ namespace LandaRia
     {
 
         public bool aiActive_flag = false;
-        public bool aiSetupFlag = false;
 
         // Internal method for Webcam check,
         // reuse because it's called by both internal method and external button (window)

@@ -7,11 +7,8 @@ using Microsoft.Win32;
 
 using Xceed.Wpf.Toolkit;
 
-using AForge.Video.DirectShow;
 
-using nsh;
 
-using irrKlang;
 
 
 namespace LandaRia
@@ -738,7 +735,7 @@ namespace LandaRia
                                     {
                                         for (int iom = 0; iom < innermatrix_array_length; iom++)
                                         {
-                                            bmp_nodematrix_copy[iom] = (int)cuO.retrieve_NodeMatrix_copy_array(iom);
+                                            bmp_nodematrix_copy[iom] = (uint)cuO.retrieve_NodeMatrix_copy_array(iom);
                                         }
                                     }
                                     if (bmp_nodematrix_copy_aff != null && bmp_nodematrix_copy_aff.Length != 0 && matrix_nodes_display_flag == 11)
@@ -754,7 +751,7 @@ namespace LandaRia
                                         {
                                             for (int iom = 0; iom < innermatrix_array_length; iom++)
                                             {
-                                                bmp_nodematrix_copy_type[iom] = (int)cuO.retrieve_NodeMatrix_copy_array_type(iom);
+                                                bmp_nodematrix_copy_type[iom] = (short)cuO.retrieve_NodeMatrix_copy_array_type(iom);
                                             }
                                         }
                                     }

@@ -7,18 +7,12 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using AForge;
-using AForge.Video;
-using AForge.Video.DirectShow;
 using Xceed.Wpf.Toolkit;
-using RecInterL;
-using IrrKlang;
 using System.Windows.Interop;
 using S = System.Drawing;
 using size_tF = System.UInt32;
 using ptrT = System.IntPtr;
 using System.Drawing.Imaging;
-using OctamLibDLLIntCSharp;
 using C = System.Convert;
 using System.Windows.Forms;
 

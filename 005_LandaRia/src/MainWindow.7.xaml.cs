@@ -1,5 +1,3 @@
-using AForge.Video;
-using AForge.Video.DirectShow;
 using System;
 using System.Linq;
 using System.Windows;
@@ -15,8 +13,6 @@ namespace LandaRia
     /// </summary>
     public partial class MainWindow : Window
     {
-        public static int keyboard_on_flag;
-
         private void AIEngDisplayradioBtn3_Checked(object sender, RoutedEventArgs e)
         {
             AIEngDisplayradioBtn3.Focusable = false;

@@ -10,8 +10,6 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Media;
 using System.Windows.Shapes;
 using System.Windows.Threading;
-using AForge.Video;
-using AForge.Video.DirectShow;
 using Microsoft.Win32;
 using Color = System.Drawing.Color;
 
@@ -142,7 +140,7 @@ namespace LandaRia
 
         public static cuOpsOutWrapper cuO = new cuOpsOutWrapper();
 
-        public static nwsh nsh = new nwsh();
+        public static ShapeSettingsAccessor nsh = new ShapeSettingsAccessor();
 
         public static int SHAPE_HEIGHT105_MAX = 150;
 
@@ -1266,6 +1264,113 @@ namespace LandaRia
 
         //AUDIO END
         //
+
+        //AI engine file (.osai): header passed to the engine, and the file that keeps the last path
+        public static string file_header = "osai512engn";
+        public static string file_path_name = "osaip.osap";
+        //parameters read back from a loaded AI engine file
+        public static int[] parameterArray;
+
+        //AI engine, windows and threads
+        public static settingsWindow seW;
+        public static graphWindow grW;
+        public static webcamSelectWindow wcSWin;
+        public static System.Threading.Thread glTh;
+        public static System.Diagnostics.Stopwatch AIEngSw = new System.Diagnostics.Stopwatch();
+        public static int stop_flag = 0;
+        public static int inc_factor = 0;
+        public static long total_bytes = 0;
+        public static int node_size = 0;
+        public static int short_size = 0;
+        public static int num_matrix_nodes = 0;
+        public static int num_el_nodes = 0;
+        public static string tmp_string = "";
+
+        //monitor size in pixels
+        public static int monitor_width = 0;
+        public static int monitor_height = 0;
+
+        //GL window position
+        public static int GL_window_left = 0;
+        public static int GL_window_top = 0;
+        public static int GL_window_left_org = 0;
+        public static int GL_window_top_org = 0;
+        public static int GL_window_left_centre = 0;
+        public static int GL_window_top_centre = 0;
+
+        //webcam devices
+        public static AForge.Video.DirectShow.FilterInfoCollection videoDevices1;
+
+        //node display geometry
+        public static int node_area_width = 0;
+        public static int node_area_height = 0;
+        public static int offset_width = 0;
+        public static int offset_height = 0;
+
+        //colour spectrum the node displays read their colours from
+        public static System.Drawing.Bitmap bmp_colSp;
+
+        //VIDEO arrays
+        public static byte[] bmp_in_array1;
+        public static byte[] bmp_in_array1_1;
+        public static byte[] bmp_in_array1_red;
+        public static short[] bmp_in_array1_red_short;
+        public static int[] cast_in_array;
+        public static short[] bmp_out_array1;
+        public static short[] bmp_out_array1_1;
+        public static short[] bmp_out_array1_2;
+        public static short[] bmp_out_array1_aff;
+        public static short[] bmp_out_regionnode_array;
+        public static uint[] bmp_nodematrix_copy;
+        public static uint[] bmp_nodematrix_copy_aff;
+        public static uint[] bmp_nodematrix_copy_red;
+        public static short[] bmp_nodematrix_copy_type;
+        public static System.Drawing.Bitmap bmp_tmp;
+
+        //AUDIO arrays
+        public static byte[] audio_in_buffer;
+        public static uint audio_in_buffer_length = 0;
+        public static byte[] audio_in_buffer_tmp;
+        public static byte[] audio_in_buffer_graph;
+        public static uint audio_in_buffer_graph_length = 0;
+        public static short[] audio_out_buffer;
+        public static uint audio_out_buffer_length = 0;
+        public static byte[] audio_out_buffer_byte;
+        public static byte[] audio_out_buffer_byte_webc;
+        public static short[] audio_out_buffer_final;
+        public static uint audio_out_buffer_final_length = 0;
+        public static short[] tmp_audio_out_buffer;
+        public static short[] final_sound_array;
+        public static byte[] final_sound_array_byte;
+        public static byte[] final_sound_array_byte_tmp;
+        public static System.IO.MemoryStream mStrm;
+        public static System.IO.BinaryWriter writer;
+        public static SoundPlayer sp;
+
+        //KEYBOARD arrays
+        public static char[] kb_in_array;
+        public static uint kb_in_array_length = 0;
+        public static char[] kb_out_array;
+        public static int kb_out_array_length = 0;
+
+        //shape window settings kept between the settings window's uses
+        public static int total_range_shape_add_divisor = 1;
+        public static int skybox_105_flag_cur = 0;
+        public static int texture_choice_flag105_add1 = 0;
+        public static int chrom_abb_flag1051 = 0;
+        public static float chrom_abb_value1051 = 0.0f;
+        public static float rfri1051 = 0.0f;
+        public static float rfri105_file = 0.0f;
+        public static string file_path_AIIO = "";
+        public static string file_path_texture = "";
+
+        //background and shape colours
+        public static int[] bckgnd_colour_tmp = new int[3];
+        public static int[] shape_colour_tmp = new int[3];
+        public static colour_float bckgnd_colour;
+        public static colour_float shape_colour;
+        public static System.Windows.Media.Color bckgnd_clr_P;
+        public static System.Windows.Media.Color shape_clr_P;
 
         #endregion
     }       

@@ -7,9 +7,6 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Threading;
 using Microsoft.Win32;
-using AForge;
-using AForge.Video;
-using AForge.Video.DirectShow;
 using System.Drawing.Imaging;
 using System.Diagnostics.Eventing;
 using System.Windows.Media.Effects;
@@ -645,13 +642,10 @@ namespace LandaRia
             int target_range = bmp.Width;
             int mul_ = 3;//to choose a range far from (0, 0, 0) aa=0, bb=0, cc=0, dd=0 
 
-            if (val > bmp.Width)
+            ret = val * target_range / source_range;
+            if (ret > bmp.Width - 1)
             {
-                val = bmp.Width - 1;
-            }
-            else
-            {
-                ret = val * target_range / source_range;
+                ret = bmp.Width - 1;
             }
 
             if (matrix_display_flag == 2 && matrix_nodes_display_flag == 11 || matrix_display_flag == 3 && matrix_nodes_display_flag == 11)

@@ -26,8 +26,6 @@ using System.Windows.Media.Effects;
 //xceed
 using Xceed.Wpf.Toolkit;
 using Xctk=Xceed.Wpf.Toolkit;
-using Xceed.Wpf.Toolkit.Core;
-using Xceed.Wpf.Toolkit.Primitives;
 //WinForm namespace
 using Drawing=System.Drawing;
 //webcamera imports

@@ -1,4 +1,3 @@
-using AForge;
 using AForge.Video;
 using AForge.Video.DirectShow;
 
@@ -1003,7 +1002,7 @@ namespace LandaRia
                                                         if (MainWindow.bmp_colSp != null)
                                                         {
                                                             System.Drawing.Color gg = default(System.Drawing.Color);
-                                                            MainWindow.distr_val_to_colspectrum_rgb(MainWindow.bmp_nodematrix_copy[ctri], ref gg, MainWindow.high_num_end, MainWindow.bmp_colSp);
+                                                            MainWindow.distr_val_to_colspectrum_rgb((int)MainWindow.bmp_nodematrix_copy[ctri], ref gg, MainWindow.high_num_end, MainWindow.bmp_colSp);
                                                             bmpBrush.Color = gg;
                                                             graphBmp.FillRectangle(bmpBrush, ci * MainWindow.node_area_width + MainWindow.offset_width, rgi * MainWindow.node_area_height + MainWindow.offset_height,
                                                                 MainWindow.node_area_width, MainWindow.node_area_height);
@@ -1039,7 +1038,7 @@ namespace LandaRia
                                                         if (MainWindow.bmp_colSp != null)
                                                         {
                                                             System.Drawing.Color gg = default(System.Drawing.Color);
-                                                            MainWindow.distr_val_to_colspectrum_rgb(MainWindow.bmp_nodematrix_copy[ctri], ref gg, MainWindow.SHORT_RANGE_HALF, MainWindow.bmp_colSp);
+                                                            MainWindow.distr_val_to_colspectrum_rgb((int)MainWindow.bmp_nodematrix_copy[ctri], ref gg, MainWindow.SHORT_RANGE_HALF, MainWindow.bmp_colSp);
                                                             bmpBrush.Color = gg;
                                                             graphBmp.FillRectangle(bmpBrush, ci * MainWindow.node_area_width + MainWindow.offset_width, rgi * MainWindow.node_area_height + MainWindow.offset_height,
                                                                 MainWindow.node_area_width, MainWindow.node_area_height);
@@ -1099,7 +1098,7 @@ namespace LandaRia
                                                         if (MainWindow.bmp_colSp != null)
                                                         {
                                                             System.Drawing.Color gg = default(System.Drawing.Color);
-                                                            MainWindow.distr_val_to_colspectrum_rgb(MainWindow.bmp_nodematrix_copy_aff[ctri], ref gg, MainWindow.SHORT_RANGE_HALF, MainWindow.bmp_colSp);
+                                                            MainWindow.distr_val_to_colspectrum_rgb((int)MainWindow.bmp_nodematrix_copy_aff[ctri], ref gg, MainWindow.SHORT_RANGE_HALF, MainWindow.bmp_colSp);
                                                             bmpBrush.Color = gg;
                                                             graphBmp.FillRectangle(bmpBrush, ci * MainWindow.node_area_width + MainWindow.offset_width, rgi * MainWindow.node_area_height + MainWindow.offset_height,
                                                                 MainWindow.node_area_width, MainWindow.node_area_height);

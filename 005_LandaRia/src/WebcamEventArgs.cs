@@ -6,8 +6,6 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing;
-using AForge.Video;
-using AForge.Video.DirectShow;
 
 namespace LandaRia
 {

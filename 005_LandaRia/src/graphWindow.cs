@@ -16,7 +16,6 @@ using System.Windows.Documents;
 using System.Windows.Media;
 using System.Windows.Shapes;
 
-using IrrKlang;
 using System.Windows.Threading;
 using System.Windows.Interop;
 using Microsoft.Win32;
@@ -24,8 +23,6 @@ using sd = System.Drawing;
 using System.Windows.Ink;
 using System.ComponentModel;
 using System.Windows.Media.Effects;
-using AForge.Video;
-using AForge.Video.DirectShow;
 
 
 namespace LandaRia

@@ -17,8 +17,6 @@ using Microsoft.Win32;
 using sd = System.Drawing;
 using System.Windows.Ink;
 using System.Windows.Media.Effects;
-using AForge.Video;
-using AForge.Video.DirectShow;
 
 
 namespace LandaRia

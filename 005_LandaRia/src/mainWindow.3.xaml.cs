@@ -5,37 +5,13 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using System.Runtime.InteropServices;
 using System.Text;
-using irrKlang;
 using System.Security.Principal;
 using System.Windows.Media;
-using AForge.Video;
-using AForge;
-using AForge.Video.DirectShow;
 
 namespace LandaRia
 {
     public partial class MainWindow : Window
     {
-        public static bool ai_flagged_stop_flag = false;
-        public static int exit_flag = 0;
-        public static bool no_webcam_flag = false;
-        public static int ai_running = 0;
-        public static bool commenceOpsBtn_clicked_flag = false;
-        public static int error_flag = 0;
-        public static int error_flag1 = 0;
-        public static int error_flag2 = 0;
-        public static int error_flag3 = 0;
-        public static bool error_found_flag = false;
-        public static bool error_webcam_found_flag = false;
-
-        // for keyboard routines
-        public static int keyboard_on_flag = 0;
-        public static int key_ascii = 0;
-        public static string key_ascii_str = "";
-        public static uint num_cycles_count = 0;
-        public static bool speak_flag = false;
-        public static string cycletimes_string = "";
-
         [DllImport("user32.dll")]
         public static extern int ToUnicode(uint wVirtKey, uint wScanCode, byte[] lpKeyState, [Out, MarshalAs(UnmanagedType.LPWStr)] StringBuilder pwszBuff, int cchBuff, uint wFlags);
         [DllImport("user32.dll")]

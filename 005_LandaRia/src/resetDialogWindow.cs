@@ -10,7 +10,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 
-using IrrKlang;
 using System.Windows.Threading;
 using System.Windows.Interop;
 using Microsoft.Win32;
@@ -18,8 +17,6 @@ using sd = System.Drawing;
 using System.Windows.Ink;
 using System.ComponentModel;
 using System.Windows.Media.Effects;
-using AForge.Video;
-using AForge.Video.DirectShow;
 
 
 namespace LandaRia

@@ -8,13 +8,6 @@ namespace LandaRia
 
     public partial class settingsWindow : Window
     {
-        public static int matrix_node_offset;
-        public static int repeat_factor;
-        public static int repeat_factor_input;
-        public static int repeat_factor_output;
-        public static int conn_depth;
-        public static int conn_depth_max;
-
         private void acceptButton_Click( object sender, RoutedEventArgs e )
         {
             if ( MainWindow.ai_start_flag == 0 )

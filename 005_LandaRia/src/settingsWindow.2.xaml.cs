@@ -13,12 +13,6 @@ namespace LandaRia
     /// </summary>
     public partial class settingsWindow : Window
     {
-        public static int right_shift = 0;
-        public static int repeat_factor = 0;
-        public static int repeat_factor_input = 0;
-        public static int repeat_factor_output = 0;
-        public static int input_val_fac = 0;
-
         // loaded
         private void settingsWindow_Loaded(object sender, EventArgs e)
         {

@@ -1,8 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using AForge.Video;
-using AForge.Video.DirectShow;
-using irrKlang;
 using Xceed.Wpf.Toolkit;
 using System.Windows.Media;
 

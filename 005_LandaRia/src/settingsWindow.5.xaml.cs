@@ -12,10 +12,6 @@ using System.Windows.Forms;
 using System.Windows.Media.Media3D;
 using System.Windows.Media.Animation;
 using System.Xaml;
-using AForge.Video;
-using AForge.Video.DirectShow;
-using Xceed.Wpf.Toolkit.Primitives;
-using irrKlang;
 
 namespace LandaRia
 {
@@ -25,8 +21,6 @@ namespace LandaRia
 
     public partial class settingsWindow : Window
     {
-        public static Boolean texEnhance105ChBx_ischecked = false;
-
         private void texture105ChBx_Unchecked(object sender, RoutedEventArgs e)
         {
             MainWindow.texture_flag105 = 0;

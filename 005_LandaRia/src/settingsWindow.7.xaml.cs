@@ -10,10 +10,6 @@ using System.Windows.Controls;
 
 namespace LandaRia {
     public partial class settingsWindow : Window {
-        
-        private static int once_flag = 0;
-
-        public static int matrix_node_offset, repeat_factor, repeat_factor_input, repeat_factor_output, conn_depth;
 
         /* Number of elementary nodes */
 

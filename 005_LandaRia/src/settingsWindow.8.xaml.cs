@@ -1,4 +1,3 @@
-using AForge.Video.DirectShow;
 using Microsoft.Win32;
 using System;
 using System.Windows;
@@ -6,7 +5,6 @@ using System.Windows.Media;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
-using IrrKlang;
 using System.Windows.Interop;
 using System.Linq.Expressions;
 using System.IO.Ports;
@@ -135,15 +133,12 @@ namespace LandaRia
             }
         }
 
-        public static int matrix_node_offset;
         private void setMinTravDepBtn_Click(object sender, RoutedEventArgs e)
         {
             conn_depth = MainWindow.conn_depth_min;
             textBox10.Text = conn_depth.ToString();
         }
 
-        public static int conn_depth;
-        static int once_flag = 0;
         private void textBox10_TextChanged(object sender, TextChangedEventArgs e)
         {
             textChanged = true;

@@ -8,7 +8,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Navigation;
 using System.Linq;
-using AForge.Video.DirectShow;
 
 namespace LandaRia
 {
@@ -16,16 +15,6 @@ namespace LandaRia
     // Class that performs the operations for the "OCTAM settings" tab of the GUI.
     public partial class settingsWindow : Window
     {
-        //Variable Declarations
-
-        public static int matrix_node_offset;
-        public static int repeat_factor;
-        public static int repeat_factor_input;
-        public static int repeat_factor_output;
-        public static int conn_depth;
-        public static int conn_depth_max;
-        //***
-
         //Event Handlers
 
         // Event handler that handles the mouse click on the reset settings button.
@@ -137,7 +126,7 @@ namespace LandaRia
                 MainWindow.input_region3_size = (uint)(Math.Ceiling(MainWindow.input_region_size / 100.0 * MainWindow.ir3_perc));
                 MainWindow.output_region1_size = (uint)(Math.Ceiling(MainWindow.output_region_size / 100.0 * MainWindow.or1_perc));
                 MainWindow.output_region2_size = (uint)(Math.Ceiling(MainWindow.output_region_size / 100.0 * MainWindow.or2_perc));
-                MainWindow.output_region3_size = (uint)(1);
+                MainWindow.output_region3_size = 1;
 
                 inner_matrix_size = (n_rows - 2) * (n_cols - 2);
                 MainWindow.num_innermatrix_nodes = inner_matrix_size;
@@ -360,14 +349,14 @@ namespace LandaRia
         void almenoLink_RequestNavigate(object sender, RequestNavigateEventArgs e)
         {
             string uri = e.Uri.AbsoluteUri;
-            Process.Start(new ProcessStartInfo(uri));
+            Process.Start(new ProcessStartInfo(uri) { UseShellExecute = true });
             e.Handled = true;
         }
 
         void almenoManualLink_RequestNavigate(object sender, RequestNavigateEventArgs e)
         {
             string uri = e.Uri.AbsoluteUri;
-            Process.Start(new ProcessStartInfo(uri));
+            Process.Start(new ProcessStartInfo(uri) { UseShellExecute = true });
             e.Handled = true;
         }
 

@@ -5,8 +5,6 @@ using System.Windows.Interop;
 using Microsoft.Win32;
 using System.Timers;
 using System.Windows.Threading;
-using irrKlang;
-using AForge.Video.DirectShow;
 
 namespace LandaRia
 {

@@ -7,7 +7,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Shapes;
 using System.Windows.Threading;
-using Octam_AOS;
 
 namespace LandaRia
 {
@@ -16,15 +15,6 @@ namespace LandaRia
     /// </summary>
     public partial class settingsWindow : Window
     {
-        private static int once_flag = 0;
-
-        // offset value for pro nodes and con nodes. A given con node offset is decreased by 4 to limit the 
-        // smallest reservoir, in the row direction, to two bytes.
-        public static int matrix_node_offset;
-
-        // Factor needed for digital to analog regeneration
-        public static int input_val_fac;
-
         private void textBox5_PreviewKeyDown(object sender, KeyEventArgs e)
         {
             if (ok == true)
