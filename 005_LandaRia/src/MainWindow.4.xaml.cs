@@ -134,7 +134,7 @@ namespace LandaRia
                     {
                         cuO.get_repeatfactor(repeat_factor);
                         cuO.get_repeatfactorinput(repeat_factor_input);
-                        cuO.get_repeatfactorinput(repeat_factor_output);
+                        cuO.get_repeatfactoroutput(repeat_factor_output);
                         cuO.get_push_affinity_flag(push_affinity_flag);
                         cuO.get_matrix_nodes_display_flag(matrix_nodes_display_flag);
                     }
@@ -418,7 +418,7 @@ namespace LandaRia
 
                                     };
 
-                                    this.Dispatcher.Invoke(graph_wave_iab);
+                                    this.Dispatcher.BeginInvoke(graph_wave_iab);
 
                                 }
 
@@ -464,7 +464,7 @@ namespace LandaRia
 
                                             };
 
-                                            this.Dispatcher.Invoke(graph_wave_fs);
+                                            this.Dispatcher.BeginInvoke(graph_wave_fs);
                                         }
                                         catch
                                         {
@@ -502,7 +502,7 @@ namespace LandaRia
 
                                     };
 
-                                    this.Dispatcher.Invoke(graph_wave_wc);
+                                    this.Dispatcher.BeginInvoke(graph_wave_wc);
                                 }
 
 
@@ -548,7 +548,7 @@ namespace LandaRia
 
                             };
 
-                            this.Dispatcher.Invoke(graph_wave_ds);
+                            this.Dispatcher.BeginInvoke(graph_wave_ds);
                         }
 
                         if (!do_speak_flag)
@@ -796,7 +796,7 @@ namespace LandaRia
 
                             };
 
-                            this.Dispatcher.Invoke(graph_wave_a);
+                            this.Dispatcher.BeginInvoke(graph_wave_a);
                         }
                     }
 
@@ -1282,7 +1282,7 @@ namespace LandaRia
                             {
                                 radiusx_incr_incr_AI_fac = (float)(Math.Abs(radiusx_incr_new_AI_fac - radiusx_incr_new_AI_fac_prev)
                                                            / time_elapsed_total_mod);
-                                nsh.get_radiusx_incr_new_AI_fac(radiusx_incr_new_AI_fac);
+                                nsh.get_radiusx_incr_incr_AI_fac(radiusx_incr_incr_AI_fac);
                             }
 
                             //helix wind distance

@@ -680,7 +680,7 @@ namespace LandaRia
 
         private void helpButton_MouseLeave(object sender, EventArgs e)
         {
-            initButton.Cursor = System.Windows.Input.Cursors.Arrow;
+            helpButton.Cursor = System.Windows.Input.Cursors.Arrow;
         }
 
         private void helpButton_MouseDown(object sender, EventArgs e)

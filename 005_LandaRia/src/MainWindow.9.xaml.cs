@@ -89,7 +89,7 @@ namespace LandaRia
         //0: video setup not done
         //1: video setup done
 
-        public static bool aiRunningFlag = false;
+        public static volatile bool aiRunningFlag = false;
         //0: engine not initialising
         //1: engine is initialising
 

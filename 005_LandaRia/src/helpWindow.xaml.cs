@@ -69,6 +69,7 @@ namespace LandaRia
             string navigateUri = e.Uri.AbsoluteUri;
 
             ProcessStartInfo sInfo = new ProcessStartInfo(navigateUri);
+            sInfo.UseShellExecute = true;
             System.Diagnostics.Process.Start(sInfo);
             e.Handled = true;
         }
@@ -82,6 +83,7 @@ namespace LandaRia
             string navigateUri = e.Uri.AbsoluteUri;
 
             ProcessStartInfo sInfo = new ProcessStartInfo(navigateUri);
+            sInfo.UseShellExecute = true;
             System.Diagnostics.Process.Start(sInfo);
             e.Handled = true;
         }

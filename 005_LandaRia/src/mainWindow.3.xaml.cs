@@ -234,7 +234,7 @@ namespace LandaRia
             // activate ops from the F5 key
             if (e.Key == Key.F5)
             {
-                if (commenceOpsBtn_clicked_flag == true && ai_running == 0)
+                if (commenceOpsBtn_clicked_flag == true && ai_running == 0 && startButton.IsEnabled)
                 {
                     Pause(60);
                     

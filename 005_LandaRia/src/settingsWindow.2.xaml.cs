@@ -147,6 +147,7 @@ namespace LandaRia
             targetinstance.AIEngDisplayradioBtn1.IsChecked = false;
             targetinstance.AIEngDisplayradioBtn2.IsChecked = false;
             targetinstance.AIEngDisplayradioBtn3.IsChecked = false;
+            targetinstance.AIEngDisplayradioBtn7.IsChecked = false;
             targetinstance.displayPlusLbl.Visibility = Visibility.Visible;
         }
         private void AIEngDisplayradioSetWinBtn5_Checked(object sender, RoutedEventArgs e)
@@ -163,6 +164,7 @@ namespace LandaRia
             targetinstance.AIEngDisplayradioBtn1.IsChecked = false;
             targetinstance.AIEngDisplayradioBtn2.IsChecked = false;
             targetinstance.AIEngDisplayradioBtn3.IsChecked = false;
+            targetinstance.AIEngDisplayradioBtn7.IsChecked = false;
             targetinstance.displayPlusLbl.Visibility = Visibility.Visible;
         }
         private void AIEngDisplayradioSetWinBtn5ChBx_Checked(object sender, RoutedEventArgs e)
@@ -186,6 +188,7 @@ namespace LandaRia
             targetinstance.AIEngDisplayradioBtn1.IsChecked = false;
             targetinstance.AIEngDisplayradioBtn2.IsChecked = false;
             targetinstance.AIEngDisplayradioBtn3.IsChecked = false;
+            targetinstance.AIEngDisplayradioBtn7.IsChecked = false;
             targetinstance.displayPlusLbl.Visibility = Visibility.Visible;
         }
 

@@ -289,6 +289,10 @@ namespace LandaRia
                                 // Update display.
                                 textBox1.Text = MainWindow.num_matrix_nodes.ToString();
                                 textBox9.Text = MainWindow.num_el_nodes.ToString();
+                                textBox2.Text = MainWindow.repeat_factor.ToString();
+                                textBox21.Text = MainWindow.repeat_factor_input.ToString();
+                                textBox22.Text = MainWindow.repeat_factor_output.ToString();
+                                textBox10.Text = MainWindow.conn_depth.ToString();
                                 textBox3.Text = MainWindow.num_connections.ToString();
                                 textBox11.Text = matrix_node_offset.ToString();
                                 nodeValueRange_Sld.Value = MainWindow.high_num_end;

@@ -318,6 +318,7 @@ namespace LandaRia
             connectivity = MainWindow.connectivity;
             num_connections = MainWindow.num_connections;
             matrix_node_offset = MainWindow.matrix_node_offset;
+            conn_depth = MainWindow.conn_depth;
             matrix_node_offset_min = MainWindow.matrix_node_offset_min;
             low_num_end = MainWindow.low_num_end;
             high_num_end = MainWindow.high_num_end;
@@ -433,7 +434,7 @@ namespace LandaRia
                
             }
             //Video only added here
-            else if (MainWindow.matrix_display_flag == 5) 
+            else if (MainWindow.matrix_display_flag == 8) 
             {
                 AIEngDisplayradioSetWinBtn5.IsChecked = true;               
                
@@ -525,7 +526,7 @@ namespace LandaRia
                 directRecPlayChBx.IsChecked = true;
 
             }
-            if (MainWindow.audio_on_flag == 0)
+            if (MainWindow.audio_on_flag == 0 || MainWindow.listen_flag)
             {
                 directRecPlayChBx.IsEnabled = false;
                 directRecPlayPlusOutpChBx.IsEnabled = false;
