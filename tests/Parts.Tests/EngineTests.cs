@@ -152,8 +152,9 @@ public class EngineTests
             Enumerable.Range(0, 16).Select(r.retrieve_from_parameter_array));
         File.Delete(path);
 
-        // The next create with these dimensions takes the read matrix: it continues as the written one,
-        // unlike a freshly built matrix.
+        // The creates with these dimensions before the first run (Load, then Start) take the read
+        // matrix: it continues as the written one, unlike a freshly built matrix.
+        Configure(e: r);
         Configure(e: r);
         var fresh = Configure();
         Assert.Equal(3u, r.retrieve_num_cycles_count());
