@@ -88,6 +88,7 @@ namespace LandaRia
             pictureBox1.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
             pictureBox1.SizeMode = System.Windows.Forms.PictureBoxSizeMode.StretchImage;
             wFpictureBox1.Child = pictureBox1;
+            pictureBox1.Image = Properties.Resources.AlmenoFractal;
             WebCamCap.CaptureHeight = VI_HEIGHT;
             WebCamCap.CaptureWidth = VI_WIDTH;
             WebCamCap.TimeToCapture_milliseconds = 100;
