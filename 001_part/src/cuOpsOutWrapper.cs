@@ -112,7 +112,7 @@ public class cuOpsOutWrapper : IDisposable
     public void get_error_flag(int v) { error_flag = v; }
     public void get_stop_flag(int v) { stop_flag = v; }
     public void get_exit_flag(int v) { exit_flag = v; }
-    public void get_num_cycles_count(uint v) { num_cycles = v; }
+    public void get_num_cycles_count(uint v) { num_cycles = v; if (v == 0) { loaded = null; } }
 
     // The name and header arrive one char at a time in ascending index order; index 0 starts anew.
     public void get_aifilename(char c, int i) { aifilename = PutChar(aifilename, c, i); }
@@ -169,7 +169,7 @@ public class cuOpsOutWrapper : IDisposable
 
     // ---- operations ----
     // Builds the matrix (or takes the one read from a file when its dimensions match, until the first
-    // run uses it: the app creates again when it starts the engine). Codes: 114 bad
+    // run uses it or the count is zeroed: the app creates again when it starts the engine). Codes: 114 bad
     // sizes or createInNodes, 117 createConnectors, 118 createOutNodes, 116 createBackConnectors,
     // 250 allocation failure.
     public void create_node_matrix_dll(int n_rows, int n_cols, int e_rows, int e_cols, int num_connections, int conn_depth)
@@ -246,12 +246,19 @@ public class cuOpsOutWrapper : IDisposable
                 for (int i = 0; i < I; i++) { values[InnerFull(i)] = next[i]; }
             }
             int floor = min_aff_val * SHORT_RANGE_HALF / 100;
+            double[] dev = new double[I];
+            double maxDev = 0;
             for (int i = 0; i < I; i++)
             {
                 int v = values[InnerFull(i)];
                 double mean = v;
                 if (back[i].Length > 0) { mean = 0; foreach (int s in back[i]) { mean += values[s]; } mean /= back[i].Length; }
-                int a = (int)Math.Round(SHORT_RANGE_HALF * (1 - Math.Abs(v - mean) / range));
+                dev[i] = Math.Abs(v - mean);
+                maxDev = Math.Max(maxDev, dev[i]);
+            }
+            for (int i = 0; i < I; i++)
+            {
+                int a = maxDev == 0 ? SHORT_RANGE_HALF : (int)Math.Round(SHORT_RANGE_HALF * (1 - dev[i] / maxDev));
                 aff[i] = Math.Max(floor, Math.Max(0, a));
             }
             Outputs(range, ref visits);
@@ -449,7 +456,8 @@ public class cuOpsOutWrapper : IDisposable
         }
     }
 
-    // createConnectors: inner sources from the node's own quarter when sectioned, else from anywhere inside.
+    // createConnectors: inner sources from the node's own quarter or the quarters above or left of it when
+    // sectioned, else from anywhere inside.
     void CreateConnectors()
     {
         int midR = 1 + (n_rows - 2) / 2, midC = 1 + (n_cols - 2) / 2;
@@ -459,8 +467,8 @@ public class cuOpsOutWrapper : IDisposable
             int r0 = 1, r1 = n_rows - 1, c0 = 1, c1 = n_cols - 1;
             if (matrix_sectioned_flag == 1)
             {
-                if (r < midR) { r1 = midR; } else { r0 = midR; }
-                if (c < midC) { c1 = midC; } else { c0 = midC; }
+                if (r < midR) { r1 = midR; }
+                if (c < midC) { c1 = midC; }
             }
             int[] l = links[self] = new int[num_connections];
             for (int k = 0; k < l.Length; k++)

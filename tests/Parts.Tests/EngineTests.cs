@@ -25,6 +25,15 @@ public class EngineTests
         return e;
     }
 
+    // Reset as MainWindow.6 sends it: matrix sections on (the program's default), create, count zeroed.
+    static cuOpsOutWrapper Reset(cuOpsOutWrapper e)
+    {
+        e.get_matrix_sectioned_flag(1);
+        Configure(e: e);
+        e.get_num_cycles_count(0);
+        return e;
+    }
+
     // One run-loop cycle: video and audio inputs, input op, inner/output op.
     static void Cycle(cuOpsOutWrapper e, short video, short audio)
     {
@@ -64,6 +73,12 @@ public class EngineTests
         e.get_stop_flag(1);
         Assert.Equal(0, e.retrieve_cycle_ok_flag());
         e.Dispose();
+
+        // After Reset, with video only, two different frames give two different pictures.
+        var dark = Reset(Configure()); var bright = Reset(Configure());
+        dark.get_input_region2(0); bright.get_input_region2(0);
+        for (int c = 0; c < 4; c++) { Cycle(dark, 0, 0); Cycle(bright, 32766, 0); }
+        Assert.NotEqual(Outputs(dark).Take(OR1), Outputs(bright).Take(OR1));
     }
 
     [Fact]
@@ -105,6 +120,7 @@ public class EngineTests
         uint[] aff = Enumerable.Range(0, INNER).Select(capped.retrieve_NodeMatrix_copy_array_aff).ToArray();
         Assert.Equal(5, types.Count(t => t == 2));
         Assert.Equal(5, types.Count(t => t == 1));
+        Assert.True(aff.Max() - aff.Min() > 16383);   // affinities spread over the range
         Assert.True(Enumerable.Range(0, INNER).Where(i => types[i] == 2).Min(i => aff[i])
             >= Enumerable.Range(0, INNER).Where(i => types[i] == 1).Max(i => aff[i]));
     }
@@ -150,7 +166,6 @@ public class EngineTests
         Assert.Equal(1, r.retrieve_ferror_flag());
         Assert.Equal(new[] { R, R, E, E, 1, 32767, CONN, DEPTH, 2, IR1, IR2, 0, OR1, OR2, 1, 3 },
             Enumerable.Range(0, 16).Select(r.retrieve_from_parameter_array));
-        File.Delete(path);
 
         // The creates with these dimensions before the first run (Load, then Start) take the read
         // matrix: it continues as the written one, unlike a freshly built matrix.
@@ -163,6 +178,23 @@ public class EngineTests
         Assert.Equal(Outputs(e), Outputs(r));
         Assert.Equal(Copy(e), Copy(r));
         Assert.NotEqual(Copy(e), Copy(fresh));
+
+        // Load then Reset, and Load, Start (video and audio off: no input op), Stop, Reset: the next
+        // Start builds a fresh matrix, every node at low and the count at 0.
+        foreach (bool ran in new[] { false, true })
+        {
+            var l = new cuOpsOutWrapper();
+            Send(path, l.get_aifilename); Send("AIENGINE", l.get_aifileheader);
+            l.read_aiengine_dll();
+            Configure(e: l); l.get_num_cycles_count(3);
+            if (ran) { Configure(e: l); l.MatrixOps_inner_output_dll(); }
+            Reset(l);
+            Configure(e: l);
+            Assert.Equal(0u, l.retrieve_num_cycles_count());
+            l.MatrixOps_inner_output_dll();
+            Assert.All(Copy(l), v => Assert.Equal(1u, v));
+        }
+        File.Delete(path);
 
         var none = new cuOpsOutWrapper();
         Send(path, none.get_aifilename);
