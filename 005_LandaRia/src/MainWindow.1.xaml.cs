@@ -89,6 +89,7 @@ namespace LandaRia
             pictureBox1.SizeMode = System.Windows.Forms.PictureBoxSizeMode.StretchImage;
             wFpictureBox1.Child = pictureBox1;
             pictureBox1.Image = Properties.Resources.AlmenoFractal;
+            AIEngDisplayradioBtn1.IsChecked = true; // display off, as matrix_display_flag 1 starts
             WebCamCap.CaptureHeight = VI_HEIGHT;
             WebCamCap.CaptureWidth = VI_WIDTH;
             WebCamCap.TimeToCapture_milliseconds = 100;
@@ -340,8 +341,15 @@ namespace LandaRia
             // start in the folder of the last saved engine file
             if (File.Exists(file_path_name))
             {
-                using (BinaryReader reader = new BinaryReader(File.Open(file_path_name, FileMode.Open)))
-                { aifile_path = reader.ReadString(); }
+                try
+                {
+                    using (BinaryReader reader = new BinaryReader(File.Open(file_path_name, FileMode.Open)))
+                    { aifile_path = reader.ReadString(); }
+                }
+                catch
+                {
+                    aifile_path = ""; // a damaged file gives no starting folder
+                }
 
                 if (aifile_path.Length > 0)
                 {

@@ -35,8 +35,8 @@ namespace LandaRia
             aieng_cycle_error_flag = cuO.retrieve_error_flag();
             if (aieng_cycle_error_flag > 1)
             {
-                System.Windows.Application.Current.Dispatcher.Invoke(() => {
-                    startButton.RaiseEvent(new System.Windows.RoutedEventArgs(System.Windows.Controls.Primitives.ButtonBase.ClickEvent));
+                System.Windows.Application.Current.Dispatcher.BeginInvoke(() => {
+                    if (ai_start_flag == 1) startButton.RaiseEvent(new System.Windows.RoutedEventArgs(System.Windows.Controls.Primitives.ButtonBase.ClickEvent));
                 });
             }
 
@@ -57,8 +57,8 @@ namespace LandaRia
                         aieng_cycle_error_flag = cuO.retrieve_error_flag();
                         if (aieng_cycle_error_flag > 1)
                         {
-                            System.Windows.Application.Current.Dispatcher.Invoke(() => {
-                                startButton.RaiseEvent(new System.Windows.RoutedEventArgs(System.Windows.Controls.Primitives.ButtonBase.ClickEvent));
+                            System.Windows.Application.Current.Dispatcher.BeginInvoke(() => {
+                                if (ai_start_flag == 1) startButton.RaiseEvent(new System.Windows.RoutedEventArgs(System.Windows.Controls.Primitives.ButtonBase.ClickEvent));
                             });
                         }
                     }
@@ -77,8 +77,8 @@ namespace LandaRia
                         aieng_cycle_error_flag = cuO.retrieve_error_flag();
                         if (aieng_cycle_error_flag > 1)
                         {
-                            System.Windows.Application.Current.Dispatcher.Invoke(() => {
-                                startButton.RaiseEvent(new System.Windows.RoutedEventArgs(System.Windows.Controls.Primitives.ButtonBase.ClickEvent));
+                            System.Windows.Application.Current.Dispatcher.BeginInvoke(() => {
+                                if (ai_start_flag == 1) startButton.RaiseEvent(new System.Windows.RoutedEventArgs(System.Windows.Controls.Primitives.ButtonBase.ClickEvent));
                             });
                         }
                     }
@@ -107,8 +107,8 @@ namespace LandaRia
                 {
                     aieng_cycle_error_flag = 1000000;
                     aieng_cycle_error_flag += error_initarr_flag;
-                    System.Windows.Application.Current.Dispatcher.Invoke(() => {
-                        startButton.RaiseEvent(new System.Windows.RoutedEventArgs(System.Windows.Controls.Primitives.ButtonBase.ClickEvent));
+                    System.Windows.Application.Current.Dispatcher.BeginInvoke(() => {
+                        if (ai_start_flag == 1) startButton.RaiseEvent(new System.Windows.RoutedEventArgs(System.Windows.Controls.Primitives.ButtonBase.ClickEvent));
                     });
                 }
 
@@ -310,8 +310,8 @@ namespace LandaRia
                                 }
                                 else
                                 {
-                                    System.Windows.Application.Current.Dispatcher.Invoke(() => {
-                                        startButton.RaiseEvent(new System.Windows.RoutedEventArgs(System.Windows.Controls.Primitives.ButtonBase.ClickEvent));
+                                    System.Windows.Application.Current.Dispatcher.BeginInvoke(() => {
+                                        if (ai_start_flag == 1) startButton.RaiseEvent(new System.Windows.RoutedEventArgs(System.Windows.Controls.Primitives.ButtonBase.ClickEvent));
                                     });
                                 }
                             }
@@ -373,7 +373,7 @@ namespace LandaRia
                                             audio_matrix_fraction = (int)(Math.Floor((double)audio_in_buffer.Length / (double)audio_out_buffer.Length));
                                             for (int i = 0; i < audio_out_buffer.Length; i++)
                                             {
-                                                audio_out_buffer_byte[i] = (byte)apply_to_range_int16(SHORT_RANGE_HALF, BYTE_RANGE, audio_out_buffer[i]);
+                                                audio_out_buffer_byte[i] = (byte)apply_to_range_int(SHORT_RANGE_HALF, BYTE_RANGE, audio_out_buffer[i]);
                                             }
                                             enlarge_byte_arrays_comb(audio_out_buffer_byte, audio_in_buffer, audio_matrix_fraction);
                                         }
@@ -382,7 +382,7 @@ namespace LandaRia
                                             audio_matrix_fraction = (int)(Math.Floor((double)audio_out_buffer.Length / (double)audio_in_buffer.Length));
                                             for (int i = 0; i < audio_out_buffer.Length; i++)
                                             {
-                                                audio_out_buffer_byte[i] = (byte)apply_to_range_int16(SHORT_RANGE_HALF, BYTE_RANGE, audio_out_buffer[i]);
+                                                audio_out_buffer_byte[i] = (byte)apply_to_range_int(SHORT_RANGE_HALF, BYTE_RANGE, audio_out_buffer[i]);
                                             }
                                             reduce_byte_array_audio_comb(audio_out_buffer_byte, audio_in_buffer, audio_matrix_fraction);
                                         }
@@ -484,7 +484,7 @@ namespace LandaRia
                                 {
                                     for (int i = 0; i < audio_out_buffer.Length; i++)
                                     {
-                                        audio_out_buffer_byte_webc[i] = (byte)apply_to_range_int16(SHORT_RANGE_HALF, BYTE_RANGE, audio_out_buffer[i]);
+                                        audio_out_buffer_byte_webc[i] = (byte)apply_to_range_int(SHORT_RANGE_HALF, BYTE_RANGE, audio_out_buffer[i]);
                                     }
                                 }
 
@@ -520,8 +520,8 @@ namespace LandaRia
                                     }
                                     else
                                     {
-                                        System.Windows.Application.Current.Dispatcher.Invoke(() => {
-                                            startButton.RaiseEvent(new System.Windows.RoutedEventArgs(System.Windows.Controls.Primitives.ButtonBase.ClickEvent));
+                                        System.Windows.Application.Current.Dispatcher.BeginInvoke(() => {
+                                            if (ai_start_flag == 1) startButton.RaiseEvent(new System.Windows.RoutedEventArgs(System.Windows.Controls.Primitives.ButtonBase.ClickEvent));
                                         });
                                     }
                                 }
@@ -599,8 +599,8 @@ namespace LandaRia
                             }
                             else
                             {
-                                System.Windows.Application.Current.Dispatcher.Invoke(() => {
-                                    startButton.RaiseEvent(new System.Windows.RoutedEventArgs(System.Windows.Controls.Primitives.ButtonBase.ClickEvent));
+                                System.Windows.Application.Current.Dispatcher.BeginInvoke(() => {
+                                    if (ai_start_flag == 1) startButton.RaiseEvent(new System.Windows.RoutedEventArgs(System.Windows.Controls.Primitives.ButtonBase.ClickEvent));
                                 });
                             }
 
@@ -684,8 +684,8 @@ namespace LandaRia
                             }
                             else
                             {
-                                System.Windows.Application.Current.Dispatcher.Invoke(() => {
-                                    startButton.RaiseEvent(new System.Windows.RoutedEventArgs(System.Windows.Controls.Primitives.ButtonBase.ClickEvent));
+                                System.Windows.Application.Current.Dispatcher.BeginInvoke(() => {
+                                    if (ai_start_flag == 1) startButton.RaiseEvent(new System.Windows.RoutedEventArgs(System.Windows.Controls.Primitives.ButtonBase.ClickEvent));
                                 });
                             }
                         }
@@ -724,8 +724,8 @@ namespace LandaRia
                                 aieng_cycle_error_flag = cuO.retrieve_error_flag();
                                 if (aieng_cycle_error_flag > 1)
                                 {
-                                    System.Windows.Application.Current.Dispatcher.Invoke(() => {
-                                        startButton.RaiseEvent(new System.Windows.RoutedEventArgs(System.Windows.Controls.Primitives.ButtonBase.ClickEvent));
+                                    System.Windows.Application.Current.Dispatcher.BeginInvoke(() => {
+                                        if (ai_start_flag == 1) startButton.RaiseEvent(new System.Windows.RoutedEventArgs(System.Windows.Controls.Primitives.ButtonBase.ClickEvent));
                                     });
                                 }
                                 else
@@ -777,7 +777,7 @@ namespace LandaRia
                         }
                         for (int iom = 0; iom < audio_out_buffer.Length; iom++)
                         {
-                            audio_out_buffer_byte[iom] = (byte)apply_to_range_int16(SHORT_RANGE_HALF, BYTE_RANGE, audio_out_buffer[iom]);
+                            audio_out_buffer_byte[iom] = (byte)apply_to_range_int(SHORT_RANGE_HALF, BYTE_RANGE, audio_out_buffer[iom]);
                         }
 
                         //graph audio_out_buffer

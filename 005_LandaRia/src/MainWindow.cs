@@ -180,7 +180,7 @@ namespace LandaRia
                             final_sound_array_byte = new byte[final_sound_array.Length];
                             for (int i = 0; i < final_sound_array_byte.Length; i++)
                             {
-                                final_sound_array_byte[i] = (byte)apply_to_range_int16(SHORT_RANGE_HALF, BYTE_RANGE, final_sound_array[i]);
+                                final_sound_array_byte[i] = (byte)apply_to_range_int(SHORT_RANGE_HALF, BYTE_RANGE, final_sound_array[i]);
                             }
                             mod_wave_forms_flag_do = 1;
                         }
@@ -1018,7 +1018,7 @@ namespace LandaRia
             {
                 if (j_ < sarray.Length)
                 {
-                    larray[i1_] = (byte)apply_to_range_int16(SHORT_RANGE_HALF, BYTE_RANGE, (int)(sarray[j_]));
+                    larray[i1_] = sarray[j_];
                 }
 
                 if (c == fraction)
@@ -1041,7 +1041,7 @@ namespace LandaRia
             {
                 if (j_ < sarray.Length)
                 {
-                    v1 = (byte)apply_to_range_int16(SHORT_RANGE_HALF, BYTE_RANGE, (int)(sarray[j_]));
+                    v1 = sarray[j_];
                     if (larray[i1_] + v1 > BYTE_RANGE)
                     {
                         v1 = (byte)(BYTE_RANGE - larray[i1_]);

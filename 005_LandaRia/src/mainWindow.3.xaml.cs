@@ -244,7 +244,7 @@ namespace LandaRia
                    
                     ai_flagged_stop_flag = false;
                 }
-                if (commenceOpsBtn_clicked_flag == true && ai_running == 1)
+                if (commenceOpsBtn_clicked_flag == true && ai_running == 1 && startButton.IsEnabled)
                 {
                     Pause(60);
                    

@@ -63,6 +63,10 @@ namespace LandaRia
             }
             textBox7.IsEnabled = true;
             textBox8.IsEnabled = true;
+            if (MainWindow.ai_start_flag != 0)
+            {
+                resetButton.IsEnabled = false;
+            }
 
 
              textBox1.Text = MainWindow.num_matrix_nodes.ToString();
