@@ -464,7 +464,7 @@ public class cuOpsOutWrapper : IDisposable
         for (int i = 0; i < I; i++)
         {
             int self = InnerFull(i), r = self / n_cols, c = self % n_cols;
-            int r0 = 1, r1 = n_rows - 1, c0 = 1, c1 = n_cols - 1;
+            int r1 = n_rows - 1, c1 = n_cols - 1;
             if (matrix_sectioned_flag == 1)
             {
                 if (r < midR) { r1 = midR; }
@@ -473,8 +473,8 @@ public class cuOpsOutWrapper : IDisposable
             int[] l = links[self] = new int[num_connections];
             for (int k = 0; k < l.Length; k++)
             {
-                do { l[k] = rng.Next(r0, r1) * n_cols + rng.Next(c0, c1); }
-                while (l[k] == self && (r1 - r0) * (c1 - c0) > 1);
+                do { l[k] = rng.Next(1, r1) * n_cols + rng.Next(1, c1); }
+                while (l[k] == self && (r1 - 1) * (c1 - 1) > 1);
             }
         }
     }
