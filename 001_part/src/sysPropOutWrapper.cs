@@ -63,7 +63,7 @@ public class sysPropOutWrapper : IDisposable
         }
         // Each pass tests the bit under threshold, then shifts a left, so a = 5 writes 00000101
         // into the first eight characters.
-        for (i = 0; i <= shift_right; i++)
+        for (i = 0; i < shift_right; i++)
         {
             if ((a & threshold) == 0)
             {
@@ -97,7 +97,7 @@ public class sysPropOutWrapper : IDisposable
         {
             *(ptr + j) = (sbyte)' ';
         }
-        for (i = 0; i <= shift; i++)
+        for (i = 0; i < shift; i++)
         {
             if ((value & threshold) == 0)
             {

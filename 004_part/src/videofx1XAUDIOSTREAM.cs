@@ -70,14 +70,15 @@ public class videofx1XAUDIOSTREAM : System.IDisposable
 
 
     /// <summary>
-    /// Spins in an empty loop with no sleep or yield between checks, so it keeps a core busy. If
-    /// init_ok is never set, the call never returns.
+    /// Sleeps a millisecond between checks, so waiting keeps no core busy. If init_ok is never set,
+    /// the call never returns.
     /// </summary>
     public static void check_init()
     {
         // A volatile read, so that an optimised loop sees init_ok change on another thread.
         while (!System.Threading.Volatile.Read(ref init_ok))
         {
+            System.Threading.Thread.Sleep(1);
         }
     }
 

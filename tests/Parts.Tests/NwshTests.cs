@@ -81,13 +81,33 @@ public class NwshTests
     }
 
     [Fact]
-    public void CheckInit_ReturnsOnceInitOkIsSet()
+    public void CheckInit_WaitsWithoutBusyCoreAndReturnsOnceInitOkIsSet()
     {
         videofx1XAUDIOSTREAM.init_ok = false;
-        var th = new Thread(videofx1XAUDIOSTREAM.check_init) { IsBackground = true };
+        double cpuMs = -1;
+        var th = new Thread(() =>
+        {
+            double t0 = ThreadCpuMs();
+            videofx1XAUDIOSTREAM.check_init();
+            cpuMs = ThreadCpuMs() - t0;
+        }) { IsBackground = true };
         th.Start();
-        Assert.False(th.Join(200));
+        Assert.False(th.Join(500));
         videofx1XAUDIOSTREAM.init_ok = true;
         Assert.True(th.Join(5000));
+        Assert.InRange(cpuMs, 0, 100);   // half a second of waiting, far below a busy core's 500 ms
+    }
+
+    [StructLayout(LayoutKind.Sequential)]
+    private struct Timespec { public long sec, nsec; }
+
+    [DllImport("libc")]
+    private static extern int clock_gettime(int clockId, out Timespec ts);
+
+    // CPU time of the calling thread (CLOCK_THREAD_CPUTIME_ID), in milliseconds.
+    private static double ThreadCpuMs()
+    {
+        clock_gettime(3, out Timespec ts);
+        return ts.sec * 1e3 + ts.nsec / 1e6;
     }
 }

@@ -31,10 +31,11 @@ namespace Parts.Tests
         public unsafe void BitPrintAndBitShift_WriteBitsHighFirst()
         {
             sysPropOutWrapper w = new sysPropOutWrapper();
-            sbyte* buf = stackalloc sbyte[9];   // the loop writes one character past num_bits
+            sbyte* buf = stackalloc sbyte[9];   // buf[8] guards the end of an 8-character buffer
+            buf[8] = (sbyte)'x';
 
             w.bit_print(&buf, 5, 8);
-            Assert.Equal("00000101", new string(buf, 0, 8));
+            Assert.Equal("00000101x", new string(buf, 0, 9));
 
             int a = 20;
             w.bit_shift(&buf, 8, &a, 2);
@@ -44,7 +45,7 @@ namespace Parts.Tests
             a = -20;
             w.bit_shift(&buf, 8, &a, 2);
             Assert.Equal(-5, a);
-            Assert.Equal("11111011", new string(buf, 0, 8));
+            Assert.Equal("11111011x", new string(buf, 0, 9));
             w.Dispose();
         }
     }
