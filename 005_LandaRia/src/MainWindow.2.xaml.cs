@@ -105,7 +105,7 @@ namespace LandaRia
                     // compare item by item
                     for (int i = 0; i < webcam_count; i++)
                     {
-                        if (videoDevices_list[i] != videoDevices_list_file[i]) webcam_same_flag = false;
+                        if (i >= videoDevices_list_file.Count || videoDevices_list[i] != videoDevices_list_file[i]) webcam_same_flag = false;
                     }
                 }
 
@@ -342,7 +342,7 @@ namespace LandaRia
                     }
 
                     // step back and shake up on target mem_tmp
-                    mem_tmp = mem_tmp - mem_increment;
+                    if (mem_tmp > mem_start) mem_tmp = mem_tmp - mem_increment;
 
                     // in-loop shake
                     mem_increment = 5000000;
@@ -505,6 +505,14 @@ namespace LandaRia
                             error_flag = 1;
                             error_found_flag = true;
                         }
+                    }
+                    else
+                    {
+                        error_flag = 510;
+                        errorDialogWindow_summary(error_flag);
+
+                        error_flag = 1;
+                        error_found_flag = true;
                     }
                 }
                 else
@@ -719,8 +727,8 @@ namespace LandaRia
 
             // re-define bmp_matrix_fraction for aiEngine optimization
             bmp_matrix_fraction = (int)Math.Floor((double)((double)bmp_array_length / (double)total_num_el_nodes_video));
-            // adjust by the remainder modulo 4
-            remainder_fraction = bmp_matrix_fraction % 4;
+            // round up to a multiple of 4
+            remainder_fraction = (4 - bmp_matrix_fraction % 4) % 4;
             bmp_matrix_fraction = bmp_matrix_fraction + remainder_fraction;
 
 

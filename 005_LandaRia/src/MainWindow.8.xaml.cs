@@ -430,17 +430,17 @@ namespace LandaRia
                 writer.Write("short            ");
                 writer.Write(sizeof(short));
                 writer.Write("   ");
-                writer.Write(-Math.Pow(2, 8));
+                writer.Write(-Math.Pow(2, 15));
                 writer.Write("  to  ");
-                writer.Write(Math.Pow(2, 8) - 1);
+                writer.Write(Math.Pow(2, 15) - 1);
                 writer.Write("\n");
 
                 writer.Write("char             ");
                 writer.Write(sizeof(char));
                 writer.Write("   ");
-                writer.Write(-Math.Pow(2, 8));
+                writer.Write(0);
                 writer.Write("  to  ");
-                writer.Write(Math.Pow(2, 8) - 1);
+                writer.Write(Math.Pow(2, 16) - 1);
                 writer.Write("\n");
 
                 writer.Write("Int32            ");

@@ -106,7 +106,7 @@ public class ScrollableWindowsFormsHost :
 
     tform = this.TransformToAncestor(root);
     Rect wfhRect = tform.TransformBounds(new
-      Rect(this.Padding.Left, this.Padding.Right, 
+      Rect(this.Padding.Left, this.Padding.Top, 
       this.RenderSize.Width, this.RenderSize.Height));
 
     // Example: viewport (0,0,300,200) and host (0,150,300,100) overlap in (0,150,300,50), giving
@@ -141,7 +141,7 @@ public class ScrollableWindowsFormsHost :
   {
     GeneralTransform tform = this.TransformToAncestor(_scrollViewer);
     Rect rect = tform.TransformBounds(new
-      Rect(this.Padding.Left, this.Padding.Right, 
+      Rect(this.Padding.Left, this.Padding.Top, 
       this.RenderSize.Width, this.RenderSize.Height));
 
     // Only scrolls down. Example: bottom 250, viewport 200, offset 40 gives new offset 250-200+40
