@@ -209,6 +209,7 @@ namespace LandaRia
                                 if (matrix_display_flag == 6 && node_type_flag == 0)
                                 {
                                     bmp_tmp = WebCamCapture.CopyDataToBitmap_byte(bmp_in_array1, VI_WIDTH, VI_HEIGHT);
+                                    System.Drawing.Image pic_prev = pictureBox1.Image;
                                     try
                                     {
                                         System.Drawing.Bitmap bmp_tmp_org = (System.Drawing.Bitmap)WebCamCapture.resizeImage(bmp_tmp, VI_WIDTH / bmp_matrix_fraction, VI_HEIGHT / bmp_matrix_fraction);
@@ -220,7 +221,7 @@ namespace LandaRia
                                     }
                                     catch
                                     {
-                                        bmp_matrix_fraction = bmp_matrix_fraction - 50;
+                                        bmp_matrix_fraction = Math.Max(bmp_matrix_fraction - 50, 1);
                                         int tmp_matrix_fraction = 100;
                                         System.Drawing.Bitmap bmp_tmp_org = (System.Drawing.Bitmap)WebCamCapture.resizeImage(bmp_tmp, VI_WIDTH / tmp_matrix_fraction, VI_HEIGHT / tmp_matrix_fraction);
                                         System.Drawing.Image pic_upIm_matrixNode = WebCamCapture.upsizeImage(bmp_tmp_org, tmp_matrix_fraction);
@@ -229,6 +230,8 @@ namespace LandaRia
                                         bmp_tmp_org.Dispose();
                                         GC.Collect();
                                     }
+                                    pic_prev?.Dispose();
+                                    bmp_tmp.Dispose();
                                 }
 
                                 if (matrix_video_feedback_flag == 1)
@@ -889,7 +892,7 @@ namespace LandaRia
                         {
                             morph_height105_new_AI_fac_tmp += (int)((float)bmp_out_array1[iom] * local_shapes_inc_value);
                         }
-                        div_fac_tmp = (float)morph_height105_new_AI_fac_tmp / (float)stop_count;
+                        div_fac_tmp = (float)morph_height105_new_AI_fac_tmp / (float)single_param_shape_nodes_num;
                         morph_height105_new_AI_fac_tmp = (int)div_fac_tmp;
                         start_count = stop_count;
                         stop_count += single_param_shape_nodes_num;
@@ -897,7 +900,7 @@ namespace LandaRia
                         {
                             shape_radiusx105_new_AI_fac_tmp += (float)bmp_out_array1[iom] * local_shapes_inc_value;
                         }
-                        div_fac_tmp = (float)shape_radiusx105_new_AI_fac_tmp / (float)stop_count;
+                        div_fac_tmp = (float)shape_radiusx105_new_AI_fac_tmp / (float)single_param_shape_nodes_num;
                         shape_radiusx105_new_AI_fac_tmp = div_fac_tmp;
                         start_count = stop_count;
                         stop_count += single_param_shape_nodes_num;
@@ -905,7 +908,7 @@ namespace LandaRia
                         {
                             shape_radiusy105_new_AI_fac_tmp += (float)bmp_out_array1[iom] * local_shapes_inc_value;
                         }
-                        div_fac_tmp = (float)shape_radiusy105_new_AI_fac_tmp / (float)stop_count;
+                        div_fac_tmp = (float)shape_radiusy105_new_AI_fac_tmp / (float)single_param_shape_nodes_num;
                         shape_radiusy105_new_AI_fac_tmp = div_fac_tmp;
                         start_count = stop_count;
                         stop_count += single_param_shape_nodes_num;
@@ -913,7 +916,7 @@ namespace LandaRia
                         {
                             shape_radiusz105_new_AI_fac_tmp += (float)bmp_out_array1[iom] * local_shapes_inc_value;
                         }
-                        div_fac_tmp = (float)shape_radiusz105_new_AI_fac_tmp / (float)stop_count;
+                        div_fac_tmp = (float)shape_radiusz105_new_AI_fac_tmp / (float)single_param_shape_nodes_num;
                         shape_radiusz105_new_AI_fac_tmp = div_fac_tmp;
                         start_count = stop_count;
                         stop_count += single_param_shape_nodes_num;
@@ -921,7 +924,7 @@ namespace LandaRia
                         {
                             cos_factor105_new_AI_fac_tmp += (float)bmp_out_array1[iom] * local_shapes_inc_value;
                         }
-                        div_fac_tmp = (float)cos_factor105_new_AI_fac_tmp / (float)stop_count;
+                        div_fac_tmp = (float)cos_factor105_new_AI_fac_tmp / (float)single_param_shape_nodes_num;
                         cos_factor105_new_AI_fac_tmp = div_fac_tmp;
                         start_count = stop_count;
                         stop_count += single_param_shape_nodes_num;
@@ -929,7 +932,7 @@ namespace LandaRia
                         {
                             shape_curve_degrees105_new_AI_fac_tmp += (float)bmp_out_array1[iom] * local_shapes_inc_value;
                         }
-                        div_fac_tmp = (float)shape_curve_degrees105_new_AI_fac_tmp / (float)stop_count;
+                        div_fac_tmp = (float)shape_curve_degrees105_new_AI_fac_tmp / (float)single_param_shape_nodes_num;
                         shape_curve_degrees105_new_AI_fac_tmp = div_fac_tmp;
                         start_count = stop_count;
                         stop_count += single_param_shape_nodes_num;
@@ -937,7 +940,7 @@ namespace LandaRia
                         {
                             helix_radius105_new_AI_fac_tmp += (float)bmp_out_array1[iom] * local_shapes_inc_value;
                         }
-                        div_fac_tmp = (float)helix_radius105_new_AI_fac_tmp / (float)stop_count;
+                        div_fac_tmp = (float)helix_radius105_new_AI_fac_tmp / (float)single_param_shape_nodes_num;
                         helix_radius105_new_AI_fac_tmp = div_fac_tmp;
                         start_count = stop_count;
                         stop_count += single_param_shape_nodes_num;
@@ -945,7 +948,7 @@ namespace LandaRia
                         {
                             radiusx_incr_new_AI_fac_tmp += (float)bmp_out_array1[iom] * local_shapes_inc_value;
                         }
-                        div_fac_tmp = (float)radiusx_incr_new_AI_fac_tmp / (float)stop_count;
+                        div_fac_tmp = (float)radiusx_incr_new_AI_fac_tmp / (float)single_param_shape_nodes_num;
                         radiusx_incr_new_AI_fac_tmp = div_fac_tmp;
                         start_count = stop_count;
                         stop_count += single_param_shape_nodes_num;
@@ -953,7 +956,7 @@ namespace LandaRia
                         {
                             shape_helix_wind_distance105_new_AI_fac_tmp += (float)bmp_out_array1[iom] * local_shapes_inc_value;
                         }
-                        div_fac_tmp = (float)shape_helix_wind_distance105_new_AI_fac_tmp / (float)stop_count;
+                        div_fac_tmp = (float)shape_helix_wind_distance105_new_AI_fac_tmp / (float)single_param_shape_nodes_num;
                         shape_helix_wind_distance105_new_AI_fac_tmp = div_fac_tmp;
                         start_count = stop_count;
                         stop_count += single_param_shape_nodes_num;
@@ -961,7 +964,7 @@ namespace LandaRia
                         {
                             shape_radius105_new_AI_fac_tmp += (float)bmp_out_array1[iom] * local_shapes_inc_value;
                         }
-                        div_fac_tmp = (float)shape_radius105_new_AI_fac_tmp / (float)stop_count;
+                        div_fac_tmp = (float)shape_radius105_new_AI_fac_tmp / (float)single_param_shape_nodes_num;
                         shape_radius105_new_AI_fac_tmp = div_fac_tmp;
                         start_count = stop_count;
                         stop_count += single_param_shape_nodes_num;
@@ -969,7 +972,7 @@ namespace LandaRia
                         {
                             shape_radius105_end_new_AI_fac_tmp += (float)bmp_out_array1[iom] * local_shapes_inc_value;
                         }
-                        div_fac_tmp = (float)shape_radius105_end_new_AI_fac_tmp / (float)stop_count;
+                        div_fac_tmp = (float)shape_radius105_end_new_AI_fac_tmp / (float)single_param_shape_nodes_num;
                         shape_radius105_end_new_AI_fac_tmp = div_fac_tmp;
                         start_count = stop_count;
                         stop_count += single_param_shape_nodes_num;
@@ -977,7 +980,7 @@ namespace LandaRia
                         {
                             shape_radius105_small_new_AI_fac_tmp += (float)bmp_out_array1[iom] * local_shapes_inc_value;
                         }
-                        div_fac_tmp = (float)shape_radius105_small_new_AI_fac_tmp / (float)stop_count;
+                        div_fac_tmp = (float)shape_radius105_small_new_AI_fac_tmp / (float)single_param_shape_nodes_num;
                         shape_radius105_small_new_AI_fac_tmp = div_fac_tmp;
                         start_count = stop_count;
                         stop_count += single_param_shape_nodes_num;
@@ -985,7 +988,7 @@ namespace LandaRia
                         {
                             shape_radius105_sphere_incr_fac_new_AI_fac_tmp += (float)bmp_out_array1[iom] * local_shapes_inc_value;
                         }
-                        div_fac_tmp = (float)shape_radius105_sphere_incr_fac_new_AI_fac_tmp / (float)stop_count;
+                        div_fac_tmp = (float)shape_radius105_sphere_incr_fac_new_AI_fac_tmp / (float)single_param_shape_nodes_num;
                         shape_radius105_sphere_incr_fac_new_AI_fac_tmp = div_fac_tmp;
                         start_count = stop_count;
                         stop_count += single_param_shape_nodes_num;
@@ -993,7 +996,7 @@ namespace LandaRia
                         {
                             shape_radius105_incr1_new_AI_fac_tmp += (float)bmp_out_array1[iom] * local_shapes_inc_value;
                         }
-                        div_fac_tmp = (float)shape_radius105_incr1_new_AI_fac_tmp / (float)stop_count;
+                        div_fac_tmp = (float)shape_radius105_incr1_new_AI_fac_tmp / (float)single_param_shape_nodes_num;
                         shape_radius105_incr1_new_AI_fac_tmp = div_fac_tmp;
                         start_count = stop_count;
                         stop_count += single_param_shape_nodes_num;
@@ -1001,7 +1004,7 @@ namespace LandaRia
                         {
                             shape_radius105_small_incr_new_AI_fac_tmp += (float)bmp_out_array1[iom] * local_shapes_inc_value;
                         }
-                        div_fac_tmp = (float)shape_radius105_small_incr_new_AI_fac_tmp / (float)stop_count;
+                        div_fac_tmp = (float)shape_radius105_small_incr_new_AI_fac_tmp / (float)single_param_shape_nodes_num;
                         shape_radius105_small_incr_new_AI_fac_tmp = div_fac_tmp;
                         start_count = stop_count;
                         stop_count += single_param_shape_nodes_num;
@@ -1009,7 +1012,7 @@ namespace LandaRia
                         {
                             shape_radiusx105_incr_new_AI_fac_tmp += (float)bmp_out_array1[iom] * local_shapes_inc_value;
                         }
-                        div_fac_tmp = (float)shape_radiusx105_incr_new_AI_fac_tmp / (float)stop_count;
+                        div_fac_tmp = (float)shape_radiusx105_incr_new_AI_fac_tmp / (float)single_param_shape_nodes_num;
                         shape_radiusx105_incr_new_AI_fac_tmp = div_fac_tmp;
                         start_count = stop_count;
                         stop_count += single_param_shape_nodes_num;
@@ -1017,7 +1020,7 @@ namespace LandaRia
                         {
                             shape_radiusy105_incr_new_AI_fac_tmp += (float)bmp_out_array1[iom] * local_shapes_inc_value;
                         }
-                        div_fac_tmp = (float)shape_radiusy105_incr_new_AI_fac_tmp / (float)stop_count;
+                        div_fac_tmp = (float)shape_radiusy105_incr_new_AI_fac_tmp / (float)single_param_shape_nodes_num;
                         shape_radiusy105_incr_new_AI_fac_tmp = div_fac_tmp;
                         start_count = stop_count;
                         stop_count += single_param_shape_nodes_num;
@@ -1025,7 +1028,7 @@ namespace LandaRia
                         {
                             shape_radiusz105_incr_new_AI_fac_tmp += (float)bmp_out_array1[iom] * local_shapes_inc_value;
                         }
-                        div_fac_tmp = (float)shape_radiusz105_incr_new_AI_fac_tmp / (float)stop_count;
+                        div_fac_tmp = (float)shape_radiusz105_incr_new_AI_fac_tmp / (float)single_param_shape_nodes_num;
                         shape_radiusz105_incr_new_AI_fac_tmp = div_fac_tmp;
                         start_count = stop_count;
                         stop_count += single_param_shape_nodes_num;
@@ -1033,7 +1036,7 @@ namespace LandaRia
                         {
                             shape_curve_degrees105_incr_new_AI_fac_tmp += (float)bmp_out_array1[iom] * local_shapes_inc_value;
                         }
-                        div_fac_tmp = (float)shape_curve_degrees105_incr_new_AI_fac_tmp / (float)stop_count;
+                        div_fac_tmp = (float)shape_curve_degrees105_incr_new_AI_fac_tmp / (float)single_param_shape_nodes_num;
                         shape_curve_degrees105_incr_new_AI_fac_tmp = div_fac_tmp;
                         start_count = stop_count;
                         stop_count += single_param_shape_nodes_num;
@@ -1041,7 +1044,7 @@ namespace LandaRia
                         {
                             cos_factor105_incr_new_AI_fac_tmp += (float)bmp_out_array1[iom] * local_shapes_inc_value;
                         }
-                        div_fac_tmp = (float)cos_factor105_incr_new_AI_fac_tmp / (float)stop_count;
+                        div_fac_tmp = (float)cos_factor105_incr_new_AI_fac_tmp / (float)single_param_shape_nodes_num;
                         cos_factor105_incr_new_AI_fac_tmp = div_fac_tmp;
                         start_count = stop_count;
                         stop_count += single_param_shape_nodes_num;
@@ -1049,7 +1052,7 @@ namespace LandaRia
                         {
                             radiusx_incr_incr_new_AI_fac_tmp += (float)bmp_out_array1[iom] * local_shapes_inc_value;
                         }
-                        div_fac_tmp = (float)radiusx_incr_incr_new_AI_fac_tmp / (float)stop_count;
+                        div_fac_tmp = (float)radiusx_incr_incr_new_AI_fac_tmp / (float)single_param_shape_nodes_num;
                         radiusx_incr_incr_new_AI_fac_tmp = div_fac_tmp;
                         start_count = stop_count;
                         stop_count += single_param_shape_nodes_num;
@@ -1057,7 +1060,7 @@ namespace LandaRia
                         {
                             shape_twist_degrees105_incr_new_AI_fac_tmp += (float)bmp_out_array1[iom] * local_shapes_inc_value;
                         }
-                        div_fac_tmp = (float)shape_twist_degrees105_incr_new_AI_fac_tmp / (float)stop_count;
+                        div_fac_tmp = (float)shape_twist_degrees105_incr_new_AI_fac_tmp / (float)single_param_shape_nodes_num;
                         shape_twist_degrees105_incr_new_AI_fac_tmp = div_fac_tmp;
                         start_count = stop_count;
                         stop_count += single_param_shape_nodes_num;
@@ -1065,7 +1068,7 @@ namespace LandaRia
                         {
                             helix_radius105_incr_new_AI_fac_tmp += (float)bmp_out_array1[iom] * local_shapes_inc_value;
                         }
-                        div_fac_tmp = (float)helix_radius105_incr_new_AI_fac_tmp / (float)stop_count;
+                        div_fac_tmp = (float)helix_radius105_incr_new_AI_fac_tmp / (float)single_param_shape_nodes_num;
                         helix_radius105_incr_new_AI_fac_tmp = div_fac_tmp;
                         start_count = stop_count;
                         stop_count += single_param_shape_nodes_num;
@@ -1073,23 +1076,23 @@ namespace LandaRia
                         {
                             shape_helix_wind_distance105_incr_new_AI_fac_tmp += (float)bmp_out_array1[iom] * local_shapes_inc_value;
                         }
-                        div_fac_tmp = (float)shape_helix_wind_distance105_incr_new_AI_fac_tmp / (float)stop_count;
+                        div_fac_tmp = (float)shape_helix_wind_distance105_incr_new_AI_fac_tmp / (float)single_param_shape_nodes_num;
                         shape_helix_wind_distance105_incr_new_AI_fac_tmp = div_fac_tmp;
                         start_count = stop_count;
                         stop_count += single_param_shape_nodes_num + shape_remainder;
                         for (int iom = start_count; iom < stop_count; iom++)
                         {
-                            if (stop_count < bmp_out_array1.Length)
+                            if (iom < bmp_out_array1.Length)
                             {
                                 shape_twist_degrees105_new_AI_fac_tmp += (float)bmp_out_array1[iom] * local_shapes_inc_value;
                             }
                         }
-                        div_fac_tmp = (float)shape_twist_degrees105_new_AI_fac_tmp / (float)(stop_count + shape_remainder);
+                        div_fac_tmp = (float)shape_twist_degrees105_new_AI_fac_tmp / (float)(single_param_shape_nodes_num + shape_remainder);
                         shape_twist_degrees105_new_AI_fac_tmp = div_fac_tmp;
                         shapes_inc_value_fac = local_shapes_inc_value_fac;
 
 
-                        time_elapsed_total_mod = time_elapsed_total * 1.2;
+                        time_elapsed_total_mod = Math.Max(time_elapsed_total, 1) * 1.2;
 
                         if (nsh != null)
                         {
@@ -1287,7 +1290,7 @@ namespace LandaRia
 
                             //helix wind distance
                             total_range_shape = total_range_shape_add;
-                            shape_helix_wind_distance105_range = (float)shape_helix_wind_distance105_new_AI_fac * 100
+                            shape_helix_wind_distance105_range = (float)shape_helix_wind_distance105_max * 100
                                                                 - (float)shape_helix_wind_distance105_min * 100;
                             try
                             {
@@ -1298,7 +1301,6 @@ namespace LandaRia
                             {
                                 shape_helix_wind_distance105_new_AI_fac = 1;
                             }
-                            shape_helix_wind_distance105_min = shape_helix_wind_distance105_new_AI_fac;
                             nsh.get_shape_helix_wind_distance105_new_AI_fac(shape_helix_wind_distance105_new_AI_fac);
                             if (shape_time_sync_flag == 1)
                             {
@@ -1412,9 +1414,9 @@ namespace LandaRia
                             nsh.get_shape_radius105_incr1_AI_fac(shape_radius105_incr1_new_AI_fac);
                             if (shape_time_sync_flag == 1)
                             {
-                                shape_radius105_incr1_new_AI_fac = (float)(Math.Abs(shape_radius105_incr1_new_AI_fac - shape_radius105_incr1_new_AI_fac_prev)
+                                shape_radius105_incr1_incr_AI_fac = (float)(Math.Abs(shape_radius105_incr1_new_AI_fac - shape_radius105_incr1_new_AI_fac_prev)
                                                                 / time_elapsed_total_mod);
-                                nsh.get_shape_radius105_incr1_AI_fac(shape_radius105_incr1_new_AI_fac);
+                                nsh.get_shape_radius105_incr1_AI_fac(shape_radius105_incr1_incr_AI_fac);
                             }
 
                             //shape rad small incr
@@ -1632,7 +1634,7 @@ namespace LandaRia
                         stop_count += single_param_audio_nodes_num + audio_remainder;
                         for (int iom = start_count; iom < stop_count; iom++)
                         {
-                            if (stop_count < audio_out_buffer.Length)
+                            if (iom < audio_out_buffer.Length)
                             {
                                 audio_sample_rate_AI_fac_tmp += audio_out_buffer[iom];
                             }
