@@ -32,7 +32,7 @@ namespace LandaRia
                     this.textBox4.Text = MainWindow.ir1_perc.ToString();
                     this.textBox5.Text = MainWindow.ir2_perc.ToString();
                     this.textBox6.Text = MainWindow.ir3_perc.ToString();
-                    this.textBox7.Text = MainWindow.or3_perc.ToString();
+                    this.textBox7.Text = MainWindow.or1_perc.ToString();
                     this.textBox8.Text = MainWindow.or2_perc.ToString();
                     MainWindow.cycle_complete = 0;
                     MainWindow.matrix_node_count = 0;
@@ -69,7 +69,7 @@ namespace LandaRia
                     MainWindow.high_num_end = high_num_end;
                     MainWindow.param_range = MainWindow.high_num_end - MainWindow.low_num_end;
 
-                    MainWindow.node_number = (int)MainWindow.node_number_percentage * (MainWindow.num_innermatrix_nodes / 100);
+                    MainWindow.node_number = (int)Math.Ceiling(MainWindow.node_number_percentage * (MainWindow.num_innermatrix_nodes / 100.0));
 
                     MainWindow.ir1_perc = cur_ir1_perc;
                     MainWindow.ir2_perc = cur_ir2_perc;
@@ -275,7 +275,7 @@ namespace LandaRia
                     this.textBox4.Text = MainWindow.ir1_perc.ToString();
                     this.textBox5.Text = MainWindow.ir2_perc.ToString();
                     this.textBox6.Text = MainWindow.ir3_perc.ToString();
-                    this.textBox7.Text = MainWindow.or3_perc.ToString();
+                    this.textBox7.Text = MainWindow.or1_perc.ToString();
                     this.textBox8.Text = MainWindow.or2_perc.ToString();
                     MainWindow.cycle_complete = 0;
                     MainWindow.matrix_node_count = 0;
@@ -309,6 +309,7 @@ namespace LandaRia
                     MainWindow.matrix_node_offset = matrix_node_offset;
                     MainWindow.repeat_factor = repeat_factor;
                     MainWindow.repeat_factor_input = repeat_factor_input;
+                    MainWindow.repeat_factor_output = repeat_factor_output;
                     MainWindow.conn_depth = conn_depth;
                     MainWindow.low_num_end = low_num_end;
                     MainWindow.high_num_end = high_num_end;

@@ -473,7 +473,7 @@ namespace LandaRia
             {
                 using (System.IO.BinaryReader reader = new System.IO.BinaryReader(System.IO.File.Open(MainWindow.file_name_AIIO, System.IO.FileMode.Open)))
                 {
-                    file_header = reader.ReadString();
+                    try { file_header = reader.ReadString(); } catch { file_header = ""; }
                     if (file_header == MainWindow.file_header_AIIO)
                     {
                         try

@@ -530,6 +530,7 @@ namespace LandaRia
         {
             MainWindow.rfri105 = 0.00f;
             specularValues105TxtBx.Text = MainWindow.rfri105.ToString();
+            specularValues105_Sld.Value = MainWindow.rfri105;
             MainWindow.rfri1051 = MainWindow.rfri105;
         }
 

@@ -126,7 +126,7 @@ namespace LandaRia
                 using (BinaryReader Reader = new BinaryReader(File.Open(MainWindow.file_name_texture, FileMode.Open)))
                 {
                     string Header;
-                    Header = Reader.ReadString();
+                    try { Header = Reader.ReadString(); } catch { Header = ""; }
                     if (Header == MainWindow.file_header_texture)
                     {
                         try
@@ -559,11 +559,13 @@ namespace LandaRia
                                 }
                                 else
                                 {
+                                    num_matrix_nodes = MainWindow.num_matrix_nodes; n_rows = MainWindow.n_rows; n_cols = MainWindow.n_cols;
                                     textBox1.Text = MainWindow.num_matrix_nodes.ToString();
                                 }
                             }
                             else
                             {
+                                num_matrix_nodes = MainWindow.num_matrix_nodes;
                                 textBox1.Text = MainWindow.num_matrix_nodes.ToString();
                             }
 
@@ -739,11 +741,13 @@ namespace LandaRia
                                 }
                                 else
                                 {
+                                    num_matrix_nodes = MainWindow.num_matrix_nodes; n_rows = MainWindow.n_rows; n_cols = MainWindow.n_cols;
                                     textBox1.Text = MainWindow.num_matrix_nodes.ToString();
                                 }
                             }
                             else
                             {
+                                num_matrix_nodes = MainWindow.num_matrix_nodes;
                                 textBox1.Text = MainWindow.num_matrix_nodes.ToString();
                             }
 

@@ -59,10 +59,12 @@ namespace LandaRia {
                                     
                                 }
                                 else {
+                                    num_el_nodes = MainWindow.num_el_nodes; e_rows = MainWindow.e_rows;
                                     textBox9.Text = MainWindow.num_el_nodes.ToString();
                                 }
                             }
                             else {
+                                num_el_nodes = MainWindow.num_el_nodes;
                                 textBox9.Text = MainWindow.num_el_nodes.ToString();
                             }
                             MainWindow.settings_saved_flag = false;
@@ -129,10 +131,12 @@ namespace LandaRia {
 
                                 }
                                 else {
+                                    num_el_nodes = MainWindow.num_el_nodes; e_rows = MainWindow.e_rows;
                                     textBox9.Text = MainWindow.num_el_nodes.ToString();
                                 }
                             }
                             else {
+                                num_el_nodes = MainWindow.num_el_nodes;
                                 textBox9.Text = MainWindow.num_el_nodes.ToString();
                             }
                             MainWindow.settings_saved_flag = false;
@@ -548,7 +552,7 @@ namespace LandaRia {
                     MainWindow.settings_saved_flag = true;
                     label5_4.Visibility = System.Windows.Visibility.Hidden; label5_5.Visibility = System.Windows.Visibility.Hidden;
 
-                    UInt32 test = 0;
+                    long test = 0;
                     if (textBox3.Text != MainWindow.num_connections.ToString() || once_flag == 1) {
                         once_flag = 1;
 
@@ -558,7 +562,7 @@ namespace LandaRia {
                             num_connections = num;
                             if (num_connections >= MainWindow.min_num_connections) {
                                 n_rows = (int)Math.Floor(Math.Sqrt(num_matrix_nodes));
-                                test = (uint)calc_new_total(n_rows, e_rows, num_connections, node_size, short_size);
+                                test = calc_new_total(n_rows, e_rows, num_connections, node_size, short_size);
 
                                 if ((long)test <= total_bytes) {
 
@@ -580,10 +584,12 @@ namespace LandaRia {
                                     textBox1.IsEnabled = true; textBox3.IsEnabled = true; textBox9.IsEnabled = true; textBox10.IsEnabled = true; textBox12.IsEnabled = true;
                                 }
                                 else {
+                                    num_connections = MainWindow.num_connections;
                                     textBox3.Text = MainWindow.num_connections.ToString();
                                 }
                             }
                             else {
+                                num_connections = MainWindow.num_connections;
                                 textBox3.Text = MainWindow.num_connections.ToString();
                             }
                             MainWindow.settings_saved_flag = false;

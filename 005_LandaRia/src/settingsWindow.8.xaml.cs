@@ -44,7 +44,7 @@ namespace LandaRia
                     uint total_tmp = (uint)total_bytes;
                     uint total_new = total_tmp;
 
-                    uint total_new_tmp = 0;
+                    long total_new_tmp = 0;
 
                     if (textBox3.Text != MainWindow.num_connections.ToString() || once_flag == 1)
                     {
@@ -93,11 +93,13 @@ namespace LandaRia
                                 }
                                 else
                                 {
+                                    num_connections = MainWindow.num_connections;
                                     textBox3.Text = MainWindow.num_connections.ToString();
                                 }
                             }
                             else
                             {
+                                num_connections = MainWindow.num_connections;
                                 textBox3.Text = MainWindow.num_connections.ToString();
                             }
 
@@ -198,6 +200,7 @@ namespace LandaRia
                             }
                             else if (conn_depth < MainWindow.conn_depth_min)
                             {
+                                conn_depth = MainWindow.conn_depth;
                                 textBox10.Text = MainWindow.conn_depth.ToString();
                             }
 
@@ -287,6 +290,7 @@ namespace LandaRia
                             }
                             else if (conn_depth < MainWindow.conn_depth_min)
                             {
+                                conn_depth = MainWindow.conn_depth;
                                 textBox10.Text = MainWindow.conn_depth.ToString();
                             }
 
@@ -423,10 +427,12 @@ namespace LandaRia
                             }
                             else if (matrix_node_offset < MainWindow.matrix_node_offset_min)
                             {
+                                matrix_node_offset = MainWindow.matrix_node_offset;
                                 textBox11.Text = MainWindow.matrix_node_offset.ToString();
                             }
                             else if (matrix_node_offset > matrix_node_offset_max_prov)
                             {
+                                matrix_node_offset = MainWindow.matrix_node_offset;
                                 textBox11.Text = MainWindow.matrix_node_offset.ToString();
                             }
 
@@ -519,13 +525,16 @@ namespace LandaRia
                                 textBox10.IsEnabled = true;
                                 textBox11.IsEnabled = true;
                                 textBox12.IsEnabled = true;
+                                label11_6.Visibility = Visibility.Hidden;
                             }
                             else if (matrix_node_offset < MainWindow.matrix_node_offset_min)
                             {
+                                matrix_node_offset = MainWindow.matrix_node_offset;
                                 textBox11.Text = MainWindow.matrix_node_offset.ToString();
                             }
                             else if (matrix_node_offset > matrix_node_offset_max_prov)
                             {
+                                matrix_node_offset = MainWindow.matrix_node_offset;
                                 textBox11.Text = MainWindow.matrix_node_offset.ToString();
                             }
 
@@ -692,10 +701,12 @@ namespace LandaRia
                             }
                             else if (high_num_end < MainWindow.high_num_end_min)
                             {
+                                high_num_end = MainWindow.high_num_end;
                                 textBox12.Text = MainWindow.high_num_end.ToString();
                             }
                             else if (high_num_end > MainWindow.high_num_end_max)
                             {
+                                high_num_end = MainWindow.high_num_end;
                                 textBox12.Text = MainWindow.high_num_end.ToString();
                             }
 

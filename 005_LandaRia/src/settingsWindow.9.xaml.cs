@@ -436,25 +436,25 @@ namespace LandaRia
             return tmp_total;
         }
 
-        public static uint calc_new_total(int n_rows, int e_rows, int num_connections, int node_size, int short_size)
+        public static long calc_new_total(int n_rows, int e_rows, int num_connections, int node_size, int short_size)
         {
-            uint tmp_total = 0;
+            long tmp_total = 0;
 
-            tmp_total = (uint)node_size * (uint)n_rows * (uint)n_rows;
-            tmp_total += (uint)(short_size * n_rows * n_rows * e_rows * e_rows);
+            tmp_total = (long)node_size * n_rows * n_rows;
+            tmp_total += (long)short_size * n_rows * n_rows * e_rows * e_rows;
             num_matrix_nodes = (n_rows * n_rows);
             MainWindow.bmp_out_regionnode_array_length = (uint)num_matrix_nodes;
-            num_connections = (int)((((float)n_rows - 2f) * ((float)n_rows - 2f)) / 100f * connectivity);
+            if (MainWindow.keep_ratio_flag == 1) num_connections = (int)((((float)n_rows - 2f) * ((float)n_rows - 2f)) / 100f * connectivity);
             if (num_connections < MainWindow.min_num_connections)
             {
                 num_connections = MainWindow.min_num_connections;
             }
-            tmp_total += (uint)(short_size * (2 * num_connections * (n_rows * 2)));
-            tmp_total += (uint)(short_size * ((2) * (((uint)((float)(n_rows - 2) * (float)(n_rows - 2))) * (uint)num_connections)));
+            tmp_total += short_size * (2L * num_connections * (n_rows * 2));
+            tmp_total += (long)(short_size * ((2) * (((uint)((float)(n_rows - 2) * (float)(n_rows - 2))) * (long)num_connections)));
             tmp_total += (uint)MainWindow.INT_BYTES * MainWindow.bmp_array_length * 4 * 3;
-            tmp_total += (uint)MainWindow.INT_BYTES * MainWindow.bmp_out_regionnode_array_length;
+            tmp_total += (long)MainWindow.INT_BYTES * MainWindow.bmp_out_regionnode_array_length;
             tmp_total += (uint)(4 * MainWindow.num_innermatrix_nodes * 3); // Inner matrix nodes arrays (x, y, z)
-            tmp_total += (uint)(4 * n_rows * n_rows * 3); // Fake matrix for shape recognition anti-local minima (only int values)
+            tmp_total += 4L * n_rows * n_rows * 3; // Fake matrix for shape recognition anti-local minima (only int values)
             return tmp_total;
         }
 

@@ -131,7 +131,7 @@ namespace LandaRia
                             }
 
                             textBox4.IsEnabled = true;
-                            textBox6.IsEnabled = true;
+                            acceptButton.IsEnabled = true;
                         }
                     }
 
