@@ -201,11 +201,12 @@ namespace LandaRia
         }
 
         /// <summary>
-        /// Sets only stop_flag, then disposes everything through ik_exit.
+        /// Sets both stop flags, then disposes everything through ik_exit.
         /// </summary>
         public static void recplay_exit()
         {
             stop_flag = true;
+            stop_flag_plus = true;
             ik_exit();
         }
 

@@ -83,7 +83,7 @@ namespace LandaRia
                     grW.Close();
                 }
                 cuO.Dispose();
-                nsh.Dispose();
+                nsh?.Dispose();
 
                 // exit the program
                 App.Current.Shutdown();
@@ -127,7 +127,7 @@ namespace LandaRia
                     cuO.get_stop_flag(stop_flag);
                     cuO.get_exit_flag(exit_flag);  // import to turn off automation and recycling of kernel operation
                     graphwin_on = false; // to work with graph windows
-                    do { } while (aiRunningFlag == true);
+                    do { DoEvents(); System.Threading.Thread.Sleep(10); } while (aiRunningFlag == true);
 
                     // some stuff that needs to be done in exit-time like free the node matrix and close any open windows
                     if (matrix_defined == 1 && !aiRunningFlag)
@@ -143,7 +143,7 @@ namespace LandaRia
                             nsh.ShapeW_stop_OW(); // just stop the thread in an orderly fashion, don't need to set run_ShapeW_flag to 0
                         }
                     }
-                    if (aiSetupFlag)
+                    if (aiSetupFlag && matrix_defined != 1)
                     {
                         cuO.free_node_matrix_dll(n_rows, n_cols, e_rows);
                     }
@@ -156,7 +156,7 @@ namespace LandaRia
                         grW.Close();
                     }
                     cuO.Dispose();
-                    nsh.Dispose();
+                    nsh?.Dispose();
 
                     // close the main appication down
                     App.Current.Shutdown();

@@ -84,7 +84,7 @@ namespace LandaRia
                     data_part_frequency = moved_samplerate * BlockSize;
                     int0_4 = riff_id_size + bit_num + FMT_Chank_Size + bit_num + data_part_frequency;
 
-                    final_sound_array = new short[data_part_frequency];
+                    final_sound_array = new short[moved_samplerate];
                     init_wave_array_short(final_sound_array, sample_rate, audio_AIout_frequency, channel_num, wave_form_flag);
 
                     writer.Write(0x46464952); //RIFF
@@ -120,7 +120,7 @@ namespace LandaRia
                 else
                 {
                     //fill the final array with wave forms!
-                    final_sound_array = new short[data_part_frequency];
+                    final_sound_array = new short[moved_samplerate];
 
                     //overwrite
                     if (waveform_only_flag == true)
@@ -180,7 +180,7 @@ namespace LandaRia
                             final_sound_array_byte = new byte[final_sound_array.Length];
                             for (int i = 0; i < final_sound_array_byte.Length; i++)
                             {
-                                final_sound_array_byte[i] = (byte)apply_to_range_int(SHORT_RANGE_HALF, BYTE_RANGE, final_sound_array[i]);
+                                final_sound_array_byte[i] = (byte)((final_sound_array[i] + 32768) >> 8);
                             }
                             mod_wave_forms_flag_do = 1;
                         }
@@ -812,12 +812,16 @@ namespace LandaRia
         {
             int i_ = 0;
             int j_ = 0;
-            int c = 1;
-            int sum_value = 1;
+            int c = 0;
+            int sum_value = 0;
 
             for (; i_ < larray.Length; i_++)
             {
-                if ((i_ % fraction) == 0 && j_ < rarray.Length)
+                //balance it into a range, where the old values are preserved and not overwritten by new highly positive and highly negative values which leveled the old out to 0
+                //better nuance the sound!
+                sum_value = sum_value + val_to_rgb_range_extended_int(SHORT_RANGE, BYTE_RANGE, larray[i_]);
+                c++;
+                if (((i_ + 1) % fraction) == 0 && j_ < rarray.Length)
                 {
                     if (c > 0)
                     {
@@ -827,22 +831,22 @@ namespace LandaRia
                     c = 0;
                     j_++;
                 }
-                //balance it into a range, where the old values are preserved and not overwritten by new highly positive and highly negative values which leveled the old out to 0
-                //better nuance the sound!
-                sum_value = sum_value + val_to_rgb_range_extended_int(SHORT_RANGE, BYTE_RANGE, larray[i_]);
-                c++;
             }
         }
         public static void reduce_UInt32_array(UInt32[] larray, UInt32[] rarray, int fraction)
         {
             int i_ = 0;
             int j_ = 0;
-            int c = 1;
-            UInt32 sum_value = 1;
+            int c = 0;
+            UInt32 sum_value = 0;
 
             for (; i_ < larray.Length; i_++)
             {
-                if ((i_ % fraction) == 0 && j_ < rarray.Length)
+                //balance it into a range, where the old values are preserved and not overwritten by new highly positive and highly negative values which leveled the old out to 0
+                //better nuance the sound!
+                sum_value = sum_value + val_to_rgb_range_extended_UInt32(SHORT_RANGE, BYTE_RANGE, larray[i_]);
+                c++;
+                if (((i_ + 1) % fraction) == 0 && j_ < rarray.Length)
                 {
                     if (c > 0)
                     {
@@ -852,10 +856,6 @@ namespace LandaRia
                     c = 0;
                     j_++;
                 }
-                //balance it into a range, where the old values are preserved and not overwritten by new highly positive and highly negative values which leveled the old out to 0
-                //better nuance the sound!
-                sum_value = sum_value + val_to_rgb_range_extended_UInt32(SHORT_RANGE, BYTE_RANGE, larray[i_]);
-                c++;
             }
         }
         public static void reduce_byte_array(byte[] larray, byte[] rarray, int fraction)
@@ -871,7 +871,7 @@ namespace LandaRia
             UInt32 m2 = 0;
             UInt32 m3 = 0;
 
-            for (; i1_ < larray.Length - 3;)
+            for (; i1_ <= larray.Length - 3;)
             {
                 m1 = m1 + larray[i1_];
                 m2 = m2 + larray[i1_ + 1];
@@ -898,7 +898,7 @@ namespace LandaRia
                         {
                             v3 = 0;
                         }
-                        if (j_ < rarray.Length - 3)
+                        if (j_ <= rarray.Length - 3)
                         {
                             rarray[j_] = (byte)v1;
                             rarray[j_ + 1] = (byte)v2;
@@ -1068,7 +1068,7 @@ namespace LandaRia
             {
                 if (j_ < sarray.Length)
                 {
-                    larray[i1_] = (byte)apply_to_range_int16(SHORT_RANGE_HALF, BYTE_RANGE, (int)(sarray[j_]));
+                    larray[i1_] = (byte)apply_to_range_int(SHORT_RANGE_HALF, BYTE_RANGE, (int)(sarray[j_]));
                 }
 
                 if (c == fraction)
@@ -1139,7 +1139,7 @@ namespace LandaRia
 
             try
             {
-                ret = (decimal)((Math.Pow((double)b, (double)(c + 1)) - 1) / (b - 1));
+                ret = b == 1 ? c + 1 : (decimal)((Math.Pow((double)b, (double)(c + 1)) - 1) / (b - 1));
             }
             catch
             {
