@@ -298,6 +298,7 @@ namespace LandaRia
                     WebCamCap.Size = new System.Drawing.Size(342, 252);
                     WebCamCap.TabIndex = 0;
                     WebCamCap.TimeToCapture_milliseconds = 100; // 30 fps = 33 ms
+                    WebCamCap.ImageCaptured -= WebCamCapture_ImageCaptured;
                     WebCamCap.ImageCaptured += new WebCamCapture.WebCamEventHandler(WebCamCapture_ImageCaptured);
 
 

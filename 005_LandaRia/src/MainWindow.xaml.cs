@@ -259,6 +259,7 @@ namespace LandaRia
         WebCamCap.Size = new Drawing.Size(342, 252);
         WebCamCap.TabIndex = 0;
         WebCamCap.TimeToCapture_milliseconds = 100;
+        WebCamCap.ImageCaptured -= WebCamCapture_ImageCaptured;
         WebCamCap.ImageCaptured += new WebCamCapture.WebCamEventHandler(WebCamCapture_ImageCaptured);
 
         // The start button label is restored, including its F5 hint.

@@ -384,7 +384,7 @@ namespace LandaRia
         {
             Bitmap bmpOut = new Bitmap(image.Width, image.Height, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
             System.Drawing.Imaging.BitmapData bmpOutData = bmpOut.LockBits(new Rectangle(0, 0, bmpOut.Width, bmpOut.Height),
-                System.Drawing.Imaging.ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
+                System.Drawing.Imaging.ImageLockMode.WriteOnly, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
 
             LandaRia.MainWindow.bmp_ok_flag = false;
             int index = 0;
@@ -428,7 +428,7 @@ namespace LandaRia
             // lock bitmap data
             Bitmap bmpOut = new Bitmap(image.Width, image.Height, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
             System.Drawing.Imaging.BitmapData bmpData = image.LockBits(new Rectangle(0, 0, image.Width, image.Height), System.Drawing.Imaging.ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
-            System.Drawing.Imaging.BitmapData bmpOutData = bmpOut.LockBits(new Rectangle(0, 0, bmpOut.Width, bmpOut.Height), System.Drawing.Imaging.ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
+            System.Drawing.Imaging.BitmapData bmpOutData = bmpOut.LockBits(new Rectangle(0, 0, bmpOut.Width, bmpOut.Height), System.Drawing.Imaging.ImageLockMode.WriteOnly, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
 
             // process locked bitmap data
             int index = 0;
@@ -464,7 +464,7 @@ namespace LandaRia
             // lock bitmap data
             Bitmap bmpOut = new Bitmap(image.Width, image.Height, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
             System.Drawing.Imaging.BitmapData bmpData = image.LockBits(new Rectangle(0, 0, image.Width, image.Height), System.Drawing.Imaging.ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
-            System.Drawing.Imaging.BitmapData bmpOutData = bmpOut.LockBits(new Rectangle(0, 0, bmpOut.Width, bmpOut.Height), System.Drawing.Imaging.ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
+            System.Drawing.Imaging.BitmapData bmpOutData = bmpOut.LockBits(new Rectangle(0, 0, bmpOut.Width, bmpOut.Height), System.Drawing.Imaging.ImageLockMode.WriteOnly, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
 
             // process locked bitmap data
             int index = 0;
@@ -538,7 +538,7 @@ namespace LandaRia
                     index++;
 
                     // emergency out, don't know why this needed
-                    if (index > array.Length)
+                    if (index >= array.Length)
                     {
                         index = 0;
                     }
@@ -560,7 +560,7 @@ namespace LandaRia
             System.Drawing.Imaging.BitmapData bmpData = image.LockBits(new Rectangle(0, 0, image.Width, image.Height), 
                 System.Drawing.Imaging.ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
             System.Drawing.Imaging.BitmapData bmpOutData = bmpOut.LockBits(new Rectangle(0, 0, bmpOut.Width, bmpOut.Height), 
-                System.Drawing.Imaging.ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
+                System.Drawing.Imaging.ImageLockMode.WriteOnly, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
 
             // process locked bitmap data
             int index = 3;
@@ -574,9 +574,9 @@ namespace LandaRia
 
                     if (d_flag == 1)
                     {
-                        *outpointer = (byte)((*pointer / array[index] * 255)); //
-                        outpointer[1] = (byte)((pointer[1] / array[index + 1] * 255)); //
-                        outpointer[2] = (byte)((pointer[2] / array[index + 2] * 255)); //
+                        *outpointer = (byte)Math.Min(255, *pointer * 255 / Math.Max(1, (int)array[index])); //
+                        outpointer[1] = (byte)Math.Min(255, pointer[1] * 255 / Math.Max(1, (int)array[index + 1])); //
+                        outpointer[2] = (byte)Math.Min(255, pointer[2] * 255 / Math.Max(1, (int)array[index + 2])); //
                     }                   
 
                     pointer += 3;
@@ -741,12 +741,12 @@ namespace LandaRia
             if (org_val > in_val)
             {
                 in_val_tmp = (byte)(org_val - in_val);
-                out_val = (byte)((org_val) - (org_val / (byte)100) * in_val_tmp);
+                out_val = (byte)((org_val) - org_val * in_val_tmp / 100);
             }
             if (org_val < in_val)
             {
                 in_val_tmp = (byte)(in_val - org_val);
-                out_val = (byte)((org_val) + (org_val / (byte)100) * in_val_tmp);
+                out_val = (byte)((org_val) + org_val * in_val_tmp / 100);
             }
             return out_val;
         }
@@ -775,7 +775,7 @@ namespace LandaRia
         private void process_bitmap()
         {
                 MainWindow.videoOnFlag = true;
-                graphBmp = System.Drawing.Graphics.FromImage(bitmap2);
+                graphBmp ??= System.Drawing.Graphics.FromImage(bitmap2);
                 bmpBrush.Color = System.Drawing.Color.FromArgb(60, 60, 60);
                 graphBmp.FillRectangle(bmpBrush, 0, 0, MainWindow.VI_WIDTH, MainWindow.VI_HEIGHT);
 
@@ -873,9 +873,7 @@ namespace LandaRia
 
                                 }//if (MainWindow.bmp_out_array1 != null && MainWindow.bmp_out_array1_1 != null)
 
-                                System.Windows.Forms.Clipboard.SetDataObject(bitmap2, true);
-                                tempObj = System.Windows.Forms.Clipboard.GetDataObject();
-                                tempImg = (Bitmap)tempObj.GetData(System.Windows.Forms.DataFormats.Bitmap);
+                                tempImg = bitmap2;
                                 x.WebCamImage = (Bitmap)tempImg.GetThumbnailImage(MainWindow.VI_WIDTH, MainWindow.VI_HEIGHT, null, IntPtr.Zero);
                                 ImageCaptured(this, x);
                             }// if (MainWindow.matrix_display_flag == 2 && MainWindow.matrix_nodes_display_flag == 10 && MainWindow.node_type_flag == 0)
@@ -962,9 +960,7 @@ namespace LandaRia
 
                                 }//if (MainWindow.bmp_out_array1_aff != null)
 
-                                System.Windows.Forms.Clipboard.SetDataObject(bitmap2, true);
-                                tempObj = System.Windows.Forms.Clipboard.GetDataObject();
-                                tempImg = (Bitmap)tempObj.GetData(System.Windows.Forms.DataFormats.Bitmap);
+                                tempImg = bitmap2;
                                 x.WebCamImage = (Bitmap)tempImg.GetThumbnailImage(MainWindow.VI_WIDTH, MainWindow.VI_HEIGHT, null, IntPtr.Zero);
                                 ImageCaptured(this, x);
                             }// if (MainWindow.matrix_display_flag == 2 && MainWindow.matrix_nodes_display_flag == 11 && MainWindow.node_type_flag == 0)
@@ -1058,9 +1054,7 @@ namespace LandaRia
                                    
                                     #endregion
                                 }//if (bmp_nodematrix_copy_red != null && bmp_nodematrix_copy != null)
-                                System.Windows.Forms.Clipboard.SetDataObject(bitmap2, true);
-                                tempObj = System.Windows.Forms.Clipboard.GetDataObject();
-                                tempImg = (Bitmap)tempObj.GetData(System.Windows.Forms.DataFormats.Bitmap);
+                                tempImg = bitmap2;
                                 x.WebCamImage = (Bitmap)tempImg.GetThumbnailImage(MainWindow.VI_WIDTH, MainWindow.VI_HEIGHT, null, IntPtr.Zero);
                                 ImageCaptured(this, x);
                                 MainWindow.pictureBox1.Image = x.WebCamImage;
@@ -1117,9 +1111,7 @@ namespace LandaRia
 
                                     #endregion
                                 }//if (bmp_nodematrix_copy_red != null && bmp_nodematrix_copy_aff != null)
-                                System.Windows.Forms.Clipboard.SetDataObject(bitmap2, true);
-                                tempObj = System.Windows.Forms.Clipboard.GetDataObject();
-                                tempImg = (Bitmap)tempObj.GetData(System.Windows.Forms.DataFormats.Bitmap);
+                                tempImg = bitmap2;
                                 x.WebCamImage = (Bitmap)tempImg.GetThumbnailImage(MainWindow.VI_WIDTH, MainWindow.VI_HEIGHT, null, IntPtr.Zero);
                                 ImageCaptured(this, x);
                                 MainWindow.pictureBox1.Image = x.WebCamImage;
@@ -1190,9 +1182,7 @@ namespace LandaRia
                                     #endregion
                                 }// if (MainWindow.bmp_nodematrix_copy_type != null)
 
-                                System.Windows.Forms.Clipboard.SetDataObject(bitmap2, true);
-                                tempObj = System.Windows.Forms.Clipboard.GetDataObject();
-                                tempImg = (Bitmap)tempObj.GetData(System.Windows.Forms.DataFormats.Bitmap);
+                                tempImg = bitmap2;
                                 x.WebCamImage = (Bitmap)tempImg.GetThumbnailImage(MainWindow.VI_WIDTH, MainWindow.VI_HEIGHT, null, IntPtr.Zero);
                                 ImageCaptured(this, x);
                                 MainWindow.pictureBox1.Image = x.WebCamImage;
@@ -1363,9 +1353,7 @@ namespace LandaRia
                                     #endregion
                                 }// if (MainWindow.bmp_out_regionnode_array != null)
 
-                                System.Windows.Forms.Clipboard.SetDataObject(bitmap2, true);
-                                tempObj = System.Windows.Forms.Clipboard.GetDataObject();
-                                tempImg = (Bitmap)tempObj.GetData(System.Windows.Forms.DataFormats.Bitmap);
+                                tempImg = bitmap2;
                                 x.WebCamImage = (Bitmap)tempImg.GetThumbnailImage(MainWindow.VI_WIDTH, MainWindow.VI_HEIGHT, null, IntPtr.Zero);
                                 ImageCaptured(this, x);
                                 MainWindow.pictureBox1.Image = x.WebCamImage;
@@ -1548,8 +1536,7 @@ namespace LandaRia
                 #region ai_path
                 try
                 {
-                    Bitmap image = new Bitmap(eventArgs.Frame);
-                    image = (Bitmap)eventArgs.Frame.Clone();
+                    Bitmap image = (Bitmap)eventArgs.Frame.Clone();
 
                     System.Drawing.Size size1 = new System.Drawing.Size(MainWindow.VI_WIDTH, MainWindow.VI_HEIGHT);
                     Bitmap resizedBitmap = new Bitmap(image, size1);
@@ -1615,7 +1602,7 @@ namespace LandaRia
                     for (int i = 0; i < LandaRia.MainWindow.webcam_count; i++)
                     {
                         //check to see if webcam set changed
-                        if (videoDevices[i].Name != LandaRia.MainWindow.videoDevices_list[i])
+                        if (i >= LandaRia.MainWindow.videoDevices_list.Count || videoDevices[i].Name != LandaRia.MainWindow.videoDevices_list[i])
                         {
                             //no same webcam conditions apply
                             LandaRia.MainWindow.webcam_same_flag = false;
