@@ -46,7 +46,6 @@ namespace LandaRia
         private System.ComponentModel.IContainer components;
         private int mCapHwnd;
         private ulong m_FrameNumber;
-        private System.Windows.Forms.IDataObject tempObj;
         private System.Drawing.Image tempImg;
 
         void WebCamCapture_ImageCaptured(Object source, WebcamEventArgs e)
