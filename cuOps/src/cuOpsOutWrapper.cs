@@ -10,9 +10,6 @@
  */
 using System;
 using System.IO;
-using System.Runtime.InteropServices;
-using System.Runtime.ExceptionServices;
-using System.Security.Permissions;
 
 public class cuOpsOutWrapper : IDisposable
 {
@@ -556,8 +553,7 @@ public class cuOpsOutWrapper : IDisposable
         this.Dispose(false);
     }
 
-    [HandleProcessCorruptedStateExceptions]
-    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+    protected virtual void Dispose(bool disposing)
     {
         if (disposing)
         {

@@ -6,9 +6,6 @@
  * free_deviceArray releases the array through DeviceModule.delete and clears it.
  */
 using System;
-using System.Runtime.InteropServices;
-using System.Runtime.ExceptionServices;
-using System.Security.Permissions;
 
 public class sysPropOutWrapper : IDisposable
 {
@@ -40,11 +37,11 @@ public class sysPropOutWrapper : IDisposable
 
     public unsafe int retrieve_from_deviceArray(int index)
     {
-        int retreived = 0;
+        int retrieved = 0;
         // Returns 0 for a null array or an index at or past deviceCount, which looks the same as a
         // stored 0.
-        if (DeviceModule.deviceArray != null && index < DeviceModule.deviceCount) { retreived = *(DeviceModule.deviceArray + index); }
-         return retreived;
+        if (DeviceModule.deviceArray != null && index < DeviceModule.deviceCount) { retrieved = *(DeviceModule.deviceArray + index); }
+         return retrieved;
     }
 
     public unsafe void bit_print(sbyte**c_arr, int a, int num_bits)
@@ -53,9 +50,9 @@ public class sysPropOutWrapper : IDisposable
         sbyte* ptr;
         // Rounds num_bits down to a multiple of 8: 12 gives 8, so threshold is 1 << 7 = 128,
         // because subtraction binds tighter than shift.
-        int shift_right = num_bits / 8 * 8;
+        int print_bits = num_bits / 8 * 8;
 
-        int threshold = 1 << shift_right - 1;
+        int threshold = 1 << print_bits - 1;
         ptr = *c_arr;
         for (j = 0; j < num_bits; j++)
         {
@@ -63,7 +60,7 @@ public class sysPropOutWrapper : IDisposable
         }
         // Each pass tests the bit under threshold, then shifts a left, so a = 5 writes 00000101
         // into the first eight characters.
-        for (i = 0; i < shift_right; i++)
+        for (i = 0; i < print_bits; i++)
         {
             if ((a & threshold) == 0)
             {
@@ -85,8 +82,8 @@ public class sysPropOutWrapper : IDisposable
         sbyte* ptr;
         int value;
 
-        int shift = num_bits / 8 * 8;
-        int threshold = 1 << shift - 1;
+        int print_bits = num_bits / 8 * 8;
+        int threshold = 1 << print_bits - 1;
         ptr = *c_arr;
         value = *a;
         // Arithmetic shift, stored back through a before printing: 20 >> 2 gives 5, and negative
@@ -97,7 +94,7 @@ public class sysPropOutWrapper : IDisposable
         {
             *(ptr + j) = (sbyte)' ';
         }
-        for (i = 0; i < shift; i++)
+        for (i = 0; i < print_bits; i++)
         {
             if ((value & threshold) == 0)
             {
@@ -117,7 +114,7 @@ public class sysPropOutWrapper : IDisposable
     {
         if (DeviceModule.deviceArray != null)
         {
-            DeviceModule.delete((void*)DeviceModule.deviceArray, 4u);
+            DeviceModule.delete(DeviceModule.deviceArray, 4u);
             DeviceModule.deviceArray = null;
         }
     }
@@ -138,8 +135,7 @@ public class sysPropOutWrapper : IDisposable
         this.Dispose(false);
     }
 
-    [HandleProcessCorruptedStateExceptions]
-    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+    protected virtual void Dispose(bool disposing)
     {
         if (disposing)
         {
