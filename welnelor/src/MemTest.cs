@@ -3,8 +3,6 @@
  * the overload here releases nothing.
  */
 using System;
-using System.Runtime.ExceptionServices;
-using System.Runtime.InteropServices;
 
 namespace welnelor
 {
@@ -18,9 +16,7 @@ namespace welnelor
         {
         }
 
-        [HandleProcessCorruptedStateExceptions()]
-
-        protected virtual void Dispose( [MarshalAs(UnmanagedType.U1)] bool disposing)
+        protected virtual void Dispose(bool disposing)
         {
         }
 

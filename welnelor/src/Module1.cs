@@ -1,7 +1,7 @@
 /*
- * The assembly's module state for MemTest: at holds the NodeObj array of the current memory
- * probe, au is the error flag (1 = OK), and delete frees what create_node_array_cs allocated,
- * through the same native allocator. NodeObj is the 20-byte matrix node that the probe counts
+ * The assembly's module state for MemTest: node_array holds the NodeObj array of the current
+ * memory probe, error_flag is 1 when all is well, and delete frees what create_node_array_cs
+ * allocated, through the same native allocator. NodeObj is the 20-byte matrix node that the probe counts
  * in (retrieve_node_size_cs); its fields are floats and ints, so it has no pointers and the size
  * is the same in 32- and 64-bit processes.
  */
@@ -21,9 +21,9 @@ namespace welnelor
 
     internal class Module1
     {
-        internal static unsafe NodeObj* at;
+        internal static unsafe NodeObj* node_array;
 
-        internal static int au;
+        internal static int error_flag;
 
         internal static unsafe void delete(void* p)
         {
