@@ -4,8 +4,6 @@
  * allocates the node matrix as the app's memory check sizes it, and free_node_matrix_cs frees it.
  */
 using System;
-using System.Runtime.ExceptionServices;
-using System.Runtime.InteropServices;
 
 namespace nwpd
 {
@@ -36,7 +34,7 @@ namespace nwpd
 			int num_nodes = n_rows * n_cols;
 			Random rnd = new Random();
 
-			Module1.ao = 0;
+			Module1.error_flag = 0;
 			Module1.node_elements = (short***)Module1.calloc((nuint)num_nodes, (nuint)sizeof(short**));
 			Module1.node_connections = (short**)Module1.calloc((nuint)num_nodes, (nuint)sizeof(short*));
 			if (Module1.node_elements == null || Module1.node_connections == null)
@@ -75,7 +73,7 @@ namespace nwpd
 					conn[2 * c + 1] = (short)rnd.Next(n_cols);
 				}
 			}
-			Module1.ao = 1;
+			Module1.error_flag = 1;
 		}
 
 		// Frees all that create_node_matrix_cs allocated, also after a failed or partial create,
@@ -106,40 +104,39 @@ namespace nwpd
 
 		public void get_error_flag(int flag)
 		{
-			Module1.ao = flag;
+			Module1.error_flag = flag;
 		}
 
 		public int retrieve_error_flag()
 		{
-			return Module1.ao;
+			return Module1.error_flag;
 		}
 
-		public void get_intsize(int a)
+		public void get_intsize(int size)
 		{
-			Module1.an = a;
+			Module1.int_size = size;
 		}
 
 		public int retrieve_intsize()
 		{
-			return Module1.an;
+			return Module1.int_size;
 		}
 
-		public void get_shortsize(int a)
+		public void get_shortsize(int size)
 		{
-			Module1.am = a;
+			Module1.short_size = size;
 		}
 
 		public int retrieve_shortsize()
 		{
-			return Module1.am;
+			return Module1.short_size;
 		}
 
 		public MatrixNode()
 		{
 		}
 
-		[HandleProcessCorruptedStateExceptions]
-		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		protected virtual void Dispose(bool disposing)
 		{
 		}
 

@@ -1,6 +1,6 @@
 /*
- * The assembly's module state for MatrixNode: ao is the error flag (create_node_matrix_cs sets 1
- * on success), an and am hold an int and a short size for callers that set them, and the node
+ * The assembly's module state for MatrixNode: error_flag (create_node_matrix_cs sets 1 on
+ * success), int_size and short_size for callers that set them, and the node
  * matrix of the test allocation lives in node_elements (one short** element matrix per node) and
  * node_connections (one short array per node, two shorts per connection). malloc and calloc
  * return null when the memory is not there, and free releases what they gave, null included.
@@ -12,11 +12,11 @@ namespace nwpd
 {
 	internal class Module1
 	{
-		internal static int ao;
+		internal static int error_flag;
 
-		internal static int an;
+		internal static int int_size;
 
-		internal static int am;
+		internal static int short_size;
 
 		internal static unsafe short*** node_elements;
 
