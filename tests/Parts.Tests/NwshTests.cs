@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 using System.Threading;
 
 /// <summary>
-/// 004_part (nwsh): shape loop start/stop, the rainbow setter, start_sound and check_init. These
+/// nwsh: shape loop start/stop, the rainbow setter, start_sound and check_init. These
 /// share Module1's and the sound classes' static state, so they run in one class.
 /// </summary>
 public class NwshTests
