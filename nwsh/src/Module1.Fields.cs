@@ -1,8 +1,8 @@
 /*
- * Module1's shared state. The readable names are the settings that ShapeSettingsAccessor stores
- * and returns (run and stopped flags, screen and window geometry, shape, texture, audio and
- * capture settings, the selected background and shape colours); the short names are the tuning
- * values that efb loads and the copy methods pass on. Every field is static, so all callers share
+ * Module1's shared state. The readable names are the settings that ShapeSettingsAccessor stores and
+ * returns (run and stopped flags, screen and window geometry, shape, texture, audio and capture
+ * settings, the selected background and shape colours); the short names are the tuning values that
+ * set_start_values loads and the copy methods pass on. Every field is static, so all callers share
  * one value of each.
  */
 

@@ -1,14 +1,14 @@
 /*
- * Holds the program's shared tuning state and the small routines built around it. efb loads
- * starting values into the static fields, and the many one-line copy methods then pass selected
- * values on to other fields, so those copies see the defaults only if efb has already run. eec
- * polls the keyboard and eeh records mouse presses as flags. eeo and the ees/eet/eeu functions
- * compute positions and curve terms, and efc/efd change the Win32 window controls. The rest are
- * pointer-level helpers over native string, stream-buffer and growable-array layouts, each reading
- * and writing fields at fixed byte offsets of the object passed as self.
+ * Holds the program's shared tuning state and the small routines built around it. set_start_values
+ * loads starting values into the static fields, and the many one-line copy methods then pass
+ * selected values on to other fields, so those copies see the defaults only if set_start_values has
+ * already run. key_down polls the keyboard and mouse_button_callback records mouse presses as
+ * flags. eeo and the ees/eet/eeu functions compute positions and curve terms, and
+ * remove_minimize_box/disable_close_item change the Win32 window controls. The rest are pointer-
+ * level helpers over native string, stream-buffer and growable-array layouts, each reading and
+ * writing fields at fixed byte offsets of the object passed as self.
  */
 using System;
-using System.Runtime.InteropServices;
 
 internal partial class Module1
 {
@@ -29,18 +29,16 @@ internal partial class Module1
         Module1.bql = Module1.bvw;
     }
 
-    [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool dxd(_light_frag* left, _light_frag* right) =>
-        *(float*)left < *(float*)right;
+    internal unsafe static bool light_frag_first_less(_light_frag* left, _light_frag* right) =>
+        left->first < right->first;
 
-    [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool dxe(_light_frag* left, _light_frag* right) =>
-        *(float*)((nint)left + (nint)4) < *(float*)((nint)right + (nint)4);
+    internal unsafe static bool light_frag_second_less(_light_frag* left, _light_frag* right) =>
+        left->second < right->second;
 
     /// <summary>
     /// Each one-liner that follows copies the current value of a source field into a target, and
-    /// several targets share one source (ceo feeds cds, bqr and chs); with efb's defaults, ceo
-    /// gives 2 and chr gives 1.
+    /// several targets share one source (ceo feeds cds, bqr and chs); with set_start_values's
+    /// defaults, ceo gives 2 and chr gives 1.
     /// </summary>
     internal static void dxl() { Module1.cds = Module1.ceo; }
     internal static void dxm() { Module1.bqr = Module1.ceo; }
@@ -66,7 +64,8 @@ internal partial class Module1
     internal static void dyg() { Module1.cmb = Module1.cfp; }
     internal static void dyh() { Module1.ckl = Module1.cfp; }
     /// <summary>
-    /// With efb's default cjz = 6 this gives bnc = 144; any cjz above 150 makes bnc negative.
+    /// With set_start_values's default cjz = 6 this gives bnc = 144; any cjz above 150 makes bnc
+    /// negative.
     /// </summary>
     internal static void dyi() { Module1.bnc = 150 - Module1.cjz; }
     internal static void dyj() { Module1.byz = Module1.cha; }
@@ -190,15 +189,14 @@ internal partial class Module1
     /// <summary>
     /// Clears the run flag and raises the stopped flag in one step; the return value is always 1.
     /// </summary>
-    internal static int edz()
+    internal static int stop_ShapeW()
     {
         Module1.run_ShapeW_flag = 0;
         Module1.GL_ShapeW_stopped = 1;
         return 1;
     }
 
-    [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool eec(int key) =>
+    internal static bool key_down(int key) =>
         (Module1.GetAsyncKeyState(key) >> 15 & 1) > 0;
 
     internal static void eed() { }
@@ -208,7 +206,7 @@ internal partial class Module1
     /// reverse, so this method never leaves both flags raised. Releases and other buttons change
     /// nothing.
     /// </summary>
-    internal unsafe static void eeh(GLFWwindow* window, int button, int action, int mods)
+    internal unsafe static void mouse_button_callback(GLFWwindow* window, int button, int action, int mods)
     {
         if (button == 0)
         {
@@ -278,7 +276,7 @@ internal partial class Module1
     /// Re-running this restores every field listed here, including the sources that the copy
     /// methods read. Fields it never sets, such as bvt, ctz and cee, keep whatever they held.
     /// </summary>
-    internal static void efb()
+    internal static void set_start_values()
     {
         Module1.cpy = 1;
         Module1.cox = true;
@@ -442,10 +440,10 @@ internal partial class Module1
         Module1.bwa = true;
     }
 
-    internal unsafe static void efc(HWND__* hWnd) =>
+    internal unsafe static void remove_minimize_box(HWND__* hWnd) =>
         Module1.SetWindowLongW(hWnd, -16, Module1.GetWindowLongW(hWnd, -16) & -131073);
 
-    internal unsafe static void efd(HWND__* hWnd) =>
+    internal unsafe static void disable_close_item(HWND__* hWnd) =>
         Module1.EnableMenuItem(Module1.GetSystemMenu(hWnd, 0), 61536U, 3U);
 
     internal static void efe() { }
@@ -788,7 +786,6 @@ internal partial class Module1
     /// </summary>
     internal unsafe static std.ji* egi(std.hg* self) => (std.ji*)((nint)self + (nint)16);
 
-    [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool egj(std.hg* self) => *(int*)((nint)self + (nint)96) != 0;
 
     /// <summary>

@@ -4,7 +4,6 @@
  * thread, so the name is already in place when play_sound runs.
  */
 using System;
-using System.Runtime.InteropServices;
 
 
 public partial class videofx1XAUDIO : System.IDisposable
@@ -52,10 +51,9 @@ public partial class videofx1XAUDIO : System.IDisposable
     /// <summary>
     /// Releases nothing: a true argument returns at once, and false falls through to the end.
     /// </summary>
-    [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+    protected virtual void Dispose(bool disposing)
     {
-        if (A_0)
+        if (disposing)
             return;
     }
 }

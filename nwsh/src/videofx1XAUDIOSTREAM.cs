@@ -5,7 +5,6 @@
  * static, so all instances and threads read and write the same values.
  */
 using System;
-using System.Runtime.InteropServices;
 
 public class videofx1XAUDIOSTREAM : System.IDisposable
 {
@@ -94,10 +93,9 @@ public class videofx1XAUDIOSTREAM : System.IDisposable
     /// <summary>
     /// As in the playback class, neither path releases anything.
     /// </summary>
-    [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+    protected virtual void Dispose(bool disposing)
     {
-        if (A_0)
+        if (disposing)
             return;
     }
 }
