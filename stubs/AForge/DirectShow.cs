@@ -1,7 +1,7 @@
 // Stand-in for the AForge.Video.DirectShow webcam classes (the AForge library is served by no registry here).
 // A plain stand-in webcam: FilterInfoCollection lists one stand-in video input device, and VideoCaptureDevice
 // raises NewFrame on its own thread with a generated, moving gradient test picture until SignalToStop/Stop.
-// Only the members that 005_LandaRia uses.
+// Only the members that LandaRia uses.
 using System;
 using System.Collections;
 using System.Diagnostics;

@@ -1,5 +1,5 @@
 // Stand-in for the AForge.Video webcam frame event types (the AForge library is served by no registry here).
-// Only the members that 005_LandaRia uses: NewFrameEventArgs.Frame and the NewFrameEventHandler delegate.
+// Only the members that LandaRia uses: NewFrameEventArgs.Frame and the NewFrameEventHandler delegate.
 using System;
 using System.Drawing;
 

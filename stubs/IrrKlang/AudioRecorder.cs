@@ -1,7 +1,7 @@
 // Stand-in for the irrKlang audio recorder (.NET namespace IrrKlang; the library is served by no registry here).
 // A plain stand-in microphone: between StartRecordingBufferedAudio and StopRecordingAudio it "records" a
 // 440 Hz tone, and on stop hands back, as RecordedAudioData, the 8-bit samples for the time it was recording.
-// Only the members that 005_LandaRia uses.
+// Only the members that LandaRia uses.
 using System;
 using System.Diagnostics;
 

@@ -1,7 +1,7 @@
 // Stand-in for the irrKlang sound engine (.NET namespace IrrKlang; the library is served by no registry here).
 // A plain stand-in sound device: the engine keeps PCM sound sources and "plays" one by waiting, on a
 // background task, for its duration (again and again when looped) until it ends, its source is removed or
-// the engine is disposed. Only the members that 005_LandaRia uses.
+// the engine is disposed. Only the members that LandaRia uses.
 using System;
 using System.Collections.Generic;
 using System.Threading;

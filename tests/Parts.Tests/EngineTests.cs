@@ -25,7 +25,8 @@ public class EngineTests
         return e;
     }
 
-    // Reset as MainWindow.6 sends it: matrix sections on (the program's default), create, count zeroed.
+    // Reset as MainWindow.StartResetSave sends it: matrix sections on (the program's default), create,
+    // count zeroed.
     static cuOpsOutWrapper Reset(cuOpsOutWrapper e)
     {
         e.get_matrix_sectioned_flag(1);

@@ -11,7 +11,7 @@ using System.Windows.Threading;
 namespace LandaRia
 {
     /// <summary>
-    /// Interaction logic for settingsScreenS.xaml
+    /// Interaction logic for settingsWindow.xaml
     /// </summary>
     public partial class settingsWindow : Window
     {

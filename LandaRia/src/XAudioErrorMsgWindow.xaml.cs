@@ -13,7 +13,7 @@ using System.Windows;
 namespace LandaRia
 {
     /// <summary>
-    /// Interaction logic for xaudioErrorMsgWindow.xaml
+    /// Interaction logic for XAudioErrorMsgWindow.xaml
     /// </summary>
     public partial class XAudioErrorMsgWindow : System.Windows.Window
     {
