@@ -9,11 +9,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using Xceed.Wpf.Toolkit;
 using System.Windows.Interop;
-using S = System.Drawing;
-using size_tF = System.UInt32;
-using ptrT = System.IntPtr;
 using System.Drawing.Imaging;
-using C = System.Convert;
 using System.Windows.Forms;
 
 namespace LandaRia
@@ -438,12 +434,12 @@ namespace LandaRia
                     {
                         output_region_size = min_output_region_size;
                     }
-                    input_region1_size = (size_tF)Math.Ceiling(input_region_size / 100.0 * ir1_perc);
-                    input_region2_size = (size_tF)Math.Ceiling(input_region_size / 100.0 * ir2_perc);
-                    input_region3_size = (size_tF)Math.Ceiling(input_region_size / 100.0 * ir3_perc);
+                    input_region1_size = (uint)Math.Ceiling(input_region_size / 100.0 * ir1_perc);
+                    input_region2_size = (uint)Math.Ceiling(input_region_size / 100.0 * ir2_perc);
+                    input_region3_size = (uint)Math.Ceiling(input_region_size / 100.0 * ir3_perc);
 
-                    output_region1_size = (size_tF)Math.Ceiling(output_region_size / 100.0 * or1_perc);
-                    output_region2_size = (size_tF)Math.Ceiling(output_region_size / 100.0 * or2_perc);
+                    output_region1_size = (uint)Math.Ceiling(output_region_size / 100.0 * or1_perc);
+                    output_region2_size = (uint)Math.Ceiling(output_region_size / 100.0 * or2_perc);
                     output_region3_size = 1;
 
                     bmp_out_array1_length = output_region1_size;
@@ -452,7 +448,7 @@ namespace LandaRia
                     audio_out_buffer_length = output_region2_size;
                     kb_in_array_length = input_region3_size;
                     kb_out_array_length = output_region3_size;
-                    bmp_out_regionnode_array_length = (size_tF)(n_rows * n_cols);
+                    bmp_out_regionnode_array_length = (uint)(n_rows * n_cols);
 
                     if (cuO != null)
                     {
@@ -703,7 +699,7 @@ namespace LandaRia
                                 matrixDefLabel.Visibility = Visibility.Visible;
                                 totalNodesLabel.Visibility = Visibility.Visible;
                                 totalNodesNoLabel.Visibility = Visibility.Visible;
-                                processed_nodes = (size_tF)(num_matrix_nodes * num_el_nodes);
+                                processed_nodes = (uint)(num_matrix_nodes * num_el_nodes);
                                 totalNodesNoLabel.Content = processed_nodes.ToString("#,##0");
                                 label9.Visibility = Visibility.Visible;
                                 label9_1.Visibility = Visibility.Visible;

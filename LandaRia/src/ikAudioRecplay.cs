@@ -14,7 +14,6 @@ using System.Threading;
 using System.Windows.Threading;
 using System.Windows.Interop;
 using Microsoft.Win32;
-using sd = System.Drawing;
 using System.Windows.Ink;
 using System.Windows.Media.Effects;
 

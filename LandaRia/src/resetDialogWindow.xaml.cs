@@ -13,7 +13,6 @@ using System.Windows.Media;
 using System.Windows.Threading;
 using System.Windows.Interop;
 using Microsoft.Win32;
-using sd = System.Drawing;
 using System.Windows.Ink;
 using System.ComponentModel;
 using System.Windows.Media.Effects;
