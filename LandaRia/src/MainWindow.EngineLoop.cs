@@ -415,7 +415,7 @@ namespace LandaRia
                                     {
                                         if (grW != null)
                                         {
-                                            grW.change_tile(graphW_title_flag);
+                                            grW.change_title(graphW_title_flag);
                                             grW.GraphWaveform_byte(audio_in_buffer_graph);
                                         }
 
@@ -461,7 +461,7 @@ namespace LandaRia
                                                 graphW_title_flag = 3;
                                                 if (grW != null)
                                                 {
-                                                    grW.change_tile(graphW_title_flag);
+                                                    grW.change_title(graphW_title_flag);
                                                     grW.GraphWaveform_byte(final_sound_array_byte_tmp);
                                                 }
 
@@ -499,7 +499,7 @@ namespace LandaRia
                                     {
                                         if (grW != null)
                                         {
-                                            grW.change_tile(graphW_title_flag);
+                                            grW.change_title(graphW_title_flag);
                                             grW.GraphWaveform_byte(ikAudioInterrecplay.sound2Data_webc);
                                         }
 
@@ -545,7 +545,7 @@ namespace LandaRia
                             {
                                 if (grW != null)
                                 {
-                                    grW.change_tile(graphW_title_flag);
+                                    grW.change_title(graphW_title_flag);
                                     grW.GraphWaveform_byte(ikAudioInterrecplay.sound2Data);
                                 }
 
@@ -793,7 +793,7 @@ namespace LandaRia
                             {
                                 if (grW != null)
                                 {
-                                    grW.change_tile(graphW_title_flag);
+                                    grW.change_title(graphW_title_flag);
                                     grW.GraphWaveform_byte(audio_out_buffer_byte);
                                 }
 

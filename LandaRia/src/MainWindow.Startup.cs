@@ -82,7 +82,7 @@ namespace LandaRia
             helpButton.MouseEnter += new MouseEventHandler(helpButton_MouseEnter);
             helpButton.MouseLeave += new MouseEventHandler(helpButton_MouseLeave);
             helpButton.MouseDown += new MouseButtonEventHandler(helpButton_MouseDown);
-            resetShapeWorldBtn.GotFocus += new RoutedEventHandler(resetShapeWorldBtn_EventHandler);
+            resetShapeWorldBtn.GotFocus += new RoutedEventHandler(resetShapeWorldBtn_GotFocus);
 
             // the WinForms picture box inside wFpictureBox1, and the webcam capture that fills it
             pictureBox1.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;

@@ -784,7 +784,7 @@ namespace LandaRia
         /// <summary>
         /// Only turns off focus for resetShapeWorldBtn, so the button stops taking keyboard focus.
         /// </summary>
-        private void resetShapeWorldBtn_EventHandler(object sender, EventArgs e) {
+        private void resetShapeWorldBtn_GotFocus(object sender, EventArgs e) {
         resetShapeWorldBtn.Focusable=false;
         }
 

@@ -93,7 +93,7 @@ namespace LandaRia
             }
 
 
-            public void change_tile(int title_flag)
+            public void change_title(int title_flag)
             {
                 // title_flag selects one of six source descriptions, numbered 0 to 5; any other
                 // value leaves the title unchanged.

@@ -31,7 +31,7 @@ namespace LandaRia
             closeButton.Focus();
             closeButton.MouseEnter += new System.Windows.Input.MouseEventHandler(closeButton_MouseEnter);
             closeButton.MouseLeave += new System.Windows.Input.MouseEventHandler(closeButton_MouseLeave);
-            closeButton.MouseDown += new System.Windows.Input.MouseButtonEventHandler(closeButtonn_MouseDown);
+            closeButton.MouseDown += new System.Windows.Input.MouseButtonEventHandler(closeButton_MouseDown);
 
         }
         
@@ -98,7 +98,7 @@ namespace LandaRia
             closeButton.Cursor = System.Windows.Input.Cursors.Arrow;
         }
 
-        private void closeButtonn_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        private void closeButton_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
             closeButton.Cursor = System.Windows.Input.Cursors.Hand;
         }
