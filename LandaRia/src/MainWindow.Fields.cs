@@ -44,7 +44,6 @@ namespace LandaRia
         public static string file_path_name_resizeselection = "resssel.rescol";
         public static string file_header_resizeselection = "res180rssel";
 
-        public static int INT_LIMIT = 32766;
 
 
         public static int SHORT_RANGE = 65534;
@@ -120,8 +119,8 @@ namespace LandaRia
         public static bool commenceOpsBtn_clicked_flag = false;
 
         public static int error_flag = 1;
-        public static int error_flag1 = 1;
-        public static int error_flag2 = 1;
+        public static int memtest_error_flag = 1;
+        public static int settings_error_flag = 1;
         public static int error_flag3 = 1;
 
         public static int error_initarr_flag = 0;

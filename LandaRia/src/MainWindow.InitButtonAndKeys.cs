@@ -97,11 +97,11 @@ namespace LandaRia
                     }
 
                     // check for settings xml file
-                    if (error_flag1 == 1)
+                    if (memtest_error_flag == 1)
                     {
                         // verify settings xml file exists
                         check_settings();
-                        if (error_flag2 == 1)
+                        if (settings_error_flag == 1)
                         {
                             label4_1.Opacity = 100;
                             label4_1.Visibility = Visibility.Visible;
@@ -113,12 +113,12 @@ namespace LandaRia
                             label4_2.Visibility = Visibility.Visible;
                             label4_2.Foreground = Brushes.OrangeRed;
                         }
-                        if (error_found_flag == false && error_flag2 == 1)
+                        if (error_found_flag == false && settings_error_flag == 1)
                         {
                             // get settings from the XML settings file
                             configure_aiEngine();
 
-                            if (error_found_flag == false && error_flag1 == 1 && error_flag3 == 1)
+                            if (error_found_flag == false && memtest_error_flag == 1 && error_flag3 == 1)
                             {
 
                                 label5_1.Opacity = 100;

@@ -266,13 +266,13 @@ namespace LandaRia
             long total_bytes_tmp;
 
             // Get the current memory usage.
-            long page_file0, private0, memory_limit;
+            long virtual_mem0, private0, memory_limit;
             Process p = Process.GetCurrentProcess();
 
-            page_file0 = p.VirtualMemorySize64;
+            virtual_mem0 = p.VirtualMemorySize64;
             private0 = p.PrivateMemorySize64;
 
-            memory_limit = page_file0 - private0;
+            memory_limit = virtual_mem0 - private0;
             p.Dispose();
 
             // prepare matrix size conversion (n_rows * n_rows = num_matrix_nodes_max)
@@ -309,8 +309,8 @@ namespace LandaRia
 
                     n_rows = n_rows_tmp2;
 
-                    error_flag1 = 1;
-                    memTestObj.get_error_flag(error_flag1);
+                    memtest_error_flag = 1;
+                    memTestObj.get_error_flag(memtest_error_flag);
 
                     // to solve issue with memory release delay
                     // run test from mem_start before moving on
@@ -346,8 +346,8 @@ namespace LandaRia
 
                     // in-loop shake
                     mem_increment = 5000000;
-                    error_flag1 = 1;
-                    memTestObj.get_error_flag(error_flag1);
+                    memtest_error_flag = 1;
+                    memTestObj.get_error_flag(memtest_error_flag);
 
                     while (memTestObj.retrieve_error_flag() == 1)
                     {
@@ -542,7 +542,7 @@ namespace LandaRia
             string file_path_name_mdlset = "smnd.oai";
             string file_header_mdlset = "[[[smndoai]]]";
 
-            error_flag2 = 0;
+            settings_error_flag = 0;
 
             using (BinaryWriter writer = new BinaryWriter(File.Open(file_path_name_mdlset, FileMode.Create)))
             {
@@ -554,7 +554,7 @@ namespace LandaRia
                 writer.Write(high_num_end);
                 writer.Write(num_connections);
 
-                error_flag2 = 1;
+                settings_error_flag = 1;
             }
 
 

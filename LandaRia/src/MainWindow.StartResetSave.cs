@@ -612,8 +612,8 @@ namespace LandaRia
                                     }
 
                                     // total memory required:
-                                    settingsWindow.tt_total = settingsWindow.calc_new_total(settingsWindow.n_rows, settingsWindow.e_rows, settingsWindow.num_connections, settingsWindow.node_size, settingsWindow.short_size);
-                                    settingsWindow.perc_calc = settingsWindow.calc_percent(settingsWindow.tt_total, settingsWindow.total_bytes);
+                                    settingsWindow.new_total_bytes = settingsWindow.calc_new_total(settingsWindow.n_rows, settingsWindow.e_rows, settingsWindow.num_connections, settingsWindow.node_size, settingsWindow.short_size);
+                                    settingsWindow.perc_calc = settingsWindow.calc_percent(settingsWindow.new_total_bytes, settingsWindow.total_bytes);
                                     settingsWindow.rgb_calc(settingsWindow.rgb_arr, settingsWindow.perc_calc);
 
                                     seW.percLabel_txt.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromArgb(255, settingsWindow.rgb_arr[0], settingsWindow.rgb_arr[1], settingsWindow.rgb_arr[2]));
@@ -703,10 +703,10 @@ namespace LandaRia
                                 totalNodesNoLabel.Content = processed_nodes.ToString("#,##0");
                                 label9.Visibility = Visibility.Visible;
                                 label9_1.Visibility = Visibility.Visible;
-                                string t = num_matrix_nodes.ToString() + "-" + num_el_nodes.ToString() + "-" + num_connections.ToString() + "-" + conn_depth.ToString()
+                                string label9_info = num_matrix_nodes.ToString() + "-" + num_el_nodes.ToString() + "-" + num_connections.ToString() + "-" + conn_depth.ToString()
                                     + "-" + matrix_node_offset.ToString() + "-" + repeat_factor.ToString() + "-" + repeat_factor_input.ToString()
                                     + "-" + repeat_factor_output.ToString() + "-" + high_num_end.ToString();
-                                if (t.Length > 29)
+                                if (label9_info.Length > 29)
                                 {
                                     label9_1.FontSize = 9;
                                 }
@@ -714,7 +714,7 @@ namespace LandaRia
                                 {
                                     label9_1.FontSize = 11;
                                 }
-                                label9_1.Content = t;
+                                label9_1.Content = label9_info;
 
                                 listen_flag = false;
 

@@ -150,8 +150,8 @@ namespace LandaRia
             displayPlusLbl.Visibility = Visibility.Hidden;
             if (seW != null)
             {
-                settingsWindow settingsChecker = Application.Current.Windows.Cast<Window>().FirstOrDefault(window => window is settingsWindow) as settingsWindow;
-                settingsChecker.AIEngDisplayradioSetWinBtn1.IsChecked = true;
+                settingsWindow settingsW = Application.Current.Windows.Cast<Window>().FirstOrDefault(window => window is settingsWindow) as settingsWindow;
+                settingsW.AIEngDisplayradioSetWinBtn1.IsChecked = true;
             }
         }
 
@@ -167,8 +167,8 @@ namespace LandaRia
             displayPlusLbl.Visibility = Visibility.Hidden;
             if (seW != null)
             {
-                settingsWindow settingsChecker = Application.Current.Windows.Cast<Window>().FirstOrDefault(window => window is settingsWindow) as settingsWindow;
-                settingsChecker.AIEngDisplayradioSetWinBtn2.IsChecked = true;
+                settingsWindow settingsW = Application.Current.Windows.Cast<Window>().FirstOrDefault(window => window is settingsWindow) as settingsWindow;
+                settingsW.AIEngDisplayradioSetWinBtn2.IsChecked = true;
             }
         }
 
@@ -505,10 +505,10 @@ namespace LandaRia
 
             processed_nodes = (uint)(num_matrix_nodes * num_el_nodes);
             totalNodesNoLabel.Content = processed_nodes.ToString("#,##0");
-            string t = num_matrix_nodes.ToString() + "-" + num_el_nodes.ToString() + "-" + num_connections.ToString() + "-" + conn_depth.ToString()
+            string label9_info = num_matrix_nodes.ToString() + "-" + num_el_nodes.ToString() + "-" + num_connections.ToString() + "-" + conn_depth.ToString()
                 + "-" + matrix_node_offset.ToString() + "-" + repeat_factor.ToString() + "-" + repeat_factor_input.ToString()
                 + "-" + repeat_factor_output.ToString() + "-" + high_num_end.ToString();
-            if (t.Length > 29)
+            if (label9_info.Length > 29)
             {
                 label9_1.FontSize = 9;
             }
@@ -516,7 +516,7 @@ namespace LandaRia
             {
                 label9_1.FontSize = 11;
             }
-            label9_1.Content = t;
+            label9_1.Content = label9_info;
             aiengCycleNoLabel.Content = num_cycles_count.ToString("#,##0");
             startButton.Content = "Start F5";
             saveButton.IsEnabled = true;

@@ -25,8 +25,8 @@ namespace LandaRia
             displayPlusLbl.Visibility = Visibility.Hidden;
             if (seW != null)
             {
-                settingsWindow settingsChecker = Application.Current.Windows.Cast<Window>().FirstOrDefault(window => window is settingsWindow) as settingsWindow;
-                settingsChecker.AIEngDisplayradioSetWinBtn3.IsChecked = true;
+                settingsWindow settingsW = Application.Current.Windows.Cast<Window>().FirstOrDefault(window => window is settingsWindow) as settingsWindow;
+                settingsW.AIEngDisplayradioSetWinBtn3.IsChecked = true;
             }
         }
 
@@ -108,8 +108,8 @@ namespace LandaRia
             displayPlusLbl.Visibility = Visibility.Hidden;
             if (seW != null)
             {
-                settingsWindow settingsChecker = Application.Current.Windows.Cast<Window>().FirstOrDefault(window => window is settingsWindow) as settingsWindow;
-                settingsChecker.AIEngDisplayradioSetWinBtn7.IsChecked = true;
+                settingsWindow settingsW = Application.Current.Windows.Cast<Window>().FirstOrDefault(window => window is settingsWindow) as settingsWindow;
+                settingsW.AIEngDisplayradioSetWinBtn7.IsChecked = true;
             }
         }
 
@@ -735,7 +735,7 @@ namespace LandaRia
 
         public void init_wave_array_short(short[] sound_array, int sample_rate, float frequency, short tracks, int wave_form_flag)
         {
-            int bigMaxValue = 32767;
+            int bigMaxValue = MAX_SHORT_VAL;
             int toIntPara;
 
             double amplitudeSound = 0;
@@ -751,7 +751,7 @@ namespace LandaRia
 
             double TAU = 2 * Math.PI;
             double incr = frequency * TAU / sample_rate;
-            double totalCounter = 0;
+            double trackIncr = 0;
             short tempShort = 0;
 
             int waveBareness = 30;
@@ -797,8 +797,8 @@ namespace LandaRia
                 modS = -0.2;
                 for (int i = 0; i < sound_array.Length; i++)
                 {
-                    totalCounter = TAU * frequency / (sample_rate * tracks);
-                    tempShort = (short)(amplitudeSound * (Math.Sign(Math.Sin(totalCounter * i))));
+                    trackIncr = TAU * frequency / (sample_rate * tracks);
+                    tempShort = (short)(amplitudeSound * (Math.Sign(Math.Sin(trackIncr * i))));
                     sound_array[i] = tempShort;
 
                     if (i > n && amplitudeSound > 0.1)
@@ -822,15 +822,15 @@ namespace LandaRia
                 {
                     pitchlimit = 10;
                 }
-                short incriton = (short)(amplitudeSound * 2 / pitchlimit);
+                short increment = (short)(amplitudeSound * 2 / pitchlimit);
                 short readout = (short)(-amplitudeSound);
                 int i = 0;
                 while (i < sound_array.Length)
                 {
                     readout = (short)(-amplitudeSound);
-                    for (int orm = 0; orm < pitchlimit && i < sound_array.Length; i++, orm++)
+                    for (int periodStep = 0; periodStep < pitchlimit && i < sound_array.Length; i++, periodStep++)
                     {
-                        readout += incriton;
+                        readout += increment;
                         toIntPara = readout;
                         if (toIntPara <= bigMaxValue)
                         {
@@ -854,28 +854,28 @@ namespace LandaRia
                 modS_factor = -2;
                 modS = -0.2;
                 int pitchlimit = (int)(sample_rate / (frequency / tracks));
-                short incriton = (short)(amplitudeSound * 2 / pitchlimit);
+                short increment = (short)(amplitudeSound * 2 / pitchlimit);
                 short readout = (short)(-amplitudeSound);
                 for (int i = 0; i < sound_array.Length - 1; i++)
                 {
-                    for (int oz = 0; oz < tracks; oz++)
+                    for (int track = 0; track < tracks; track++)
                     {
                         if (Math.Abs(readout) > amplitudeSound)
                         {
-                            incriton = (short)(-incriton);
+                            increment = (short)(-increment);
                         }
-                        readout += incriton;
+                        readout += increment;
                         toIntPara = readout;
                         if (toIntPara <= bigMaxValue)
                         {
-                            sound_array[i + oz] = (short)(toIntPara);
+                            sound_array[i + track] = (short)(toIntPara);
                         }
                         else
                         {
-                            sound_array[i + oz] = (short) bigMaxValue;
+                            sound_array[i + track] = (short) bigMaxValue;
                         }
 
-                        if (i + oz > n && amplitudeSound > 0.1)
+                        if (i + track > n && amplitudeSound > 0.1)
                         {
                             amplitudeSound -= (modS_factor * modS);
                         }
@@ -894,10 +894,10 @@ namespace LandaRia
                 double modifier = 0;
                 double ampHolder = amplitudeSound;
                 double adjustPerValue = (sound_array.Length - n) / amplitudeSound;
-                double QC = 2;
+                double modifierCounter = 2;
                 for (int i = 0; i < sound_array.Length; i++)
                 {
-                    modifier = amplitudeSound * QC;
+                    modifier = amplitudeSound * modifierCounter;
                     frequency -= sound_array[i];
                     incr = frequency * TAU / sample_rate;
                     if (i > n)
@@ -914,13 +914,13 @@ namespace LandaRia
                     {
                         amplitudeSound -= (modS_factor * modS);
                     }
-                    QC++;
+                    modifierCounter++;
                 }
             }
 
             if (wave_form_flag == 6)
             {
-                double countToPi = 2;
+                double modifierCounter = 2;
                 waveBareness = 40;
                 n = sound_array.Length / 100 * waveBareness;
                 int orgoom = sample_rate;
@@ -929,7 +929,7 @@ namespace LandaRia
                 double adjustPerValue = (sound_array.Length - n) / amplitudeSound;
                 for (int i = 0; i < sound_array.Length; i++)
                 {
-                    modifier = Math.Sin(amplitudeSound) * countToPi;
+                    modifier = Math.Sin(amplitudeSound) * modifierCounter;
                     if (i > n)
                     {
                         if (ampHolder > 1.1)
@@ -941,7 +941,7 @@ namespace LandaRia
 
                     sound_array[i] = (short)(ampHolder * Math.Sin(incr * i) * (modifier/ sample_rate));
 
-                    countToPi++;
+                    modifierCounter++;
                 }
             }
 
@@ -951,7 +951,7 @@ namespace LandaRia
                 n = sound_array.Length / 100 * waveBareness;
                 double mod = 0;
                 double ampHolder = amplitudeSound / 2;
-                double adjustPerValueAGAIN = (sound_array.Length) / 8.0;
+                double lengthScale = (sound_array.Length) / 8.0;
                 modS_factor = 100;
                 double scaledFrequency = frequency / 50.0;
                 double phaseShift = scaledFrequency;
@@ -968,7 +968,7 @@ namespace LandaRia
                             ampHolder -= modS_factor;
                         }
                     }
-                    sound_array[i] = (short)(ampHolder * Math.Sin(incr * (i + phaseShift)) * (mod * (sample_rate / scaledFrequency) * adjustPerValueAGAIN));
+                    sound_array[i] = (short)(ampHolder * Math.Sin(incr * (i + phaseShift)) * (mod * (sample_rate / scaledFrequency) * lengthScale));
                     phaseShift--;
                 }
             }
@@ -977,12 +977,12 @@ namespace LandaRia
             {
                 waveBareness = 40;
                 n = sound_array.Length / 100 * waveBareness;
-                double newWaveFonCounters = 0.8;
-                float fequa = 3;
-                frequency /= fequa;
+                double tamingStep = 0.8;
+                float frequencyDivisor = 3;
+                frequency /= frequencyDivisor;
                 double vol = amplitudeSound;
                 double pitchlimit = (int)(sample_rate / (frequency / tracks));
-                double incriton = (short)(amplitudeSound * 2 / pitchlimit);
+                double increment = (short)(amplitudeSound * 2 / pitchlimit);
                 incr = frequency * TAU / sample_rate;
                 double i = 0;
                 double taming = 0;
@@ -990,16 +990,16 @@ namespace LandaRia
                 {
                     if (Math.Abs(vol) > amplitudeSound)
                     {
-                        incriton = -incriton;
+                        increment = -increment;
                     }
 
-                    vol += (int)(incriton * Math.Tan(incr * (i + 1 + vol)));
+                    vol += (int)(increment * Math.Tan(incr * (i + 1 + vol)));
 
                     if (taming > n && taming > 1)
                     {
-                        taming -= (int)newWaveFonCounters;
+                        taming -= (int)tamingStep;
                     }
-                    sound_array[(int)i] = (short)apply_to_range_int(SHORT_RANGE, INT_LIMIT, (int)(vol - taming));
+                    sound_array[(int)i] = (short)apply_to_range_int(SHORT_RANGE, SHORT_RANGE_HALF, (int)(vol - taming));
                     ++i;
                     ++taming;
                 }

@@ -37,7 +37,7 @@ namespace LandaRia
 
             // wave形にするヘッダを作成
             int FMT_Chank_Size = 16;  //FMTチャンクのサイズは通常16固定
-            int bit_num = 8; //bit数　ビット深度
+            int chunk_header_size = 8; //chunk id and chunk size, 4 bytes each
             Int16 FmtID = 1;     //PCM=1 固定らしい
             Int16 channel_num = 1;   //モノラルは1，ステレオなら2
             Int16 bits_per_sample = 16;
@@ -45,10 +45,10 @@ namespace LandaRia
             Int16 BlockSize = (Int16)(channel_num * (bits_per_sample / 8)); // BYTEあたりの割合
             int sampleRate = WebCamCapture.sample_rate_viaAI;
             int max_dur = (int)(time_elapsed_total / 100 * time_elapsed_total_perc);
-            int DataLen = 1;
+            int byte_rate = 1;
             int moved_samplerate = 1;
-            int data_part_frequency = 1;
-            int int0_4 = 1;
+            int data_chunk_size = 1;
+            int riff_chunk_size = 1;
             int data_len = 1;
             int sample_rate_curr_factor = 1;
             int sample_rate = sampleRate;
@@ -56,7 +56,7 @@ namespace LandaRia
             double mul_ = 1.0;
 
             //sample rate * n_channels
-            DataLen = my_sample_rate * BlockSize;
+            byte_rate = my_sample_rate * BlockSize;
             data_len = (int)time_elapsed_total;
             moved_samplerate = sampleRate;
 
@@ -72,23 +72,23 @@ namespace LandaRia
             }
             double moved_samplerate_ = moved_samplerate * mul_;
             moved_samplerate = (int)moved_samplerate_;
-            data_part_frequency = moved_samplerate * BlockSize;
+            data_chunk_size = moved_samplerate * BlockSize;
             //size of the final file
-            int0_4 = riff_id_size + bit_num + FMT_Chank_Size + bit_num + data_part_frequency;
+            riff_chunk_size = riff_id_size + chunk_header_size + FMT_Chank_Size + chunk_header_size + data_chunk_size;
 
             if (moved_samplerate > sound_array.Length)
             {
                 if (wave_form_flag == 0)
                 {
                     my_sample_rate = sampleRate;
-                    data_part_frequency = moved_samplerate * BlockSize;
-                    int0_4 = riff_id_size + bit_num + FMT_Chank_Size + bit_num + data_part_frequency;
+                    data_chunk_size = moved_samplerate * BlockSize;
+                    riff_chunk_size = riff_id_size + chunk_header_size + FMT_Chank_Size + chunk_header_size + data_chunk_size;
 
                     final_sound_array = new short[moved_samplerate];
                     init_wave_array_short(final_sound_array, sample_rate, audio_AIout_frequency, channel_num, wave_form_flag);
 
                     writer.Write(0x46464952); //RIFF
-                    writer.Write(int0_4);
+                    writer.Write(riff_chunk_size);
                     writer.Write(0x45564157); //WAVE 
                     writer.Write(0x20746d66); //fmt
                     //size of the remaining part of the fmt chunk (from here on)
@@ -98,14 +98,14 @@ namespace LandaRia
                     //output 1 == mono or 2 == stereo
                     writer.Write(channel_num);
                     writer.Write(my_sample_rate);
-                    writer.Write(DataLen);
+                    writer.Write(byte_rate);
                     writer.Write(BlockSize);
                     writer.Write(bits_per_sample);   //Bit数
                     writer.Write(0x61746164); //data
-                    writer.Write(data_part_frequency); //data chank size
-                    for (int i_31 = 0; i_31 < final_sound_array.Length; i_31++)
+                    writer.Write(data_chunk_size); //data chank size
+                    for (int i = 0; i < final_sound_array.Length; i++)
                     {
-                        writer.Write(final_sound_array[i_31]);
+                        writer.Write(final_sound_array[i]);
                     }
                     mStrm.Seek(0, System.IO.SeekOrigin.Begin);
                     sp = new System.Media.SoundPlayer(mStrm);
@@ -144,7 +144,7 @@ namespace LandaRia
                     }
 
                     writer.Write(0x46464952); //RIFF
-                    writer.Write(int0_4);
+                    writer.Write(riff_chunk_size);
                     writer.Write(0x45564157); //WAVE 
                     writer.Write(0x20746d66); //fmt
                     //size of the remaining part of the fmt chunk (from here on)
@@ -155,14 +155,14 @@ namespace LandaRia
                     writer.Write(channel_num);
                     writer.Write(my_sample_rate);
                     //sample rate * n_channles
-                    writer.Write(DataLen);
+                    writer.Write(byte_rate);
                     writer.Write(BlockSize);
                     writer.Write(bits_per_sample);   //Bit数
                     writer.Write(0x61746164); //data
-                    writer.Write(data_part_frequency); //data chank size
-                    for (int i_35 = 0; i_35 < final_sound_array.Length; i_35++)
+                    writer.Write(data_chunk_size); //data chank size
+                    for (int i = 0; i < final_sound_array.Length; i++)
                     {
-                        writer.Write(final_sound_array[i_35]);
+                        writer.Write(final_sound_array[i]);
                     }
                     mStrm.Seek(0, System.IO.SeekOrigin.Begin);
                     sp = new System.Media.SoundPlayer(mStrm);
@@ -200,8 +200,8 @@ namespace LandaRia
         //map the matrix 1D audio to the final wave form using sine as the vehicular wave 
         public static void map_short_audioarray(short[] sarray, short[] tarray, int fraction, int spread_rhythm_flag, float frequency, int sample_rate)
         {
-            double redr = 2 * Math.PI;
-            double A = frequency * redr / sample_rate;
+            double two_pi = 2 * Math.PI;
+            double phase_step = frequency * two_pi / sample_rate;
             int j_ = 0;
             int i_ = 0;
 
@@ -212,7 +212,7 @@ namespace LandaRia
                 {
                     if (j_ < sarray.Length)
                     {
-                        tarray[i_] += (short)((sarray[j_]) + Math.Sin(A * (double)j_));
+                        tarray[i_] += (short)((sarray[j_]) + Math.Sin(phase_step * (double)j_));
                     }
                     if (c == fraction)
                     {
@@ -228,7 +228,7 @@ namespace LandaRia
                 {
                     if (j_ < sarray.Length)
                     {
-                        tarray[i_] += (short)((sarray[j_]) + Math.Sin(A * (double)j_));
+                        tarray[i_] += (short)((sarray[j_]) + Math.Sin(phase_step * (double)j_));
                     }
                     else
                     {
@@ -493,7 +493,7 @@ namespace LandaRia
         /// <param name="max"></param>
         public static void get_min_max_short(ref int min, ref int max, short[] ar)
         {
-            bool val1 = true;
+            bool first = true;
             int min_l = min;
             int max_l = max;
             for (int i = 0; i < ar.Length; i++)
@@ -502,10 +502,10 @@ namespace LandaRia
                 {
                     max_l = ar[i];
                 }
-                if (val1)
+                if (first)
                 {
                     min_l = max_l;
-                    val1 = false;
+                    first = false;
                 }
                 if (ar[i] < min_l)
                 {
@@ -522,7 +522,7 @@ namespace LandaRia
         /// <param name="max"></param>
         public static void get_min_max_byte(ref int min, ref int max, byte[] ar)
         {
-            bool val1 = true;
+            bool first = true;
             int min_l = min;
             int max_l = max;
             for (int i = 0; i < ar.Length; i++)
@@ -531,10 +531,10 @@ namespace LandaRia
                 {
                     max_l = ar[i];
                 }
-                if (val1)
+                if (first)
                 {
                     min_l = max_l;
-                    val1 = false;
+                    first = false;
                 }
                 if (ar[i] < min_l)
                 {
@@ -547,7 +547,7 @@ namespace LandaRia
         }
         public static void get_min_max_int(ref int min, ref int max, int[] ar)
         {
-            bool val1 = true;
+            bool first = true;
             int min_l = min;
             int max_l = max;
             for (int i = 0; i < ar.Length; i++)
@@ -556,10 +556,10 @@ namespace LandaRia
                 {
                     max_l = ar[i];
                 }
-                if (val1)
+                if (first)
                 {
                     min_l = max_l;
-                    val1 = false;
+                    first = false;
                 }
                 if (ar[i] < min_l)
                 {
@@ -640,7 +640,7 @@ namespace LandaRia
         {
             int ret = 0;
             int target_range = bmp.Width;
-            int mul_ = 3;//to choose a range far from (0, 0, 0) aa=0, bb=0, cc=0, dd=0 
+            int pixel_row = 3;//to choose a range far from (0, 0, 0) aa=0, bb=0, cc=0, dd=0 
 
             ret = val * target_range / source_range;
             if (ret > bmp.Width - 1)
@@ -655,7 +655,7 @@ namespace LandaRia
         
                 LockBitmap lck_bmp = new LockBitmap(bmp_f);
                 lck_bmp.LockBits();
-                col_bmp = lck_bmp.GetPixel(ret, mul_);
+                col_bmp = lck_bmp.GetPixel(ret, pixel_row);
                 lck_bmp.UnlockBits();
 
                 bmp_f.RotateFlip(System.Drawing.RotateFlipType.RotateNoneFlipX);
@@ -665,7 +665,7 @@ namespace LandaRia
             {
                 LockBitmap lck_bmp = new LockBitmap(bmp);
                 lck_bmp.LockBits();
-                col_bmp = lck_bmp.GetPixel(ret, mul_);
+                col_bmp = lck_bmp.GetPixel(ret, pixel_row);
                 lck_bmp.UnlockBits();
             }
         }

@@ -237,8 +237,8 @@ namespace LandaRia
         keyBLabel.Visibility = Visibility.Hidden;
 
         error_flag = 1;
-        error_flag1 = 1;
-        error_flag2 = 1;
+        memtest_error_flag = 1;
+        settings_error_flag = 1;
         error_flag3 = 1;
 
         //webcam, used for displaying video capture camera used in video input mode

@@ -144,7 +144,7 @@ namespace LandaRia
         public  int webcam_width;
         public int webcam_height;
         public static string zzz = "";
-        private WebcamEventArgs x = new WebcamEventArgs();
+        private WebcamEventArgs frameArgs = new WebcamEventArgs();
         SolidBrush bmpBrush = new SolidBrush(System.Drawing.Color.Red);
         static System.Drawing.Graphics graphBmp;
         private string dll_msg = "";
@@ -809,22 +809,22 @@ namespace LandaRia
 
                                         #region radio_2_gridded_image_proc
 
-                                        int Ractr = 0;
-                                        for (int REGIerCtr = 0; REGIerCtr < MainWindow.node_area_multiple; REGIerCtr++)
+                                        int nodeIndex = 0;
+                                        for (int row = 0; row < MainWindow.node_area_multiple; row++)
                                         {
-                                            for (int CIerCtrC = 0; CIerCtrC < MainWindow.node_area_multiple; CIerCtrC++)
+                                            for (int col = 0; col < MainWindow.node_area_multiple; col++)
                                             {
-                                                if (Ractr < MainWindow.picturebox_size_new && Ractr < MainWindow.bmp_out_array1.Length && MainWindow.exit_flag == 0)
+                                                if (nodeIndex < MainWindow.picturebox_size_new && nodeIndex < MainWindow.bmp_out_array1.Length && MainWindow.exit_flag == 0)
                                                 {
                                                     alpha = 254;
-                                                    MainWindow.distr_val_to_rgb(MainWindow.bmp_out_array1[Ractr], ref red_color, ref green_color, ref blue_color);
+                                                    MainWindow.distr_val_to_rgb(MainWindow.bmp_out_array1[nodeIndex], ref red_color, ref green_color, ref blue_color);
                                                     bmpBrush.Color = System.Drawing.Color.FromArgb(alpha, red_color, green_color, blue_color);
-                                                    graphBmp.FillRectangle(bmpBrush, CIerCtrC * (MainWindow.node_area_width + 1) + MainWindow.offset_width, REGIerCtr * (MainWindow.node_area_height + 1) + MainWindow.offset_height,
+                                                    graphBmp.FillRectangle(bmpBrush, col * (MainWindow.node_area_width + 1) + MainWindow.offset_width, row * (MainWindow.node_area_height + 1) + MainWindow.offset_height,
                                                         MainWindow.node_area_width, MainWindow.node_area_height);
                                                 }
-                                                Ractr++;
-                                            }//for (int CIerCtrC = 0; CIerCtrC < MainWindow.node_area_multiple; CIerCtrC++)
-                                        }//for (int REGIerCtr = 0; REGIerCtr < MainWindow.node_area_multiple; REGIerCtr++)
+                                                nodeIndex++;
+                                            }//for (int col = 0; col < MainWindow.node_area_multiple; col++)
+                                        }//for (int row = 0; row < MainWindow.node_area_multiple; row++)
                                         #endregion
                                     }
                                     else
@@ -840,21 +840,21 @@ namespace LandaRia
 
                                         #region radio_2_nogridded_image_proc
 
-                                        int Ractr = 0;
-                                        for (int REGIerCtr = 0; REGIerCtr < MainWindow.node_area_multiple_height; REGIerCtr++)
+                                        int nodeIndex = 0;
+                                        for (int row = 0; row < MainWindow.node_area_multiple_height; row++)
                                         {
-                                            for (int CIerCtrC = 0; CIerCtrC < MainWindow.node_area_multiple_width; CIerCtrC++)
+                                            for (int col = 0; col < MainWindow.node_area_multiple_width; col++)
                                             {
-                                                if (Ractr < MainWindow.picturebox_size_new && Ractr < MainWindow.bmp_out_array1.Length && MainWindow.exit_flag == 0)
+                                                if (nodeIndex < MainWindow.picturebox_size_new && nodeIndex < MainWindow.bmp_out_array1.Length && MainWindow.exit_flag == 0)
                                                 {
                                                     alpha = 255;
                                                     if(MainWindow.bmp_colSp != null)
                                                     {
-                                                        System.Drawing.Color gg = default(System.Drawing.Color);
-                                                        MainWindow.distr_val_to_colspectrum_rgb(MainWindow.bmp_out_array1[Ractr], ref gg, MainWindow.SHORT_RANGE_HALF, MainWindow.bmp_colSp);
-                                                        bmpBrush.Color = gg;
+                                                        System.Drawing.Color nodeColour = default(System.Drawing.Color);
+                                                        MainWindow.distr_val_to_colspectrum_rgb(MainWindow.bmp_out_array1[nodeIndex], ref nodeColour, MainWindow.SHORT_RANGE_HALF, MainWindow.bmp_colSp);
+                                                        bmpBrush.Color = nodeColour;
 
-                                                        graphBmp.FillRectangle(bmpBrush, CIerCtrC * MainWindow.node_area_width + MainWindow.offset_width, REGIerCtr * MainWindow.node_area_height + MainWindow.offset_height,
+                                                        graphBmp.FillRectangle(bmpBrush, col * MainWindow.node_area_width + MainWindow.offset_width, row * MainWindow.node_area_height + MainWindow.offset_height,
                                                             MainWindow.node_area_width, MainWindow.node_area_height);
                                                     }// if(MainWindow.bmp_colSp != null)
                                                     else
@@ -863,9 +863,9 @@ namespace LandaRia
                                                     }// else => if (MainWindow.bmp_colSp != null)
                                                     
                                                 }
-                                                Ractr++;
-                                            }//for (int CIerCtrC = 0; CIerCtrC < MainWindow.node_area_multiple_width; CIerCtrC++)
-                                        }//for (int REGIerCtr = 0; REGIerCtr < MainWindow.node_area_multiple_height; REGIerCtr++)
+                                                nodeIndex++;
+                                            }//for (int col = 0; col < MainWindow.node_area_multiple_width; col++)
+                                        }//for (int row = 0; row < MainWindow.node_area_multiple_height; row++)
 
                                         #endregion
                                     }// else => if (MainWindow.grid_on_flag)
@@ -873,8 +873,8 @@ namespace LandaRia
                                 }//if (MainWindow.bmp_out_array1 != null && MainWindow.bmp_out_array1_1 != null)
 
                                 tempImg = bitmap2;
-                                x.WebCamImage = (Bitmap)tempImg.GetThumbnailImage(MainWindow.VI_WIDTH, MainWindow.VI_HEIGHT, null, IntPtr.Zero);
-                                ImageCaptured(this, x);
+                                frameArgs.WebCamImage = (Bitmap)tempImg.GetThumbnailImage(MainWindow.VI_WIDTH, MainWindow.VI_HEIGHT, null, IntPtr.Zero);
+                                ImageCaptured(this, frameArgs);
                             }// if (MainWindow.matrix_display_flag == 2 && MainWindow.matrix_nodes_display_flag == 10 && MainWindow.node_type_flag == 0)
 
                             if (MainWindow.matrix_display_flag == 2 && MainWindow.matrix_nodes_display_flag == 11 && MainWindow.node_type_flag == 0) // Alpha and Affective mod combi
@@ -897,22 +897,22 @@ namespace LandaRia
 
                                         #region radio_2_gridded_image_proc
 
-                                        int Ractr = 0;
-                                        for (int REGIerCtr = 0; REGIerCtr < MainWindow.node_area_multiple; REGIerCtr++)
+                                        int nodeIndex = 0;
+                                        for (int row = 0; row < MainWindow.node_area_multiple; row++)
                                         {
-                                            for (int CIerCtrC = 0; CIerCtrC < MainWindow.node_area_multiple; CIerCtrC++)
+                                            for (int col = 0; col < MainWindow.node_area_multiple; col++)
                                             {
-                                                if (Ractr < MainWindow.picturebox_size_new && Ractr < MainWindow.bmp_out_array1_aff.Length && MainWindow.exit_flag == 0)
+                                                if (nodeIndex < MainWindow.picturebox_size_new && nodeIndex < MainWindow.bmp_out_array1_aff.Length && MainWindow.exit_flag == 0)
                                                 {
                                                     alpha = 254;
-                                                    MainWindow.distr_val_to_rgb(MainWindow.bmp_out_array1_aff[Ractr], ref red_color, ref green_color, ref blue_color);
+                                                    MainWindow.distr_val_to_rgb(MainWindow.bmp_out_array1_aff[nodeIndex], ref red_color, ref green_color, ref blue_color);
                                                     bmpBrush.Color = System.Drawing.Color.FromArgb(alpha, red_color, green_color, blue_color);
-                                                    graphBmp.FillRectangle(bmpBrush, CIerCtrC * (MainWindow.node_area_width + 1) + MainWindow.offset_width, REGIerCtr * (MainWindow.node_area_height + 1) + MainWindow.offset_height,
+                                                    graphBmp.FillRectangle(bmpBrush, col * (MainWindow.node_area_width + 1) + MainWindow.offset_width, row * (MainWindow.node_area_height + 1) + MainWindow.offset_height,
                                                         MainWindow.node_area_width, MainWindow.node_area_height);
                                                 }
-                                                Ractr++;
-                                            }//for (int CIerCtrC = 0; CIerCtrC < MainWindow.node_area_multiple; CIerCtrC++)
-                                        }//for (int REGIerCtr = 0; REGIerCtr < MainWindow.node_area_multiple; REGIerCtr++)
+                                                nodeIndex++;
+                                            }//for (int col = 0; col < MainWindow.node_area_multiple; col++)
+                                        }//for (int row = 0; row < MainWindow.node_area_multiple; row++)
                                         #endregion
                                     }
                                     else
@@ -928,20 +928,20 @@ namespace LandaRia
 
                                         #region radio_2_nogridded_image_proc
 
-                                        int Ractr = 0;
-                                        for (int REGIerCtr = 0; REGIerCtr < MainWindow.node_area_multiple_height; REGIerCtr++)
+                                        int nodeIndex = 0;
+                                        for (int row = 0; row < MainWindow.node_area_multiple_height; row++)
                                         {
-                                            for (int CIerCtrC = 0; CIerCtrC < MainWindow.node_area_multiple_width; CIerCtrC++)
+                                            for (int col = 0; col < MainWindow.node_area_multiple_width; col++)
                                             {
-                                                if (Ractr < MainWindow.picturebox_size_new && Ractr < MainWindow.bmp_out_array1_aff.Length && MainWindow.exit_flag == 0)
+                                                if (nodeIndex < MainWindow.picturebox_size_new && nodeIndex < MainWindow.bmp_out_array1_aff.Length && MainWindow.exit_flag == 0)
                                                 {
                                                     alpha = 255;
                                                     if (MainWindow.bmp_colSp != null)
                                                     {
-                                                        System.Drawing.Color gg = default(System.Drawing.Color);
-                                                        MainWindow.distr_val_to_colspectrum_rgb(MainWindow.bmp_out_array1_aff[Ractr], ref gg, MainWindow.SHORT_RANGE_HALF, MainWindow.bmp_colSp);
-                                                        bmpBrush.Color = gg;
-                                                        graphBmp.FillRectangle(bmpBrush, CIerCtrC * MainWindow.node_area_width + MainWindow.offset_width, REGIerCtr * MainWindow.node_area_height + MainWindow.offset_height,
+                                                        System.Drawing.Color nodeColour = default(System.Drawing.Color);
+                                                        MainWindow.distr_val_to_colspectrum_rgb(MainWindow.bmp_out_array1_aff[nodeIndex], ref nodeColour, MainWindow.SHORT_RANGE_HALF, MainWindow.bmp_colSp);
+                                                        bmpBrush.Color = nodeColour;
+                                                        graphBmp.FillRectangle(bmpBrush, col * MainWindow.node_area_width + MainWindow.offset_width, row * MainWindow.node_area_height + MainWindow.offset_height,
                                                             MainWindow.node_area_width, MainWindow.node_area_height);
                                                     }// if (MainWindow.bmp_colSp != null)
                                                     else
@@ -950,9 +950,9 @@ namespace LandaRia
                                                     }// else => if (MainWindow.bmp_colSp != null)
 
                                                 }
-                                                Ractr++;
-                                            }//for (int CIerCtrC = 0; CIerCtrC < MainWindow.node_area_multiple_width; CIerCtrC++)
-                                        }//for (int REGIerCtr = 0; REGIerCtr < MainWindow.node_area_multiple_height; REGIerCtr++)
+                                                nodeIndex++;
+                                            }//for (int col = 0; col < MainWindow.node_area_multiple_width; col++)
+                                        }//for (int row = 0; row < MainWindow.node_area_multiple_height; row++)
 
                                         #endregion
                                     }// else => if (MainWindow.grid_on_flag)
@@ -960,8 +960,8 @@ namespace LandaRia
                                 }//if (MainWindow.bmp_out_array1_aff != null)
 
                                 tempImg = bitmap2;
-                                x.WebCamImage = (Bitmap)tempImg.GetThumbnailImage(MainWindow.VI_WIDTH, MainWindow.VI_HEIGHT, null, IntPtr.Zero);
-                                ImageCaptured(this, x);
+                                frameArgs.WebCamImage = (Bitmap)tempImg.GetThumbnailImage(MainWindow.VI_WIDTH, MainWindow.VI_HEIGHT, null, IntPtr.Zero);
+                                ImageCaptured(this, frameArgs);
                             }// if (MainWindow.matrix_display_flag == 2 && MainWindow.matrix_nodes_display_flag == 11 && MainWindow.node_type_flag == 0)
 
                             if (MainWindow.matrix_display_flag == 3 && MainWindow.matrix_nodes_display_flag == 10 && MainWindow.node_type_flag == 0) // Alpha and giratory mode combi ('red')
@@ -996,9 +996,9 @@ namespace LandaRia
                                                         alpha = 254;
                                                         if (MainWindow.bmp_colSp != null)
                                                         {
-                                                            System.Drawing.Color gg = default(System.Drawing.Color);
-                                                            MainWindow.distr_val_to_colspectrum_rgb((int)MainWindow.bmp_nodematrix_copy[ctri], ref gg, MainWindow.high_num_end, MainWindow.bmp_colSp);
-                                                            bmpBrush.Color = gg;
+                                                            System.Drawing.Color nodeColour = default(System.Drawing.Color);
+                                                            MainWindow.distr_val_to_colspectrum_rgb((int)MainWindow.bmp_nodematrix_copy[ctri], ref nodeColour, MainWindow.high_num_end, MainWindow.bmp_colSp);
+                                                            bmpBrush.Color = nodeColour;
                                                             graphBmp.FillRectangle(bmpBrush, ci * MainWindow.node_area_width + MainWindow.offset_width, rgi * MainWindow.node_area_height + MainWindow.offset_height,
                                                                 MainWindow.node_area_width, MainWindow.node_area_height);
                                                         }// if(MainWindow.bmp_colSp != null)
@@ -1032,9 +1032,9 @@ namespace LandaRia
                                                         alpha = 255;
                                                         if (MainWindow.bmp_colSp != null)
                                                         {
-                                                            System.Drawing.Color gg = default(System.Drawing.Color);
-                                                            MainWindow.distr_val_to_colspectrum_rgb((int)MainWindow.bmp_nodematrix_copy[ctri], ref gg, MainWindow.SHORT_RANGE_HALF, MainWindow.bmp_colSp);
-                                                            bmpBrush.Color = gg;
+                                                            System.Drawing.Color nodeColour = default(System.Drawing.Color);
+                                                            MainWindow.distr_val_to_colspectrum_rgb((int)MainWindow.bmp_nodematrix_copy[ctri], ref nodeColour, MainWindow.SHORT_RANGE_HALF, MainWindow.bmp_colSp);
+                                                            bmpBrush.Color = nodeColour;
                                                             graphBmp.FillRectangle(bmpBrush, ci * MainWindow.node_area_width + MainWindow.offset_width, rgi * MainWindow.node_area_height + MainWindow.offset_height,
                                                                 MainWindow.node_area_width, MainWindow.node_area_height);
                                                         }// if(MainWindow.bmp_colSp != null)
@@ -1054,9 +1054,9 @@ namespace LandaRia
                                     #endregion
                                 }//if (bmp_nodematrix_copy_red != null && bmp_nodematrix_copy != null)
                                 tempImg = bitmap2;
-                                x.WebCamImage = (Bitmap)tempImg.GetThumbnailImage(MainWindow.VI_WIDTH, MainWindow.VI_HEIGHT, null, IntPtr.Zero);
-                                ImageCaptured(this, x);
-                                MainWindow.pictureBox1.Image = x.WebCamImage;
+                                frameArgs.WebCamImage = (Bitmap)tempImg.GetThumbnailImage(MainWindow.VI_WIDTH, MainWindow.VI_HEIGHT, null, IntPtr.Zero);
+                                ImageCaptured(this, frameArgs);
+                                MainWindow.pictureBox1.Image = frameArgs.WebCamImage;
                             }// if (MainWindow.matrix_display_flag == 3 && MainWindow.matrix_nodes_display_flag == 10 && MainWindow.node_type_flag == 0)
 
                             if (MainWindow.matrix_display_flag == 3 && MainWindow.matrix_nodes_display_flag == 11 && MainWindow.node_type_flag == 0) // Alpha and affective mode combi ('red')
@@ -1090,9 +1090,9 @@ namespace LandaRia
                                                         alpha = 255;
                                                         if (MainWindow.bmp_colSp != null)
                                                         {
-                                                            System.Drawing.Color gg = default(System.Drawing.Color);
-                                                            MainWindow.distr_val_to_colspectrum_rgb((int)MainWindow.bmp_nodematrix_copy_aff[ctri], ref gg, MainWindow.SHORT_RANGE_HALF, MainWindow.bmp_colSp);
-                                                            bmpBrush.Color = gg;
+                                                            System.Drawing.Color nodeColour = default(System.Drawing.Color);
+                                                            MainWindow.distr_val_to_colspectrum_rgb((int)MainWindow.bmp_nodematrix_copy_aff[ctri], ref nodeColour, MainWindow.SHORT_RANGE_HALF, MainWindow.bmp_colSp);
+                                                            bmpBrush.Color = nodeColour;
                                                             graphBmp.FillRectangle(bmpBrush, ci * MainWindow.node_area_width + MainWindow.offset_width, rgi * MainWindow.node_area_height + MainWindow.offset_height,
                                                                 MainWindow.node_area_width, MainWindow.node_area_height);
                                                         }// if(MainWindow.bmp_colSp != null)
@@ -1111,9 +1111,9 @@ namespace LandaRia
                                     #endregion
                                 }//if (bmp_nodematrix_copy_red != null && bmp_nodematrix_copy_aff != null)
                                 tempImg = bitmap2;
-                                x.WebCamImage = (Bitmap)tempImg.GetThumbnailImage(MainWindow.VI_WIDTH, MainWindow.VI_HEIGHT, null, IntPtr.Zero);
-                                ImageCaptured(this, x);
-                                MainWindow.pictureBox1.Image = x.WebCamImage;
+                                frameArgs.WebCamImage = (Bitmap)tempImg.GetThumbnailImage(MainWindow.VI_WIDTH, MainWindow.VI_HEIGHT, null, IntPtr.Zero);
+                                ImageCaptured(this, frameArgs);
+                                MainWindow.pictureBox1.Image = frameArgs.WebCamImage;
                             }// if (MainWindow.matrix_display_flag == 3 && MainWindow.matrix_nodes_display_flag == 11 && MainWindow.node_type_flag == 0)
 
 
@@ -1182,9 +1182,9 @@ namespace LandaRia
                                 }// if (MainWindow.bmp_nodematrix_copy_type != null)
 
                                 tempImg = bitmap2;
-                                x.WebCamImage = (Bitmap)tempImg.GetThumbnailImage(MainWindow.VI_WIDTH, MainWindow.VI_HEIGHT, null, IntPtr.Zero);
-                                ImageCaptured(this, x);
-                                MainWindow.pictureBox1.Image = x.WebCamImage;
+                                frameArgs.WebCamImage = (Bitmap)tempImg.GetThumbnailImage(MainWindow.VI_WIDTH, MainWindow.VI_HEIGHT, null, IntPtr.Zero);
+                                ImageCaptured(this, frameArgs);
+                                MainWindow.pictureBox1.Image = frameArgs.WebCamImage;
 
                             }
 
@@ -1353,9 +1353,9 @@ namespace LandaRia
                                 }// if (MainWindow.bmp_out_regionnode_array != null)
 
                                 tempImg = bitmap2;
-                                x.WebCamImage = (Bitmap)tempImg.GetThumbnailImage(MainWindow.VI_WIDTH, MainWindow.VI_HEIGHT, null, IntPtr.Zero);
-                                ImageCaptured(this, x);
-                                MainWindow.pictureBox1.Image = x.WebCamImage;
+                                frameArgs.WebCamImage = (Bitmap)tempImg.GetThumbnailImage(MainWindow.VI_WIDTH, MainWindow.VI_HEIGHT, null, IntPtr.Zero);
+                                ImageCaptured(this, frameArgs);
+                                MainWindow.pictureBox1.Image = frameArgs.WebCamImage;
                                 
                             }
 

@@ -132,14 +132,14 @@ namespace LandaRia
             /// </summary>
             public int GraphWaveform_byte(byte[] data)
             {
-                double wd;
-                double h1;
-                double h2, h3;
+                double canvas_width;
+                double canvas_height;
+                double baseline;
                 double ratio;
-                double z;
+                double bar_height_max;
                 int bar_width = 2;
 
-                int graph_int = 60;
+                int sample_count = 60;
                 // Clearing first makes each call replace the previous waveform instead of drawing
                 // over it.
                 graphCanvas.Children.Clear();
@@ -149,26 +149,23 @@ namespace LandaRia
                     return 1;
                 else
                 {
-                    graph_int = data.Length;
-                    wd = graphCanvas.Width;
-                    h2 = graphCanvas.Width / 2;
-                    h1 = graphCanvas.Height;
-                    // h3 is the baseline height above the bottom, and z, three pixels less, is the
-                    // height handed to get_scale_ratio; with the 260-pixel canvas, h3 = 52 and z =
-                    // 49.
-                    h3 = h1/ height_divisor;
-                    z = h3 - (bar_width + 1);
+                    sample_count = data.Length;
+                    canvas_width = graphCanvas.Width;
+                    canvas_height = graphCanvas.Height;
+                    // baseline is the baseline's height above the bottom, and bar_height_max, three
+                    // pixels less, is the height handed to get_scale_ratio; with the 260-pixel
+                    // canvas, baseline = 52 and bar_height_max = 49.
+                    baseline = canvas_height/ height_divisor;
+                    bar_height_max = baseline - (bar_width + 1);
 
                     // Widens the stack panel to fit every bar plus a margin so the scroll viewer
                     // can scroll across long sample blocks; the canvas keeps its own width and, by
                     // default, does not clip children drawn past it.
-                    graphStPl.Width = graph_int * (bar_width + 1) + 20 + 1;
-                    graphStPl.Height = h1 + 14 + 1;
+                    graphStPl.Width = sample_count * (bar_width + 1) + 20 + 1;
+                    graphStPl.Height = canvas_height + 14 + 1;
 
-                    System.Windows.Media.SolidColorBrush rectBr = new System.Windows.Media.SolidColorBrush();
-                    // Replaces the first brush object with one converted from the hex colour, so
-                    // every bar shares a single dark fill.
-                    rectBr = (System.Windows.Media.SolidColorBrush)new System.Windows.Media.BrushConverter().ConvertFrom("#002E41");
+                    // One brush converted from the hex colour, so every bar shares a single dark fill.
+                    System.Windows.Media.SolidColorBrush rectBr = (System.Windows.Media.SolidColorBrush)new System.Windows.Media.BrushConverter().ConvertFrom("#002E41");
 
                     System.Windows.Media.SolidColorBrush sldBrush = new System.Windows.Media.SolidColorBrush();
                     sldBrush.Color = System.Windows.Media.Colors.LightSlateGray;
@@ -176,35 +173,35 @@ namespace LandaRia
                     Line line1 = new Line();
                     // The baseline spans the canvas width unless the bars run past it: 250 samples
                     // need 750 pixels, more than 600, so the line reaches 760.
-                    if (graph_int * (bar_width + 1) > wd)
+                    if (sample_count * (bar_width + 1) > canvas_width)
                     {
-                        line1.X2 = graph_int * (bar_width + 1) + 10;
+                        line1.X2 = sample_count * (bar_width + 1) + 10;
                     }
                     else
                     {
-                        line1.X2 = wd;
+                        line1.X2 = canvas_width;
                     }
                     line1.X1 = 0;
-                    line1.Y1 = h3;
-                    line1.Y2 = h3;
+                    line1.Y1 = baseline;
+                    line1.Y2 = baseline;
                     line1.Stroke = sldBrush;
                     line1.StrokeThickness = 1;
                     line1.SnapsToDevicePixels = true;
                     line1.SetValue(RenderOptions.EdgeModeProperty, EdgeMode.Aliased);
                     Canvas.SetLeft(line1, 0);
-                    // Canvas.SetBottom measures from the canvas bottom, so the line sits h3 pixels
-                    // above it.
+                    // Canvas.SetBottom measures from the canvas bottom, so the line sits baseline
+                    // pixels above it.
                     Canvas.SetBottom(line1, line1.Y2);
                     this.graphCanvas.Children.Add(line1);
 
 
                     List<Rect> Grec = new List<Rect>();
-                    for (int i = 0; i < graph_int; i++)
+                    for (int i = 0; i < sample_count; i++)
                     {
                         // Example: a byte of 255 gives 255 / 2.55 = 100 percent, times (49 + 70) /
                         // 100, which is a bar 119 pixels tall, more than twice the baseline height
                         // of 52.
-                        ratio = get_scale_ratio(MAX_AMPLITUDE_BYTE, data[i], z);
+                        ratio = get_scale_ratio(MAX_AMPLITUDE_BYTE, data[i], bar_height_max);
 
                         double n;
                         // A negative ratio comes from a negative sample. The bar's height is made
@@ -213,15 +210,15 @@ namespace LandaRia
                         if (ratio < 0)
                         {
                             ratio *= -1;
-                            n = h3 - ratio;
+                            n = baseline - ratio;
                         }
                         else
                         {
-                            n = h3;
+                            n = baseline;
                         }
                         // Rect.Top holds n, the bar's bottom offset, which the drawing loop below
                         // passes to Canvas.SetBottom.
-                        Grec.Add(new Rect() { Width = 2, Height = ratio, Location = new Point(i * (bar_width + 1), n) });
+                        Grec.Add(new Rect() { Width = bar_width, Height = ratio, Location = new Point(i * (bar_width + 1), n) });
                     }
 
                     foreach (Rect rec in Grec)
@@ -247,14 +244,14 @@ namespace LandaRia
             /// </summary>
             public int GraphWaveform_short(short[] data)
             {
-                double wd;
-                double h1;
-                double h2, h3;
+                double canvas_width;
+                double canvas_height;
+                double baseline;
                 double ratio;
-                double z;
+                double bar_height_max;
                 int bar_width = 2;
 
-                int graph_int = 60;
+                int sample_count = 60;
                 graphCanvas.Children.Clear();
 
 
@@ -262,34 +259,32 @@ namespace LandaRia
                     return 1;
                 else
                 {
-                    graph_int = data.Length;
-                    wd = graphCanvas.Width;
-                    h2 = graphCanvas.Width / 2;
-                    h1 = graphCanvas.Height;
-                    h3 = h1/ height_divisor;
-                    z = h3 - (bar_width + 1);
+                    sample_count = data.Length;
+                    canvas_width = graphCanvas.Width;
+                    canvas_height = graphCanvas.Height;
+                    baseline = canvas_height/ height_divisor;
+                    bar_height_max = baseline - (bar_width + 1);
 
-                    graphStPl.Width = graph_int * (bar_width + 1) + 20 + 1;
-                    graphStPl.Height = h1 + 14 + 1;
+                    graphStPl.Width = sample_count * (bar_width + 1) + 20 + 1;
+                    graphStPl.Height = canvas_height + 14 + 1;
 
-                    System.Windows.Media.SolidColorBrush rectBr = new System.Windows.Media.SolidColorBrush();
-                    rectBr = (System.Windows.Media.SolidColorBrush)new System.Windows.Media.BrushConverter().ConvertFrom("#002E41");
+                    System.Windows.Media.SolidColorBrush rectBr = (System.Windows.Media.SolidColorBrush)new System.Windows.Media.BrushConverter().ConvertFrom("#002E41");
 
                     System.Windows.Media.SolidColorBrush sldBrush = new System.Windows.Media.SolidColorBrush();
                     sldBrush.Color = System.Windows.Media.Colors.LightSlateGray;
 
                     Line line1 = new Line();
-                    if (graph_int * (bar_width + 1) > wd)
+                    if (sample_count * (bar_width + 1) > canvas_width)
                     {
-                        line1.X2 = graph_int * (bar_width + 1) + 10;
+                        line1.X2 = sample_count * (bar_width + 1) + 10;
                     }
                     else
                     {
-                        line1.X2 = wd;
+                        line1.X2 = canvas_width;
                     }
                     line1.X1 = 0;
-                    line1.Y1 = h3;
-                    line1.Y2 = h3;
+                    line1.Y1 = baseline;
+                    line1.Y2 = baseline;
                     line1.Stroke = sldBrush;
                     line1.StrokeThickness = 1;
                     line1.SnapsToDevicePixels = true;
@@ -300,23 +295,23 @@ namespace LandaRia
 
 
                     List<Rect> Grec = new List<Rect>();
-                    for (int i = 0; i < graph_int; i++)
+                    for (int i = 0; i < sample_count; i++)
                     {
                         // A negative short gives a negative ratio here, which the next step turns
                         // into a bar below the baseline.
-                        ratio = get_scale_ratio(MAX_AMPLITUDE_SHORT, data[i], z);
+                        ratio = get_scale_ratio(MAX_AMPLITUDE_SHORT, data[i], bar_height_max);
 
                         double n;
                         if (ratio < 0)
                         {
                             ratio *= -1;
-                            n = h3 - ratio;
+                            n = baseline - ratio;
                         }
                         else
                         {
-                            n = h3;
+                            n = baseline;
                         }
-                        Grec.Add(new Rect() { Width = 2, Height = ratio, Location = new Point(i * (bar_width + 1), n) });
+                        Grec.Add(new Rect() { Width = bar_width, Height = ratio, Location = new Point(i * (bar_width + 1), n) });
                     }
 
                     foreach (Rect rec in Grec)
@@ -347,17 +342,14 @@ namespace LandaRia
             /// </summary>
             private double get_scale_ratio(double val_total, double val_part, double height)
             {
-                double xx = 1;
-                double aa, bb, cb, dd, ee, ll_width, ur_width;
+                double one_percent_height, one_percent_total, percent;
                 
-                double	offset10 = 10.0;
                 double	offset_height = height + 70;
                 
-                dd = val_total / 100.0;
-                ee = val_part / dd;
-                cb = offset_height / 100.0;
-                aa = ee * cb;
-                return aa;
+                one_percent_total = val_total / 100.0;
+                percent = val_part / one_percent_total;
+                one_percent_height = offset_height / 100.0;
+                return percent * one_percent_height;
             }
         }
 }

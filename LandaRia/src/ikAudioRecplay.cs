@@ -38,10 +38,10 @@ namespace LandaRia
 
         public static void startRec()
         {
-            Thread eng = new Thread(startR);
-            eng.Start();
+            Thread recThread = new Thread(startR);
+            recThread.Start();
             // Join makes the call synchronous; a rec_flag other than 0 or 1 does nothing.
-            eng.Join();
+            recThread.Join();
         }
 
         static void startR()

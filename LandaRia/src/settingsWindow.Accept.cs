@@ -216,7 +216,7 @@ namespace LandaRia
                                 this.label10_3.Content = "Max: " + MainWindow.conn_depth_max;
 
                                 MainWindow mainwin2 = System.Windows.Application.Current.Windows.Cast<Window>( ).FirstOrDefault( window => window is MainWindow ) as MainWindow;
-                                string looplabel = num_matrix_nodes.ToString( ) + "-" +
+                                string label9_info = num_matrix_nodes.ToString( ) + "-" +
                                                           num_el_nodes.ToString( ) + "-" +
                                                           num_connections.ToString( ) + "-" +
                                                           conn_depth.ToString( ) + "-" +
@@ -225,12 +225,12 @@ namespace LandaRia
                                                           repeat_factor_input.ToString( ) + "-" +
                                                           repeat_factor_output.ToString( ) + "-" +
                                                           high_num_end.ToString( );
-                                if ( looplabel.Length > 29 )
+                                if ( label9_info.Length > 29 )
                                     mainwin2.label9_1.FontSize = 9;
                                 else
                                     mainwin2.label9_1.FontSize = 11;
 
-                                mainwin2.label9_1.Content = looplabel;
+                                mainwin2.label9_1.Content = label9_info;
                                 mainwin2.totalNodesNoLabel.Content = ( (uint)( num_matrix_nodes * num_el_nodes ) ).ToString( "#,##0" );
                                 mainwin2.startButton.Content = "Start F5";
                                 MainWindow.num_cycles_count = 0;
@@ -459,7 +459,7 @@ namespace LandaRia
                                 this.label10_3.Content = "Max: " + MainWindow.conn_depth_max;
 
                                 MainWindow mainwin2 = System.Windows.Application.Current.Windows.Cast<Window>( ).FirstOrDefault( window => window is MainWindow ) as MainWindow;
-                                string looplabel = num_matrix_nodes.ToString( ) + "-" +
+                                string label9_info = num_matrix_nodes.ToString( ) + "-" +
                                                           num_el_nodes.ToString( ) + "-" +
                                                           num_connections.ToString( ) + "-" +
                                                           conn_depth.ToString( ) + "-" +
@@ -468,12 +468,12 @@ namespace LandaRia
                                                           repeat_factor_input.ToString( ) + "-" +
                                                           repeat_factor_output.ToString( ) + "-" +
                                                           high_num_end.ToString( );
-                                if ( looplabel.Length > 29 )
+                                if ( label9_info.Length > 29 )
                                     mainwin2.label9_1.FontSize = 9;
                                 else
                                     mainwin2.label9_1.FontSize = 11;
 
-                                mainwin2.label9_1.Content = looplabel;
+                                mainwin2.label9_1.Content = label9_info;
                                 mainwin2.totalNodesNoLabel.Content = ( (uint)( num_matrix_nodes * num_el_nodes ) ).ToString( "#,##0" );
                                 mainwin2.startButton.Content = "Start F5";
                                 MainWindow.num_cycles_count = 0;

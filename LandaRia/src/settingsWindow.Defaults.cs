@@ -18,7 +18,7 @@ namespace LandaRia
         public static int repeat_factor_output = 1;
         public static int conn_depth = 3;
         public static int conn_depth_max = MainWindow.conn_depth_max;
-        public static long tt_total = 0;
+        public static long new_total_bytes = 0;
         public static int input_val_fac = MainWindow.input_val_fac;
         public static bool setWin_opened = true;
         private static int once_flag = 0;

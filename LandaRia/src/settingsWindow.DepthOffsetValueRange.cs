@@ -809,13 +809,13 @@ namespace LandaRia
         {
             Slider sldr = sender as Slider;
             double node_number_percentage_tmp = 0;
-            int comp_num_matrix_nodes = (MainWindow.n_rows - 2) * (MainWindow.n_rows - 2);
+            int num_inner_nodes = (MainWindow.n_rows - 2) * (MainWindow.n_rows - 2);
 
             sldr.Maximum = 99;
             sldr.Minimum = 1;
             node_number_percentage_tmp = sldr.Value;
             MainWindow.node_number_percentage = node_number_percentage_tmp;
-            MainWindow.node_number = (int)Math.Ceiling(MainWindow.node_number_percentage * (comp_num_matrix_nodes / 100.0));
+            MainWindow.node_number = (int)Math.Ceiling(MainWindow.node_number_percentage * (num_inner_nodes / 100.0));
 
             if (MainWindow.cuO != null)
             {

@@ -26,7 +26,7 @@ namespace LandaRia {
                     MainWindow.settings_saved_flag = true;
                     label9_4.Visibility = System.Windows.Visibility.Hidden; label9_5.Visibility = System.Windows.Visibility.Hidden;
 
-                    long test = 0;
+                    long new_total = 0;
                     if (textBox9.Text != MainWindow.num_el_nodes.ToString() || once_flag == 1) {
                         once_flag = 1;
 
@@ -36,15 +36,15 @@ namespace LandaRia {
                             num_el_nodes = num; n_cols = n_rows;
                             if (num_el_nodes >= MainWindow.default_num_el_nodes) {
                                 e_rows = (int)Math.Floor(Math.Sqrt(num_el_nodes));
-                                test = calc_new_total(n_rows, e_rows, num_connections, node_size, short_size);
-                                if (test <= total_bytes) {
+                                new_total = calc_new_total(n_rows, e_rows, num_connections, node_size, short_size);
+                                if (new_total <= total_bytes) {
                                     num_el_nodes = e_rows * e_rows;
                                     textBox9.Text = num_el_nodes.ToString();
                                     acceptButton.IsEnabled = true;
 
-                                    if (total_bytes > 0 && test > 0) {
-                                        rgb_calc(rgb_arr, calc_percent(test, total_bytes));
-                                        perc_calc = calc_percent(test, total_bytes);
+                                    if (total_bytes > 0 && new_total > 0) {
+                                        rgb_calc(rgb_arr, calc_percent(new_total, total_bytes));
+                                        perc_calc = calc_percent(new_total, total_bytes);
                                     }
 
                                     if (perc_calc < 1) {
@@ -98,7 +98,7 @@ namespace LandaRia {
                     MainWindow.settings_saved_flag = true;
                     label9_4.Visibility = System.Windows.Visibility.Hidden; label9_5.Visibility = System.Windows.Visibility.Hidden;
 
-                    long test = 0;
+                    long new_total = 0;
                     if (textBox9.Text != MainWindow.num_el_nodes.ToString() || once_flag == 1) {
                         once_flag = 1;
 
@@ -108,15 +108,15 @@ namespace LandaRia {
                             num_el_nodes = num;
                             if (num_el_nodes >= MainWindow.default_num_el_nodes) {
                                 e_rows = (int)Math.Floor(Math.Sqrt(num_el_nodes));
-                                test = calc_new_total(n_rows, e_rows, num_connections, node_size, short_size);
-                                if (test <= total_bytes) {
+                                new_total = calc_new_total(n_rows, e_rows, num_connections, node_size, short_size);
+                                if (new_total <= total_bytes) {
                                     num_el_nodes = e_rows * e_rows;
                                     textBox9.Text = num_el_nodes.ToString();
                                     acceptButton.IsEnabled = true;
 
-                                    if (total_bytes > 0 && test > 0) {
-                                        rgb_calc(rgb_arr, calc_percent(test, total_bytes));
-                                        perc_calc = calc_percent(test, total_bytes);
+                                    if (total_bytes > 0 && new_total > 0) {
+                                        rgb_calc(rgb_arr, calc_percent(new_total, total_bytes));
+                                        perc_calc = calc_percent(new_total, total_bytes);
                                     }
 
                                     if (perc_calc < 1) {
@@ -552,7 +552,7 @@ namespace LandaRia {
                     MainWindow.settings_saved_flag = true;
                     label5_4.Visibility = System.Windows.Visibility.Hidden; label5_5.Visibility = System.Windows.Visibility.Hidden;
 
-                    long test = 0;
+                    long new_total = 0;
                     if (textBox3.Text != MainWindow.num_connections.ToString() || once_flag == 1) {
                         once_flag = 1;
 
@@ -562,16 +562,16 @@ namespace LandaRia {
                             num_connections = num;
                             if (num_connections >= MainWindow.min_num_connections) {
                                 n_rows = (int)Math.Floor(Math.Sqrt(num_matrix_nodes));
-                                test = calc_new_total(n_rows, e_rows, num_connections, node_size, short_size);
+                                new_total = calc_new_total(n_rows, e_rows, num_connections, node_size, short_size);
 
-                                if ((long)test <= total_bytes) {
+                                if ((long)new_total <= total_bytes) {
 
                                     textBox3.Text = num_connections.ToString();
                                     acceptButton.IsEnabled = true;
 
-                                    if (total_bytes > 0 && test > 0) {
-                                        rgb_calc(rgb_arr, calc_percent(test, total_bytes));
-                                        perc_calc = calc_percent(test, total_bytes);
+                                    if (total_bytes > 0 && new_total > 0) {
+                                        rgb_calc(rgb_arr, calc_percent(new_total, total_bytes));
+                                        perc_calc = calc_percent(new_total, total_bytes);
                                     }
 
                                     if (perc_calc < 1) {

@@ -30,16 +30,16 @@ namespace LandaRia
 
 
 
-            bool p;
+            bool is_num;
 
             bool reset_igr = true;
 
             if (this.textBox5.Text != MainWindow.ir2_perc.ToString() || once_flag == 1)
             {
                 once_flag = 1;
-                p = int.TryParse(this.textBox5.Text, out num);
+                is_num = int.TryParse(this.textBox5.Text, out num);
 
-                if (p == true)
+                if (is_num == true)
                 {
 
 
@@ -166,16 +166,16 @@ namespace LandaRia
 
             MainWindow.settings_saved_flag = true; // This flag gives Sure Close a chocie
 
-            bool p;
+            bool is_num;
 
             bool reset_igr = true;
 
             if (this.textBox6.Text != MainWindow.ir3_perc.ToString() || once_flag == 1)
             {
                 once_flag = 1;
-                p = int.TryParse(this.textBox6.Text, out num);
+                is_num = int.TryParse(this.textBox6.Text, out num);
 
-                if (p == true)
+                if (is_num == true)
                 {
 
                     if (e.Key == Key.Return)
@@ -327,16 +327,16 @@ namespace LandaRia
 
             MainWindow.settings_saved_flag = true; // This flag gives Sure Close a chocie
 
-            bool p;
+            bool is_num;
 
             bool reset_igr = true;
 
             if (this.textBox7.Text != MainWindow.or1_perc.ToString() || once_flag == 1)
             {
                 once_flag = 1;
-                p = int.TryParse(this.textBox7.Text, out num);
+                is_num = int.TryParse(this.textBox7.Text, out num);
 
-                if (p == true)
+                if (is_num == true)
                 {
 
                     if (e.Key == Key.Return)
@@ -434,16 +434,16 @@ namespace LandaRia
 
             MainWindow.settings_saved_flag = true; // This flag gives Sure Close a chocie
 
-            bool p;
+            bool is_num;
 
             bool reset_igr = true;
 
             if (this.textBox8.Text != MainWindow.or2_perc.ToString() || once_flag == 1)
             {
                 once_flag = 1;
-                p = int.TryParse(this.textBox8.Text, out num);
+                is_num = int.TryParse(this.textBox8.Text, out num);
 
-                if (p == true)
+                if (is_num == true)
                 {
 
                     if (e.Key == Key.Return)
@@ -791,13 +791,13 @@ namespace LandaRia
 
             if (MainWindow.settings_saved_flag == false)
             {
-                choiceDialogWindow cd4 = new choiceDialogWindow();
-                cd4.label1.Visibility = Visibility.Visible;
-                cd4.label1.Foreground = Brushes.OrangeRed;
-                cd4.msgLabel.Content = "Values have not been saved.\r\n\n" +
+                choiceDialogWindow cDW = new choiceDialogWindow();
+                cDW.label1.Visibility = Visibility.Visible;
+                cDW.label1.Foreground = Brushes.OrangeRed;
+                cDW.msgLabel.Content = "Values have not been saved.\r\n\n" +
                     "Exit anyway?";
 
-                cd4.ShowDialog();
+                cDW.ShowDialog();
 
                 if (choiceDialogWindow.ok_flag == 0)
                 {

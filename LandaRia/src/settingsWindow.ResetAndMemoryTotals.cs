@@ -304,8 +304,8 @@ namespace LandaRia
                                 label10_3.Content = "Max: " + MainWindow.conn_depth_max.ToString();
 
                                 var mainWindow = Application.Current.Windows.Cast<Window>().FirstOrDefault(window => window is MainWindow) as MainWindow;
-                                string tmp_string = num_matrix_nodes.ToString() + "-" + num_el_nodes.ToString() + "-" + num_connections.ToString() + "-" + conn_depth.ToString() + "-" + matrix_node_offset.ToString() + "-" + repeat_factor.ToString() + "-" + repeat_factor_input.ToString() + "-" + repeat_factor_output.ToString() + "-"  + high_num_end.ToString();
-                                if (tmp_string.Length > 29)
+                                string label9_info = num_matrix_nodes.ToString() + "-" + num_el_nodes.ToString() + "-" + num_connections.ToString() + "-" + conn_depth.ToString() + "-" + matrix_node_offset.ToString() + "-" + repeat_factor.ToString() + "-" + repeat_factor_input.ToString() + "-" + repeat_factor_output.ToString() + "-"  + high_num_end.ToString();
+                                if (label9_info.Length > 29)
                                 {
                                     mainWindow.label9_1.FontSize = 9;
                                 }
@@ -314,7 +314,7 @@ namespace LandaRia
 
                                     mainWindow.label9_1.FontSize = 11;
                                 }
-                                mainWindow.label9_1.Content = tmp_string;
+                                mainWindow.label9_1.Content = label9_info;
                                 uint cur_total2 = (uint)(num_matrix_nodes * num_el_nodes);
                                 mainWindow.totalNodesNoLabel.Content = cur_total2.ToString("#,##0");
 
@@ -366,11 +366,11 @@ namespace LandaRia
 
         //Static Methods
 
-        public static int calc_percent(long total2, long cur_total2)
+        public static int calc_percent(long part, long whole)
         {
-            if ((Math.Abs(cur_total2) > 1) && (Math.Abs(total2) > 1))
+            if ((Math.Abs(whole) > 1) && (Math.Abs(part) > 1))
             {
-                return (int)((double)(total2 / ((double)cur_total2 / 100)));
+                return (int)((double)(part / ((double)whole / 100)));
             }
             else
             {

@@ -29,7 +29,7 @@ namespace LandaRia
         private void saveTexture105Btn_Click(object sender, RoutedEventArgs e)
         {
             string initPath;
-            SaveFileDialog textureADF = new SaveFileDialog();
+            SaveFileDialog dialog = new SaveFileDialog();
 
             //start the File Dialog in the same folder as the previously saved texture details file
             if (File.Exists(MainWindow.file_path_name_texture))
@@ -42,16 +42,16 @@ namespace LandaRia
                 if (MainWindow.file_path_texture.Length > 0)
                 {
                     initPath = System.IO.Path.GetDirectoryName(MainWindow.file_path_texture);
-                    textureADF.InitialDirectory = initPath;
+                    dialog.InitialDirectory = initPath;
                 }
             }
 
-            textureADF.OverwritePrompt = true;
-            textureADF.Filter = "Texture details files *.gftex|*.gftex";
-            textureADF.Title = "Save texture details";
-            textureADF.RestoreDirectory = true;
-            textureADF.ShowDialog();
-            MainWindow.file_name_texture = textureADF.FileName;
+            dialog.OverwritePrompt = true;
+            dialog.Filter = "Texture details files *.gftex|*.gftex";
+            dialog.Title = "Save texture details";
+            dialog.RestoreDirectory = true;
+            dialog.ShowDialog();
+            MainWindow.file_name_texture = dialog.FileName;
 
             //save this filename to read when this Dialog comes up the next time - to start it in this folder
             if (MainWindow.file_name_texture != "")
@@ -89,7 +89,7 @@ namespace LandaRia
             bool is_file_ok = true;
             string initPath;
 
-            OpenFileDialog textureADF = new OpenFileDialog();
+            OpenFileDialog dialog = new OpenFileDialog();
 
             //start the File Dialog in the same folder as the previously saved texture details file
             if (File.Exists(MainWindow.file_path_name_texture))
@@ -102,15 +102,15 @@ namespace LandaRia
                 if (MainWindow.file_path_texture.Length > 0)
                 {
                     initPath = System.IO.Path.GetDirectoryName(MainWindow.file_path_texture);
-                    textureADF.InitialDirectory = initPath;
+                    dialog.InitialDirectory = initPath;
                 }
             }
 
-            textureADF.Filter = "Texture details files *.gftex|*.gftex";
-            textureADF.Title = "Load texture details";
-            textureADF.RestoreDirectory = true;
-            textureADF.ShowDialog();
-            MainWindow.file_name_texture = textureADF.FileName;
+            dialog.Filter = "Texture details files *.gftex|*.gftex";
+            dialog.Title = "Load texture details";
+            dialog.RestoreDirectory = true;
+            dialog.ShowDialog();
+            MainWindow.file_name_texture = dialog.FileName;
 
             //save this filename to read when this Dialog comes up the next time - to start it in this folder
             if (MainWindow.file_name_texture != "")
@@ -158,7 +158,7 @@ namespace LandaRia
 
                     if (is_file_ok)
                     {
-                        MainWindow.file_name_texture = System.IO.Path.GetFileName(textureADF.FileName);
+                        MainWindow.file_name_texture = System.IO.Path.GetFileName(dialog.FileName);
                         textDetFiles.Content = MainWindow.file_name_texture;
                     }
                     else

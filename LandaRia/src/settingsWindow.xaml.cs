@@ -1041,8 +1041,8 @@ namespace LandaRia
             rgb_arr = new byte[3];
             percLabel_txt.Content = "";
             MainWindow.Pause(100);
-            tt_total = calc_new_total(n_rows, e_rows, num_connections, node_size, short_size);
-            perc_calc = calc_percent(tt_total, total_bytes);
+            new_total_bytes = calc_new_total(n_rows, e_rows, num_connections, node_size, short_size);
+            perc_calc = calc_percent(new_total_bytes, total_bytes);
             rgb_calc(rgb_arr, perc_calc);
             percLabel_txt.Foreground = new SolidColorBrush(Color.FromArgb(255, rgb_arr[0], rgb_arr[1], rgb_arr[2]));          
 
@@ -1067,14 +1067,14 @@ namespace LandaRia
             }
 
             //Initialise shape and background colour textboxes and colour pickers
-            string filecontents;
+            string file_header;
             if (File.Exists(MainWindow.file_path_name_bckgndcolour))
             {
 
                 using (BinaryReader reader = new BinaryReader(File.Open(MainWindow.file_path_name_bckgndcolour, FileMode.Open)))
                 {
-                    filecontents = reader.ReadString();
-                    if (filecontents == MainWindow.file_header_bckgndcolour)
+                    file_header = reader.ReadString();
+                    if (file_header == MainWindow.file_header_bckgndcolour)
                     {
                         MainWindow.colour_bckgndtarget_flag = reader.ReadInt32();
                         MainWindow.bckgnd_colour_tmp[0] = reader.ReadInt32();
@@ -1094,8 +1094,8 @@ namespace LandaRia
             {
                 using (BinaryReader reader = new BinaryReader(File.Open(MainWindow.file_path_name_shapecolour, FileMode.Open)))
                 {
-                    filecontents = reader.ReadString();
-                    if (filecontents == MainWindow.file_header_shapecolour)
+                    file_header = reader.ReadString();
+                    if (file_header == MainWindow.file_header_shapecolour)
                     {
 
 
