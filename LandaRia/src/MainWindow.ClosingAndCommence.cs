@@ -33,8 +33,7 @@ namespace LandaRia
             // note the position of the mainWindow to reposition it at next start up
             mainWin_top = this.Top;
             mainWin_left = this.Left;
-            var fs = File.Open(file_path_mainWin_position, FileMode.Create);
-            using (var writer = new BinaryWriter(fs))
+            using (var writer = new BinaryWriter(File.Open(file_path_mainWin_position, FileMode.Create)))
             {
                 writer.Write(file_header_mainWin_position);
                 writer.Write(mainWin_top);

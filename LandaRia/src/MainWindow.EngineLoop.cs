@@ -24,8 +24,6 @@ namespace LandaRia
         public void run_ai_engine()
         {
 
-            string tmpStr1 = "";
-            string tmpStr2 = "";
 
             int m_fraction_flag = 0;
 
@@ -115,8 +113,8 @@ namespace LandaRia
                 shape_remainder = get_remainder(bmp_out_array1.Length, min_num_shape_params);
                 audio_remainder = get_remainder(audio_out_buffer.Length, min_num_audio_params);
 
-                single_param_shape_nodes_num = (int)(Math.Floor((float)((float)bmp_out_array1.Length / (float)min_num_shape_params)));
-                single_param_audio_nodes_num = (int)(Math.Floor((float)((float)audio_out_buffer.Length / (float)min_num_audio_params)));
+                single_param_shape_nodes_num = (int)(Math.Floor((float)bmp_out_array1.Length / (float)min_num_shape_params));
+                single_param_audio_nodes_num = (int)(Math.Floor((float)audio_out_buffer.Length / (float)min_num_audio_params));
 
 
                 total_range_shape = param_range;
@@ -738,14 +736,14 @@ namespace LandaRia
                                     {
                                         for (int iom = 0; iom < innermatrix_array_length; iom++)
                                         {
-                                            bmp_nodematrix_copy[iom] = (uint)cuO.retrieve_NodeMatrix_copy_array(iom);
+                                            bmp_nodematrix_copy[iom] = cuO.retrieve_NodeMatrix_copy_array(iom);
                                         }
                                     }
                                     if (bmp_nodematrix_copy_aff != null && bmp_nodematrix_copy_aff.Length != 0 && matrix_nodes_display_flag == 11)
                                     {
                                         for (int iom = 0; iom < innermatrix_array_length_aff; iom++)
                                         {
-                                            bmp_nodematrix_copy_aff[iom] = (uint)cuO.retrieve_NodeMatrix_copy_array_aff(iom);
+                                            bmp_nodematrix_copy_aff[iom] = cuO.retrieve_NodeMatrix_copy_array_aff(iom);
                                         }
                                     }
                                     if (node_type_flag == 1 && bmp_nodematrix_copy_type != null && copy_type)
@@ -754,7 +752,7 @@ namespace LandaRia
                                         {
                                             for (int iom = 0; iom < innermatrix_array_length; iom++)
                                             {
-                                                bmp_nodematrix_copy_type[iom] = (short)cuO.retrieve_NodeMatrix_copy_array_type(iom);
+                                                bmp_nodematrix_copy_type[iom] = cuO.retrieve_NodeMatrix_copy_array_type(iom);
                                             }
                                         }
                                     }
@@ -776,7 +774,7 @@ namespace LandaRia
                     {
                         for (int iom = 0; iom < audio_out_buffer.Length; iom++)
                         {
-                            audio_out_buffer[iom] = (Int16)cuO.retrieve_from_audio_out_array(iom);
+                            audio_out_buffer[iom] = cuO.retrieve_from_audio_out_array(iom);
                         }
                         for (int iom = 0; iom < audio_out_buffer.Length; iom++)
                         {
@@ -877,8 +875,7 @@ namespace LandaRia
                         int stop_count = single_param_shape_nodes_num;
                         int start_count = 0;
                         float div_fac_tmp = 0;
-                        int local_shapes_inc_value = shapes_inc_value;
-                        local_shapes_inc_value = (int)(local_shapes_inc_value * shapes_inc_value_fac);
+                        int local_shapes_inc_value = (int)(shapes_inc_value * shapes_inc_value_fac);
 
                         for (int iom = 0; iom < stop_count; iom++)
                         {
@@ -1138,12 +1135,12 @@ namespace LandaRia
 
                             //x radius
                             total_range_shape = total_range_shape_add;
-                            shape_float_tmp1 = (float)shape_radiusx105_max * 100f * 2f / 100;
+                            shape_float_tmp1 = shape_radiusx105_max * 100f * 2f / 100;
                             shape_radiusx105_min = 0;
                             shape_radiusx105_range = shape_float_tmp1 - shape_radiusx105_min;
                             try
                             {
-                                shape_radiusx105_new_AI_fac = (float)Math.Abs((float)apply_to_range_int_posneg(total_range_shape, (int)shape_radiusx105_range,
+                                shape_radiusx105_new_AI_fac = Math.Abs((float)apply_to_range_int_posneg(total_range_shape, (int)shape_radiusx105_range,
                                                                                                                (int)shape_radiusx105_min, (int)shape_radiusx105_new_AI_fac_tmp));
                             }
                             catch
@@ -1160,12 +1157,12 @@ namespace LandaRia
 
                             //y radius
                             total_range_shape = total_range_shape_add;
-                            shape_float_tmp1 = (float)shape_radiusy105_max * 100f * 2f / 100;
+                            shape_float_tmp1 = shape_radiusy105_max * 100f * 2f / 100;
                             shape_radiusy105_min = 0;
                             shape_radiusy105_range = shape_float_tmp1 - shape_radiusy105_min;
                             try
                             {
-                                shape_radiusy105_new_AI_fac = (float)Math.Abs((float)apply_to_range_int_posneg(total_range_shape, (int)shape_radiusy105_range,
+                                shape_radiusy105_new_AI_fac = Math.Abs((float)apply_to_range_int_posneg(total_range_shape, (int)shape_radiusy105_range,
                                                                                                                (int)shape_radiusy105_min, (int)shape_radiusy105_new_AI_fac_tmp));
                             }
                             catch
@@ -1182,12 +1179,12 @@ namespace LandaRia
 
                             //z radius
                             total_range_shape = total_range_shape_add;
-                            shape_float_tmp1 = (float)shape_radiusz105_max * 100f * 2f / 100;
+                            shape_float_tmp1 = shape_radiusz105_max * 100f * 2f / 100;
                             shape_radiusz105_min = 0;
                             shape_radiusz105_range = shape_float_tmp1 - shape_radiusz105_min;
                             try
                             {
-                                shape_radiusz105_new_AI_fac = (float)Math.Abs((float)apply_to_range_int_posneg(total_range_shape, (int)shape_radiusz105_range,
+                                shape_radiusz105_new_AI_fac = Math.Abs((float)apply_to_range_int_posneg(total_range_shape, (int)shape_radiusz105_range,
                                                                                                                (int)shape_radiusz105_min, (int)shape_radiusz105_new_AI_fac_tmp));
                             }
                             catch
@@ -1204,8 +1201,8 @@ namespace LandaRia
 
                             //cos factor
                             total_range_shape = total_range_shape_add;
-                            shape_float_tmp1 = (float)cos_factor105_max * 1000f;
-                            shape_float_tmp0 = (float)cos_factor105_min * 1000f;
+                            shape_float_tmp1 = cos_factor105_max * 1000f;
+                            shape_float_tmp0 = cos_factor105_min * 1000f;
                             cos_factor105_range = shape_float_tmp1 - shape_float_tmp0;
                             try
                             {
@@ -1226,8 +1223,8 @@ namespace LandaRia
 
                             //curvedegrees
                             total_range_shape = total_range_shape_add;
-                            shape_float_tmp1 = (float)shape_curve_degrees105_max * 100f;
-                            shape_float_tmp0 = (float)shape_curve_degrees105_min * 100f;
+                            shape_float_tmp1 = shape_curve_degrees105_max * 100f;
+                            shape_float_tmp0 = shape_curve_degrees105_min * 100f;
                             shape_curve_degrees105_range = shape_float_tmp1 - shape_float_tmp0;
                             try
                             {
@@ -1251,7 +1248,7 @@ namespace LandaRia
                             helix_radius105_range = helix_radius105_max * 100f * 2f / 100f;
                             try
                             {
-                                helix_radius105_new_AI_fac = (float)Math.Abs(apply_to_range_int_posneg(total_range_shape, (int)helix_radius105_range,
+                                helix_radius105_new_AI_fac = Math.Abs(apply_to_range_int_posneg(total_range_shape, (int)helix_radius105_range,
                                                                               (int)helix_radius105_min, (int)helix_radius105_new_AI_fac_tmp) - helix_radius105_max);
                             }
                             catch
@@ -1268,8 +1265,8 @@ namespace LandaRia
 
                             //radius x increment
                             total_range_shape = total_range_shape_add;
-                            shape_float_tmp1 = (float)radiusx_incr_max_max * 1000;
-                            shape_float_tmp0 = (float)radiusx_incr_max_min * 1000;
+                            shape_float_tmp1 = radiusx_incr_max_max * 1000;
+                            shape_float_tmp0 = radiusx_incr_max_min * 1000;
                             radiusx_incr_range = shape_float_tmp1 - shape_float_tmp0;
                             try
                             {
@@ -1290,8 +1287,8 @@ namespace LandaRia
 
                             //helix wind distance
                             total_range_shape = total_range_shape_add;
-                            shape_helix_wind_distance105_range = (float)shape_helix_wind_distance105_max * 100
-                                                                - (float)shape_helix_wind_distance105_min * 100;
+                            shape_helix_wind_distance105_range = shape_helix_wind_distance105_max * 100
+                                                                - shape_helix_wind_distance105_min * 100;
                             try
                             {
                                 shape_helix_wind_distance105_new_AI_fac = (float)Math.Abs(apply_to_range_int_posneg(total_range_shape, (int)shape_helix_wind_distance105_range,
@@ -1311,8 +1308,8 @@ namespace LandaRia
 
                             //radius
                             total_range_shape = total_range_shape_add;
-                            shape_float_tmp1 = (float)shape_radius105_max * 100f;
-                            shape_float_tmp0 = (float)shape_radius105_min * 100f;
+                            shape_float_tmp1 = shape_radius105_max * 100f;
+                            shape_float_tmp0 = shape_radius105_min * 100f;
                             shape_radius105_range = shape_float_tmp1 - shape_float_tmp0;
                             try
                             {
@@ -1333,7 +1330,7 @@ namespace LandaRia
 
                             //radius end
                             total_range_shape = total_range_shape_add;
-                            shape_float_tmp1 = (float)shape_radius105_end_max * 1000;
+                            shape_float_tmp1 = shape_radius105_end_max * 1000;
                             shape_float_tmp0 = 0;
                             shape_radius105_end_range = shape_float_tmp1 - shape_float_tmp0;
                             try
@@ -1355,13 +1352,13 @@ namespace LandaRia
 
                             //radius sphere small
                             total_range_shape = total_range_shape_add;
-                            shape_float_tmp1 = (float)shape_radius105_small_max * 100f;
-                            shape_float_tmp0 = (float)shape_radius105_small_min * 100f;
+                            shape_float_tmp1 = shape_radius105_small_max * 100f;
+                            shape_float_tmp0 = shape_radius105_small_min * 100f;
                             shape_radius105_small_range = shape_float_tmp1 - shape_float_tmp0;
                             try
                             {
-                                shape_radius105_small_new_AI_fac = (float)(apply_to_range_int_posneg(total_range_shape, (int)shape_radius105_small_range,
-                                                                                   (int)shape_float_tmp0, (int)shape_radius105_small_new_AI_fac_tmp) / 100f);
+                                shape_radius105_small_new_AI_fac = apply_to_range_int_posneg(total_range_shape, (int)shape_radius105_small_range,
+                                                                                   (int)shape_float_tmp0, (int)shape_radius105_small_new_AI_fac_tmp) / 100f;
                             }
                             catch
                             {
@@ -1377,8 +1374,8 @@ namespace LandaRia
 
                             //twist degrees
                             total_range_shape = total_range_shape_add;
-                            shape_float_tmp1 = (float)shape_twist_degrees105_max * 100;
-                            shape_float_tmp0 = (float)shape_twist_degrees105_min * 100;
+                            shape_float_tmp1 = shape_twist_degrees105_max * 100;
+                            shape_float_tmp0 = shape_twist_degrees105_min * 100;
                             shape_twist_degrees105_range = shape_float_tmp1 - shape_float_tmp0;
                             try
                             {
@@ -1399,8 +1396,8 @@ namespace LandaRia
 
                             //shape rad incr 1
                             total_range_shape = total_range_shape_add;
-                            shape_float_tmp1 = (float)shape_radius105_incr1_max * 10000f;
-                            shape_float_tmp0 = (float)shape_radius105_incr1_min * 10000f;
+                            shape_float_tmp1 = shape_radius105_incr1_max * 10000f;
+                            shape_float_tmp0 = shape_radius105_incr1_min * 10000f;
                             shape_radius105_incr1_range = shape_float_tmp1 - shape_float_tmp0;
                             try
                             {
@@ -1421,8 +1418,8 @@ namespace LandaRia
 
                             //shape rad small incr
                             total_range_shape = total_range_shape_add;
-                            shape_float_tmp1 = (float)shape_radius105_small_incr_max * 10000f;
-                            shape_float_tmp0 = (float)shape_radius105_small_incr_min * 10000f;
+                            shape_float_tmp1 = shape_radius105_small_incr_max * 10000f;
+                            shape_float_tmp0 = shape_radius105_small_incr_min * 10000f;
                             shape_radius105_small_incr_range = shape_float_tmp1 - shape_float_tmp0;
                             try
                             {
@@ -1437,8 +1434,8 @@ namespace LandaRia
 
                             //radiusx increment
                             total_range_shape = total_range_shape_add;
-                            shape_float_tmp1 = (float)shape_radiusx105_incr_max * 10000f;
-                            shape_float_tmp0 = (float)shape_radiusx105_incr_min * 10000f;
+                            shape_float_tmp1 = shape_radiusx105_incr_max * 10000f;
+                            shape_float_tmp0 = shape_radiusx105_incr_min * 10000f;
                             shape_radiusx105_incr_range = shape_float_tmp1 - shape_float_tmp0;
                             try
                             {
@@ -1453,8 +1450,8 @@ namespace LandaRia
 
                             //radiusy increment
                             total_range_shape = total_range_shape_add;
-                            shape_float_tmp1 = (float)shape_radiusy105_incr_max * 10000f;
-                            shape_float_tmp0 = (float)shape_radiusy105_incr_min * 10000f;
+                            shape_float_tmp1 = shape_radiusy105_incr_max * 10000f;
+                            shape_float_tmp0 = shape_radiusy105_incr_min * 10000f;
                             shape_radiusy105_incr_range = shape_float_tmp1 - shape_float_tmp0;
                             try
                             {
@@ -1469,8 +1466,8 @@ namespace LandaRia
 
                             //radiusz increment
                             total_range_shape = total_range_shape_add;
-                            shape_float_tmp1 = (float)shape_radiusz105_incr_max * 10000f;
-                            shape_float_tmp0 = (float)shape_radiusz105_incr_min * 10000f;
+                            shape_float_tmp1 = shape_radiusz105_incr_max * 10000f;
+                            shape_float_tmp0 = shape_radiusz105_incr_min * 10000f;
                             shape_radiusz105_incr_range = shape_float_tmp1 - shape_float_tmp0;
                             try
                             {
@@ -1485,8 +1482,8 @@ namespace LandaRia
 
                             //curved degrees increment
                             total_range_shape = total_range_shape_add;
-                            shape_float_tmp1 = (float)shape_curve_degrees105_incr_max * 10000f;
-                            shape_float_tmp0 = (float)shape_curve_degrees105_incr_min * 10000f;
+                            shape_float_tmp1 = shape_curve_degrees105_incr_max * 10000f;
+                            shape_float_tmp0 = shape_curve_degrees105_incr_min * 10000f;
                             shape_curve_degrees105_incr_range = shape_float_tmp1 - shape_float_tmp0;
                             try
                             {
@@ -1501,8 +1498,8 @@ namespace LandaRia
 
                             //cos factor increment
                             total_range_shape = total_range_shape_add;
-                            shape_float_tmp1 = (float)cos_factor105_incr_max * 10000f;
-                            shape_float_tmp0 = (float)cos_factor105_incr_min * 10000f;
+                            shape_float_tmp1 = cos_factor105_incr_max * 10000f;
+                            shape_float_tmp0 = cos_factor105_incr_min * 10000f;
                             cos_factor105_incr_range = shape_float_tmp1 - shape_float_tmp0;
                             try
                             {
@@ -1517,8 +1514,8 @@ namespace LandaRia
 
                             //radiusx increment incrementing
                             total_range_shape = total_range_shape_add;
-                            shape_float_tmp1 = (float)radiusx_incr_incr_max * 10000f;
-                            shape_float_tmp0 = (float)radiusx_incr_incr_min * 10000f;
+                            shape_float_tmp1 = radiusx_incr_incr_max * 10000f;
+                            shape_float_tmp0 = radiusx_incr_incr_min * 10000f;
                             radiusx_incr_incr_range = shape_float_tmp1 - shape_float_tmp0;
                             try
                             {
@@ -1533,8 +1530,8 @@ namespace LandaRia
 
                             //twist degrees incrementing
                             total_range_shape = total_range_shape_add;
-                            shape_float_tmp1 = (float)shape_twist_degrees105_incr_max * 10000f;
-                            shape_float_tmp0 = (float)shape_twist_degrees105_incr_min * 10000f;
+                            shape_float_tmp1 = shape_twist_degrees105_incr_max * 10000f;
+                            shape_float_tmp0 = shape_twist_degrees105_incr_min * 10000f;
                             shape_twist_degrees105_incr_range = shape_float_tmp1 - shape_float_tmp0;
                             try
                             {
@@ -1549,8 +1546,8 @@ namespace LandaRia
 
                             //helix radius increment
                             total_range_shape = total_range_shape_add;
-                            shape_float_tmp1 = (float)helix_radius105_incr_max * 10000f;
-                            shape_float_tmp0 = (float)helix_radius105_incr_min * 10000f;
+                            shape_float_tmp1 = helix_radius105_incr_max * 10000f;
+                            shape_float_tmp0 = helix_radius105_incr_min * 10000f;
                             helix_radius105_incr_range = shape_float_tmp1 - shape_float_tmp0;
                             try
                             {
@@ -1565,8 +1562,8 @@ namespace LandaRia
 
                             //helix wind distance incrementing
                             total_range_shape = total_range_shape_add;
-                            shape_float_tmp1 = (float)shape_helix_wind_distance105_incr_max * 10000f;
-                            shape_float_tmp0 = (float)shape_helix_wind_distance105_incr_min * 10000f;
+                            shape_float_tmp1 = shape_helix_wind_distance105_incr_max * 10000f;
+                            shape_float_tmp0 = shape_helix_wind_distance105_incr_min * 10000f;
                             shape_helix_wind_distance105_incr_range = shape_float_tmp1 - shape_float_tmp0;
                             try
                             {
@@ -1581,8 +1578,8 @@ namespace LandaRia
 
                             //shape radius sphere increment fac
                             total_range_shape = total_range_shape_add;
-                            shape_float_tmp1 = (float)shape_radius105_sphere_incr_fac_max * 100f;
-                            shape_float_tmp0 = (float)shape_radius105_sphere_incr_fac_min * 100f;
+                            shape_float_tmp1 = shape_radius105_sphere_incr_fac_max * 100f;
+                            shape_float_tmp0 = shape_radius105_sphere_incr_fac_min * 100f;
                             shape_radius105_sphere_incr_fac_range = shape_float_tmp1 - shape_float_tmp0;
                             try
                             {

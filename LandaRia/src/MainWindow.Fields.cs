@@ -826,10 +826,10 @@ namespace LandaRia
 
         //resolution of input grid (3 minimum, number divisible by 3)
         public static int n_rows = 141;//invalid at low 3 5 7 values
-        public static int org_n_rows = 141;
+        public static int org_n_rows = n_rows;
 
         public static int n_cols = 141;
-        public static int org_n_cols = 141;
+        public static int org_n_cols = n_cols;
 
         //resolution of ai rectangle (inner region)
         public static int e_rows = 10;

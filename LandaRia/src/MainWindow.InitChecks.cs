@@ -276,7 +276,7 @@ namespace LandaRia
             p.Dispose();
 
             // prepare matrix size conversion (n_rows * n_rows = num_matrix_nodes_max)
-            n_rows_max = (int)Math.Sqrt((double)num_matrix_nodes_max);
+            n_rows_max = (int)Math.Sqrt(num_matrix_nodes_max);
 
             // initial label fade-in 3
             label3_3.Opacity = 100;
@@ -300,8 +300,7 @@ namespace LandaRia
                     e_rows = org_e_rows;
 
                     total_bytes = 0;
-                    long total_bytes_tmp2 = mem_start;
-                    while (total_bytes < total_bytes_tmp2)
+                    while (total_bytes < mem_start)
                     {
                         total_bytes = calc_total_node_matrix(n_rows_tmp2, e_rows, node_size, short_size);
                         n_rows_tmp2++;
@@ -318,7 +317,7 @@ namespace LandaRia
 
                     while (memTestObj.retrieve_error_flag() == 1 && mem_tmp < memory_limit)
                     {
-                        total_bytes = (long)mem_tmp;
+                        total_bytes = mem_tmp;
 
                         try
                         {
@@ -351,7 +350,7 @@ namespace LandaRia
 
                     while (memTestObj.retrieve_error_flag() == 1)
                     {
-                        total_bytes = (long)mem_tmp;
+                        total_bytes = mem_tmp;
 
                         try
                         {
@@ -386,7 +385,7 @@ namespace LandaRia
                     label3_1.Visibility = Visibility.Visible;
                     label3_1.Foreground = System.Windows.Media.Brushes.LimeGreen;
 
-                    total_bytes = total_bytes - (uint)mem_increment;
+                    total_bytes = total_bytes - mem_increment;
 
                     if (total_bytes > mem_start)
                     {
@@ -399,7 +398,7 @@ namespace LandaRia
                         // we don't calculate e_rows we fix it first (fix both e_rows and e_cols)
                         while (total_bytes < total_bytes_tmp)
                         {
-                            total_bytes = calc_total_node_matrix((int)n_rows_tmp2, (int)e_rows, node_size, short_size);
+                            total_bytes = calc_total_node_matrix(n_rows_tmp2, e_rows, node_size, short_size);
                             n_rows_tmp2++;
                         }
 
@@ -726,7 +725,7 @@ namespace LandaRia
             total_num_el_nodes_video = input_region1_size * (uint)e_rows * (uint)e_cols;
 
             // re-define bmp_matrix_fraction for aiEngine optimization
-            bmp_matrix_fraction = (int)Math.Floor((double)((double)bmp_array_length / (double)total_num_el_nodes_video));
+            bmp_matrix_fraction = (int)Math.Floor((double)bmp_array_length / total_num_el_nodes_video);
             // round up to a multiple of 4
             remainder_fraction = (4 - bmp_matrix_fraction % 4) % 4;
             bmp_matrix_fraction = bmp_matrix_fraction + remainder_fraction;
@@ -1253,7 +1252,7 @@ namespace LandaRia
             {
                 for (int ii = 0; ii < bmp_out_array.Length; ii++)
                 {
-                    bmp_out_array[ii] = (UInt32)(0);
+                    bmp_out_array[ii] = 0;
                 }
             }
 

@@ -798,19 +798,16 @@ namespace LandaRia
                 {
                     aifile_name = saveFileDialog1.FileName;
                 }
-                StringBuilder file_path_name_sb = new StringBuilder(aifile_name);
 
                 if (aifile_name != "")
                 {
-                    string file_header_tmp = file_header;
-
                     for (i = 0; i < aifile_name.Length; i++)
                     {
                         cuO.get_aifilename(aifile_name[i], i);
                     }
-                    for (i = 0; i < file_header_tmp.Length; i++)
+                    for (i = 0; i < file_header.Length; i++)
                     {
-                        cuO.get_aifileheader(file_header_tmp[i], i);
+                        cuO.get_aifileheader(file_header[i], i);
                     }
                     cuO.write_aiengine_dll();
                     ferror_flag = cuO.retrieve_ferror_flag();

@@ -752,7 +752,6 @@ namespace LandaRia
             double TAU = 2 * Math.PI;
             double incr = frequency * TAU / sample_rate;
             double trackIncr = 0;
-            short tempShort = 0;
 
             int waveBareness = 30;
 
@@ -798,8 +797,7 @@ namespace LandaRia
                 for (int i = 0; i < sound_array.Length; i++)
                 {
                     trackIncr = TAU * frequency / (sample_rate * tracks);
-                    tempShort = (short)(amplitudeSound * (Math.Sign(Math.Sin(trackIncr * i))));
-                    sound_array[i] = tempShort;
+                    sound_array[i] = (short)(amplitudeSound * (Math.Sign(Math.Sin(trackIncr * i))));
 
                     if (i > n && amplitudeSound > 0.1)
                     {
@@ -890,7 +888,6 @@ namespace LandaRia
                 n = sound_array.Length / 100 * waveBareness;
                 modS_factor = -0.5;
                 modS = -0.6;
-                int oreal = sample_rate;
                 double modifier = 0;
                 double ampHolder = amplitudeSound;
                 double adjustPerValue = (sound_array.Length - n) / amplitudeSound;
@@ -906,7 +903,7 @@ namespace LandaRia
                         {
                             ampHolder -= adjustPerValue;
                         }
-                        incr = frequency * TAU / oreal; // flowing sinwave y
+                        incr = frequency * TAU / sample_rate; // flowing sinwave y
                     }
                     sound_array[i] = (short)(ampHolder * Math.Sin(incr * i)*(modifier/sample_rate));
 
@@ -923,7 +920,6 @@ namespace LandaRia
                 double modifierCounter = 2;
                 waveBareness = 40;
                 n = sound_array.Length / 100 * waveBareness;
-                int orgoom = sample_rate;
                 double modifier = 0;
                 double ampHolder = amplitudeSound;
                 double adjustPerValue = (sound_array.Length - n) / amplitudeSound;
@@ -936,7 +932,7 @@ namespace LandaRia
                         {
                             ampHolder -= adjustPerValue;
                         }
-                        incr = frequency * TAU / orgoom; // flowing sinwave y
+                        incr = frequency * TAU / sample_rate; // flowing sinwave y
                     }
 
                     sound_array[i] = (short)(ampHolder * Math.Sin(incr * i) * (modifier/ sample_rate));

@@ -42,7 +42,7 @@ namespace LandaRia
             Int16 channel_num = 1;   //モノラルは1，ステレオなら2
             Int16 bits_per_sample = 16;
             int riff_id_size = 4;
-            Int16 BlockSize = (Int16)(channel_num * (bits_per_sample / 8)); // BYTEあたりの割合
+            Int16 BlockSize = (Int16)(channel_num * (bits_per_sample / BYTE_SIZE)); // BYTEあたりの割合
             int sampleRate = WebCamCapture.sample_rate_viaAI;
             int max_dur = (int)(time_elapsed_total / 100 * time_elapsed_total_perc);
             int byte_rate = 1;
@@ -70,8 +70,7 @@ namespace LandaRia
             {
                 mul_ = 0.1;
             }
-            double moved_samplerate_ = moved_samplerate * mul_;
-            moved_samplerate = (int)moved_samplerate_;
+            moved_samplerate = (int)(moved_samplerate * mul_);
             data_chunk_size = moved_samplerate * BlockSize;
             //size of the final file
             riff_chunk_size = riff_id_size + chunk_header_size + FMT_Chank_Size + chunk_header_size + data_chunk_size;
@@ -212,7 +211,7 @@ namespace LandaRia
                 {
                     if (j_ < sarray.Length)
                     {
-                        tarray[i_] += (short)((sarray[j_]) + Math.Sin(phase_step * (double)j_));
+                        tarray[i_] += (short)((sarray[j_]) + Math.Sin(phase_step * j_));
                     }
                     if (c == fraction)
                     {
@@ -228,7 +227,7 @@ namespace LandaRia
                 {
                     if (j_ < sarray.Length)
                     {
-                        tarray[i_] += (short)((sarray[j_]) + Math.Sin(phase_step * (double)j_));
+                        tarray[i_] += (short)((sarray[j_]) + Math.Sin(phase_step * j_));
                     }
                     else
                     {
@@ -315,7 +314,7 @@ namespace LandaRia
         public static float apply_to_range_float(float source_range, float target_range, float val)
         {
             float ret = 0;
-            ret = (float)(val) * (float)(target_range) / (float)(source_range);
+            ret = val * target_range / source_range;
 
             return ret;
         }
@@ -329,7 +328,7 @@ namespace LandaRia
         public static float apply_to_range_float_negs(float source_range, float target_range, float target_min, float val)
         {
             float ret = 0;
-            ret = (float)(val) * (float)(target_range) / (float)(source_range);
+            ret = val * target_range / source_range;
             ret = target_min + ret;
 
             return ret;
@@ -344,8 +343,6 @@ namespace LandaRia
         public static int apply_to_range_int_posneg(int source_range, int target_range, int target_min, int source_val)
         {
             int ret = 0;
-            int val = 0;
-            int source_range_extended = source_range;
             double ret_dbl = 0d;
             double val_dbl = 0;
             double abs_of_val = 0;
@@ -442,7 +439,7 @@ namespace LandaRia
         {
             int a = 0;
 
-            a = (int)Math.Floor(Math.Sqrt((double)num)); ;
+            a = (int)Math.Floor(Math.Sqrt(num));
             a = a * a;
 
             return a;
@@ -451,7 +448,7 @@ namespace LandaRia
         {
             int a = 0;
 
-            a = (int)Math.Ceiling(Math.Sqrt((double)num)); ;
+            a = (int)Math.Ceiling(Math.Sqrt(num));
             a = a * a;
 
             return a;
@@ -586,7 +583,7 @@ namespace LandaRia
         }
         public static float byte_to_float(byte val)
         {
-            return (float)val / 255f;
+            return val / 255f;
         }
         public static byte float_to_byte(float val)
         {
@@ -599,7 +596,7 @@ namespace LandaRia
         /// <returns></returns>
         public static float colour_int_to_float(int col_value)
         {
-            int rgb_range = 255;
+            int rgb_range = BYTE_RANGE;
             float ret = 0;
 
             ret = (float)col_value / (float)rgb_range;
@@ -608,7 +605,7 @@ namespace LandaRia
         }
         public static int colour_float_to_int(float col_value)
         {
-            int rgb_range = 255;
+            int rgb_range = BYTE_RANGE;
             int ret = 0;
 
             ret = (int)(col_value * rgb_range);
@@ -650,16 +647,14 @@ namespace LandaRia
 
             if (matrix_display_flag == 2 && matrix_nodes_display_flag == 11 || matrix_display_flag == 3 && matrix_nodes_display_flag == 11)
             {
-                Bitmap bmp_f = bmp;
-                bmp_f.RotateFlip(System.Drawing.RotateFlipType.RotateNoneFlipX);
+                bmp.RotateFlip(System.Drawing.RotateFlipType.RotateNoneFlipX);
         
-                LockBitmap lck_bmp = new LockBitmap(bmp_f);
+                LockBitmap lck_bmp = new LockBitmap(bmp);
                 lck_bmp.LockBits();
                 col_bmp = lck_bmp.GetPixel(ret, pixel_row);
                 lck_bmp.UnlockBits();
 
-                bmp_f.RotateFlip(System.Drawing.RotateFlipType.RotateNoneFlipX);
-                bmp = bmp_f;
+                bmp.RotateFlip(System.Drawing.RotateFlipType.RotateNoneFlipX);
             }
             else
             {
@@ -672,8 +667,8 @@ namespace LandaRia
         public static void distr_val_to_rgb(int val, ref byte r_val, ref byte g_val, ref byte b_val)
         {
             int ret = 0;
-            int rgb_range = 255 * 3;
-            int rgb_max = 255;
+            int rgb_range = BYTE_RANGE * 3;
+            int rgb_max = BYTE_RANGE;
 
             if (cast_limit_flag == 1)
             {
@@ -697,8 +692,8 @@ namespace LandaRia
                 if (ret <= rgb_max)
                 {
                     r_val = (byte)ret;
-                    g_val = (byte)0;
-                    b_val = (byte)0;
+                    g_val = 0;
+                    b_val = 0;
                 }
                 else
                 {
@@ -706,7 +701,7 @@ namespace LandaRia
                     {
                         r_val = (byte)rgb_max;
                         g_val = (byte)(ret - rgb_max);
-                        b_val = (byte)0;
+                        b_val = 0;
                     }
                     else
                     {
@@ -721,8 +716,8 @@ namespace LandaRia
                 if (ret <= rgb_max)
                 {
                     b_val = (byte)ret;
-                    g_val = (byte)0;
-                    r_val = (byte)0;
+                    g_val = 0;
+                    r_val = 0;
                 }
                 else
                 {
@@ -730,7 +725,7 @@ namespace LandaRia
                     {
                         b_val = (byte)rgb_max;
                         g_val = (byte)(ret - rgb_max);
-                        r_val = (byte)0;
+                        r_val = 0;
                     }
                     else
                     {
@@ -745,8 +740,8 @@ namespace LandaRia
                 if (ret <= rgb_max)
                 {
                     b_val = (byte)ret;
-                    r_val = (byte)0;
-                    g_val = (byte)0;
+                    r_val = 0;
+                    g_val = 0;
                 }
                 else
                 {
@@ -754,7 +749,7 @@ namespace LandaRia
                     {
                         b_val = (byte)rgb_max;
                         r_val = (byte)(ret - rgb_max);
-                        g_val = (byte)0;
+                        g_val = 0;
                     }
                     else
                     {
@@ -1068,7 +1063,7 @@ namespace LandaRia
             {
                 if (j_ < sarray.Length)
                 {
-                    larray[i1_] = (byte)apply_to_range_int(SHORT_RANGE_HALF, BYTE_RANGE, (int)(sarray[j_]));
+                    larray[i1_] = (byte)apply_to_range_int(SHORT_RANGE_HALF, BYTE_RANGE, sarray[j_]);
                 }
 
                 if (c == fraction)
@@ -1132,14 +1127,10 @@ namespace LandaRia
         {
             decimal ret;
             ret = 0;
-            int b = 0;
-            int c = 0;
-            b = aryness;
-            c = edge;
 
             try
             {
-                ret = b == 1 ? c + 1 : (decimal)((Math.Pow((double)b, (double)(c + 1)) - 1) / (b - 1));
+                ret = aryness == 1 ? edge + 1 : (decimal)((Math.Pow(aryness, edge + 1) - 1) / (aryness - 1));
             }
             catch
             {

@@ -526,10 +526,8 @@ namespace LandaRia
         }
 
         //starts running gl window display
-        bool wopen = false;
-
         // shapes_on_flag starts false on every click and becomes true only on the start path.
-        shapes_on_flag=wopen;
+        shapes_on_flag=false;
 
         if (nsh != null) {
         // The run and stopped flags are read back from nsh before choosing a direction, so the

@@ -316,7 +316,6 @@ namespace LandaRia
 
             int index = 0;
             int fraction_cnt = 0, cnt_area = 0;
-            int lockFraction = fraction + fraction % lockedData.Stride;
             LandaRia.MainWindow.bmp_ok_flag = false;
 
             byte FRED = 1, FGREEN = 1, FBLUE = 1;
@@ -430,7 +429,6 @@ namespace LandaRia
             System.Drawing.Imaging.BitmapData bmpOutData = bmpOut.LockBits(new Rectangle(0, 0, bmpOut.Width, bmpOut.Height), System.Drawing.Imaging.ImageLockMode.WriteOnly, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
 
             // process locked bitmap data
-            int index = 0;
             int mono_val = 0;
             byte* pointer = (byte*)bmpData.Scan0;
             byte* outpointer = (byte*)bmpOutData.Scan0;
@@ -446,7 +444,6 @@ namespace LandaRia
                     outpointer[2] = (byte)mono_val;
                     pointer += 3;
                     outpointer += 3;
-                    index += 3;
                 }
                 pointer += bmpData.Stride - (bmpData.Width * 3);
                 outpointer += bmpData.Stride - (bmpData.Width * 3);
@@ -1061,7 +1058,6 @@ namespace LandaRia
 
                             if (MainWindow.matrix_display_flag == 3 && MainWindow.matrix_nodes_display_flag == 11 && MainWindow.node_type_flag == 0) // Alpha and affective mode combi ('red')
                             {
-                                int bmp_outArLen = MainWindow.e_rows * MainWindow.e_cols * 100;
                                 if (MainWindow.bmp_nodematrix_copy_red != null && MainWindow.bmp_nodematrix_copy_aff != null)
                                 {
                                     MainWindow.picturebox_size_new = MainWindow.picturebox_size;
@@ -1363,7 +1359,7 @@ namespace LandaRia
                             if (MainWindow.matrix_display_flag == 4 && MainWindow.node_type_flag == 0) // blank grid + bmp_out_array
                             {
                                 // get bitmap from original output data, (bugfix - bitmap processing sometimes fails to render by ptr and copy succeeds)
-                                MainWindow.pictureBox1.Image = (Bitmap)CopyDataToBitmap_byte(MainWindow.bmp_in_array1, MainWindow.VI_WIDTH, MainWindow.VI_HEIGHT);
+                                MainWindow.pictureBox1.Image = CopyDataToBitmap_byte(MainWindow.bmp_in_array1, MainWindow.VI_WIDTH, MainWindow.VI_HEIGHT);
                             }// if (MainWindow.matrix_display_flag == 4 && MainWindow.node_type_flag == 0)
 
                             if (MainWindow.matrix_display_flag == 8 && MainWindow.node_type_flag == 0 &&
@@ -1396,9 +1392,9 @@ namespace LandaRia
                                         iterCtr1++;
                                     }
 
-                                    Bitmap imgd1 = (Bitmap)CopyDataToBitmap_byte(MainWindow.bmp_in_array1, MainWindow.VI_WIDTH, MainWindow.VI_HEIGHT);
+                                    Bitmap imgd1 = CopyDataToBitmap_byte(MainWindow.bmp_in_array1, MainWindow.VI_WIDTH, MainWindow.VI_HEIGHT);
                                     Bitmap imgd2 = (Bitmap)resizeImage(imgd1, MainWindow.VI_WIDTH / MainWindow.bmp_matrix_fraction, MainWindow.VI_HEIGHT / MainWindow.bmp_matrix_fraction);
-                                    Bitmap imgd3 = (Bitmap)processImageAI(imgd2, byteArray1, MainWindow.matrix_display_proc_flag, MainWindow.bmp_matrix_fraction);
+                                    Bitmap imgd3 = processImageAI(imgd2, byteArray1, MainWindow.matrix_display_proc_flag, MainWindow.bmp_matrix_fraction);
                                     MainWindow.pictureBox1.SizeMode = PictureBoxSizeMode.StretchImage;
                                     MainWindow.pictureBox1.Image = upsizeImage(imgd3, MainWindow.bmp_matrix_fraction);
                                     imgd1.Dispose();
@@ -1438,11 +1434,11 @@ namespace LandaRia
             int sourceHeight = imgToResize.Height * scale;
 
             Bitmap b = new Bitmap(sourceWidth, sourceHeight);
-            Graphics g = Graphics.FromImage((System.Drawing.Image)b);
+            Graphics g = Graphics.FromImage(b);
             g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBilinear;
             g.DrawImage(imgToResize, 1, 1, sourceWidth - 1, sourceHeight - 1);
             g.Dispose();
-            return (Image)b;
+            return b;
         }
 
         public static Bitmap downsizeImage_bmp(Bitmap imgToResize, int width, int height)
@@ -1470,7 +1466,7 @@ namespace LandaRia
             int destHeight = (int)(sourceHeight * nPercent);
 
             Bitmap b = new Bitmap(destWidth, destHeight);
-            Graphics g = Graphics.FromImage((System.Drawing.Image)b);
+            Graphics g = Graphics.FromImage(b);
             g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
 
             g.DrawImage(imgToResize, 1, 1, destWidth, destHeight);
@@ -1508,12 +1504,12 @@ namespace LandaRia
 
 
                 Bitmap b = new Bitmap(destWidth, destHeight);
-                Graphics g = Graphics.FromImage((System.Drawing.Image)b);
+                Graphics g = Graphics.FromImage(b);
                 g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
 
                 g.DrawImage(imgToResize, 0, 0, destWidth, destHeight);
                 g.Dispose();
-                return (Image)b;
+                return b;
             }
             catch
             {
@@ -1521,8 +1517,7 @@ namespace LandaRia
                 a.msgLabel.Text = "Error:\nOut of memory.";
                 a.ShowDialog();
 
-                Bitmap b1 = new Bitmap(MainWindow.VI_WIDTH, MainWindow.VI_HEIGHT);
-                return b1;
+                return new Bitmap(MainWindow.VI_WIDTH, MainWindow.VI_HEIGHT);
             }
         }// public Image resizeImage(Image imgToResize, int width, int height) {
         #endregion
@@ -1537,9 +1532,7 @@ namespace LandaRia
                 {
                     Bitmap image = (Bitmap)eventArgs.Frame.Clone();
 
-                    System.Drawing.Size size1 = new System.Drawing.Size(MainWindow.VI_WIDTH, MainWindow.VI_HEIGHT);
-                    Bitmap resizedBitmap = new Bitmap(image, size1);
-                    bitmap1 = resizedBitmap;
+                    bitmap1 = new Bitmap(image, new System.Drawing.Size(MainWindow.VI_WIDTH, MainWindow.VI_HEIGHT));
                     image.Dispose();
 
                     System.Windows.Application.Current.Dispatcher.Invoke(new Action(() =>
@@ -1559,9 +1552,7 @@ namespace LandaRia
             else
             {
                 #region interactive display path
-                Image ImagetoDispose = null;
-
-                ImagetoDispose = LandaRia.MainWindow.pictureBox1.Image;
+                Image ImagetoDispose = LandaRia.MainWindow.pictureBox1.Image;
                 LandaRia.MainWindow.pictureBox1.Image = (Bitmap)eventArgs.Frame.Clone(); //<--Update your delegate with the new VideoCapture Frame
                 ImagetoDispose.Dispose();
                 #endregion
@@ -1765,13 +1756,13 @@ namespace LandaRia
                         using (BinaryWriter writer = new BinaryWriter(File.Open(LandaRia.MainWindow.file_path_name_wcselection, FileMode.Create)))
                         {
                             writer.Write(LandaRia.MainWindow.file_header_wcselection);
-                            writer.Write((int)LandaRia.MainWindow.webcam_count);
+                            writer.Write(LandaRia.MainWindow.webcam_count);
                             for (int i = 0; i < LandaRia.MainWindow.webcam_count; i++)
                             {
                                 writer.Write(LandaRia.MainWindow.videoDevices_list[i]);
                             }
-                            writer.Write((int)LandaRia.MainWindow.webcam_select_index);
-                            writer.Write((bool)LandaRia.MainWindow.webcam_select_once_flag);
+                            writer.Write(LandaRia.MainWindow.webcam_select_index);
+                            writer.Write(LandaRia.MainWindow.webcam_select_once_flag);
                         }// using (BinaryWriter writer = new BinaryWriter(File.Open(file_path, FileMode.Create)))
                     }
                     catch

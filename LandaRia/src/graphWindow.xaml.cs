@@ -37,7 +37,7 @@ namespace LandaRia
             /// <summary>
             /// Full-scale value for byte samples, so a byte of 255 maps to the full bar height.
             /// </summary>
-            private int MAX_AMPLITUDE_BYTE = 0xFF;
+            private int MAX_AMPLITUDE_BYTE = MainWindow.BYTE_RANGE;
             /// <summary>
             /// The baseline sits at the canvas height divided by this value; with the 260-pixel
             /// canvas that is 52 pixels from the bottom.

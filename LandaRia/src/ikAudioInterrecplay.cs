@@ -156,7 +156,7 @@ namespace LandaRia
 
                                     // The sum is cast to byte and so wraps around: 200 + 100 gives
                                     // 44.
-                                    recorder3.RecordedAudioData[i] += (byte)(MainWindow.audio_out_buffer_byte_webc[count]);
+                                    recorder3.RecordedAudioData[i] += MainWindow.audio_out_buffer_byte_webc[count];
                                     count++;
                                     if (count >= MainWindow.audio_out_buffer_byte_webc.Length)
                                     {

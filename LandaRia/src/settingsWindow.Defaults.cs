@@ -12,7 +12,7 @@ namespace LandaRia
         
        
         public static int matrix_node_offset = 4;
-        public static int matrix_node_offset_max = 999;
+        public static int matrix_node_offset_max = MainWindow.matrix_node_offset_max;
         public static int repeat_factor = 1;
         public static int repeat_factor_input = 1;
         public static int repeat_factor_output = 1;

@@ -41,14 +41,11 @@ namespace LandaRia
                     label5_4.Visibility = Visibility.Hidden;
                     label5_5.Visibility = Visibility.Hidden;
 
-                    uint total_tmp = (uint)total_bytes;
-                    uint total_new = total_tmp;
-
                     long total_new_tmp = 0;
 
                     if (textBox3.Text != MainWindow.num_connections.ToString() || once_flag == 1)
                     {
-                        once_flag = (int)1;
+                        once_flag = 1;
 
                         num_connections_test = int.TryParse(textBox3.Text, out num);
 
@@ -172,7 +169,7 @@ namespace LandaRia
 
                     if (textBox10.Text != MainWindow.conn_depth.ToString() || once_flag == 1)
                     {
-                        once_flag = (int)1;
+                        once_flag = 1;
 
                         conn_depth_test = int.TryParse(textBox10.Text, out num);
 
@@ -262,7 +259,7 @@ namespace LandaRia
 
                     if (textBox10.Text != MainWindow.conn_depth.ToString() || once_flag == 1)
                     {
-                        once_flag = (int)1;
+                        once_flag = 1;
 
                         conn_depth_test = int.TryParse(textBox10.Text, out num);
 
@@ -391,7 +388,7 @@ namespace LandaRia
 
                     if (textBox11.Text != MainWindow.matrix_node_offset.ToString() || once_flag == 1)
                     {
-                        once_flag = (int)1;
+                        once_flag = 1;
 
                         matrix_node_offset_test = int.TryParse(textBox11.Text, out num);
 
@@ -495,7 +492,7 @@ namespace LandaRia
 
                     if (textBox11.Text != MainWindow.matrix_node_offset.ToString() || once_flag == 1)
                     {
-                        once_flag = (int)1;
+                        once_flag = 1;
 
                         matrix_node_offset_test = int.TryParse(textBox11.Text, out num);
 
@@ -618,12 +615,10 @@ namespace LandaRia
         private void nodeValueRange_Sld_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
             Slider sldr = sender as Slider;
-            int high_num_end_tmp = 0;
 
-            sldr.Maximum = 65535;
+            sldr.Maximum = MainWindow.high_num_end_max;
             sldr.Minimum = 0;
-            high_num_end_tmp = (int)sldr.Value;
-            high_num_end = high_num_end_tmp;
+            high_num_end = (int)sldr.Value;
 
             if (high_num_end < MainWindow.high_num_end_min)
             {
@@ -672,7 +667,7 @@ namespace LandaRia
 
                     if (textBox12.Text != MainWindow.high_num_end.ToString() || once_flag == 1)
                     {
-                        once_flag = (int)1;
+                        once_flag = 1;
 
                         high_num_end_test = int.TryParse(textBox12.Text, out num);
 
@@ -744,7 +739,7 @@ namespace LandaRia
 
         private void treeNodesBtn_Click(object sender, RoutedEventArgs e)
         {
-            decimal num_tree_nodes = MainWindow.get_num_tree_nodes(num_connections, conn_depth) - (decimal)1;
+            decimal num_tree_nodes = MainWindow.get_num_tree_nodes(num_connections, conn_depth) - 1;
 
             if (num_tree_nodes > 0)
             {
@@ -808,13 +803,11 @@ namespace LandaRia
         private void showNodeType_Sld_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
             Slider sldr = sender as Slider;
-            double node_number_percentage_tmp = 0;
             int num_inner_nodes = (MainWindow.n_rows - 2) * (MainWindow.n_rows - 2);
 
             sldr.Maximum = 99;
             sldr.Minimum = 1;
-            node_number_percentage_tmp = sldr.Value;
-            MainWindow.node_number_percentage = node_number_percentage_tmp;
+            MainWindow.node_number_percentage = sldr.Value;
             MainWindow.node_number = (int)Math.Ceiling(MainWindow.node_number_percentage * (num_inner_nodes / 100.0));
 
             if (MainWindow.cuO != null)
@@ -860,7 +853,7 @@ namespace LandaRia
 
             if (textBox4.Text != MainWindow.ir1_perc.ToString() || once_flag == 1)
             {
-                once_flag = (int)1;
+                once_flag = 1;
 
                 bool is_num = int.TryParse(textBox4.Text, out num);
                 if (is_num == true)

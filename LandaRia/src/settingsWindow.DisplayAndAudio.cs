@@ -253,24 +253,24 @@ namespace LandaRia
         private void directRecPlayChBx_Checked(object sender, RoutedEventArgs e)
         {
             if (AIAudioChBx.IsChecked == true) { AIAudioChBx.IsChecked = false; MainWindow.AIAudio_on_flag = false; }
-            if (directRecPlayPlusOutpChBx.IsChecked == true) { directRecPlayPlusOutpChBx.IsChecked = false; MainWindow.directsound_plusAIEng_flag = false; MainWindow.directsound_plusAIEng_flag = false; ikAudioInterrecplay.stop_flag_plus = true; MainWindow.Pause((int)100); }
+            if (directRecPlayPlusOutpChBx.IsChecked == true) { directRecPlayPlusOutpChBx.IsChecked = false; MainWindow.directsound_plusAIEng_flag = false; MainWindow.directsound_plusAIEng_flag = false; ikAudioInterrecplay.stop_flag_plus = true; MainWindow.Pause(100); }
             if (!MainWindow.directsound_flag) { MainWindow.directsound_flag = true; ikAudioInterrecplay.stop_flag = false; ikAudioInterrecplay.recplayInterlace(); }
         }
         private void directRecPlayChBx_Unchecked(object sender, RoutedEventArgs e)
         {
-            if (MainWindow.directsound_flag) { MainWindow.directsound_flag = false; ikAudioInterrecplay.stop_flag = true; MainWindow.Pause((int)100); }
-            if (MainWindow.directsound_plusAIEng_flag) { MainWindow.directsound_plusAIEng_flag = false; ikAudioInterrecplay.stop_flag_plus = true; MainWindow.Pause((int)100); }
+            if (MainWindow.directsound_flag) { MainWindow.directsound_flag = false; ikAudioInterrecplay.stop_flag = true; MainWindow.Pause(100); }
+            if (MainWindow.directsound_plusAIEng_flag) { MainWindow.directsound_plusAIEng_flag = false; ikAudioInterrecplay.stop_flag_plus = true; MainWindow.Pause(100); }
         }
         private void directRecPlayPlusOutpChBx_Checked(object sender, RoutedEventArgs e)
         {
             if (AIAudioChBx.IsChecked == true) { AIAudioChBx.IsChecked = false; MainWindow.AIAudio_on_flag = false; }
-            if (directRecPlayChBx.IsChecked == true) { directRecPlayChBx.IsChecked = false; MainWindow.AIAudio_on_flag = false; MainWindow.directsound_flag = false; ikAudioInterrecplay.stop_flag = true; MainWindow.Pause((int)100); }
+            if (directRecPlayChBx.IsChecked == true) { directRecPlayChBx.IsChecked = false; MainWindow.AIAudio_on_flag = false; MainWindow.directsound_flag = false; ikAudioInterrecplay.stop_flag = true; MainWindow.Pause(100); }
             if (!MainWindow.directsound_plusAIEng_flag) { MainWindow.directsound_plusAIEng_flag = true; ikAudioInterrecplay.stop_flag_plus = false; ikAudioInterrecplay.recplayInterlace(); }
         }
         private void directRecPlayPlusOutpChBx_Unchecked(object sender, RoutedEventArgs e)
         {
-            if (MainWindow.directsound_flag) { MainWindow.directsound_flag = false; ikAudioInterrecplay.stop_flag = true; MainWindow.Pause((int)100); }
-            if (MainWindow.directsound_plusAIEng_flag) { MainWindow.directsound_plusAIEng_flag = false; ikAudioInterrecplay.stop_flag_plus = true; MainWindow.Pause((int)100); }
+            if (MainWindow.directsound_flag) { MainWindow.directsound_flag = false; ikAudioInterrecplay.stop_flag = true; MainWindow.Pause(100); }
+            if (MainWindow.directsound_plusAIEng_flag) { MainWindow.directsound_plusAIEng_flag = false; ikAudioInterrecplay.stop_flag_plus = true; MainWindow.Pause(100); }
         }
         private void AIEngAudioChBx_Checked(object sender, RoutedEventArgs e)
         {
@@ -284,7 +284,7 @@ namespace LandaRia
         {
             MainWindow.AIAudio_on_flag = true;
             MainWindow.mod_wave_forms_flag = 1;
-            if (directRecPlayChBx.IsChecked == true) { directRecPlayChBx.IsChecked = false; if (MainWindow.directsound_flag) { MainWindow.directsound_flag = false; ikAudioInterrecplay.stop_flag = true; MainWindow.Pause((int)100); } }
+            if (directRecPlayChBx.IsChecked == true) { directRecPlayChBx.IsChecked = false; if (MainWindow.directsound_flag) { MainWindow.directsound_flag = false; ikAudioInterrecplay.stop_flag = true; MainWindow.Pause(100); } }
             if (directRecPlayPlusOutpChBx.IsChecked == true) { directRecPlayPlusOutpChBx.IsChecked = false; if (MainWindow.directsound_plusAIEng_flag) { MainWindow.directsound_plusAIEng_flag = false; } }
         }
         private void AIAudioChBx_Unchecked(object sender, RoutedEventArgs e)
@@ -324,13 +324,10 @@ namespace LandaRia
         private void aiOutFrq105_Sld_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
             Slider slider = sender as Slider;
-            float slider_val = 0;
-
             slider.Maximum = MainWindow.audio_AIout_frequency_mult_max;
             slider.Minimum = MainWindow.audio_AIout_frequency_mult_min;
 
-            slider_val = (float)slider.Value;
-            MainWindow.audio_AIout_frequency_mult = slider_val;
+            MainWindow.audio_AIout_frequency_mult = (float)slider.Value;
             MainWindow.audio_AIout_frequency = MainWindow.audio_base_frequency * MainWindow.audio_AIout_frequency_mult;
             aiOutFrq105TxtBx.Text = MainWindow.audio_AIout_frequency_mult.ToString();
 
@@ -351,7 +348,6 @@ namespace LandaRia
 
         private void saveIO105Btn_Click(object sender, RoutedEventArgs e)
         {
-            string temp_path;
             System.Windows.Forms.SaveFileDialog dialog = new System.Windows.Forms.SaveFileDialog();
 
             if (System.IO.File.Exists(MainWindow.file_path_name_AIIO))
@@ -361,8 +357,7 @@ namespace LandaRia
 
                 if (MainWindow.file_path_AIIO.Length > 0)
                 {
-                    temp_path = System.IO.Path.GetDirectoryName(MainWindow.file_path_AIIO);
-                    dialog.InitialDirectory = temp_path;
+                    dialog.InitialDirectory = System.IO.Path.GetDirectoryName(MainWindow.file_path_AIIO);
                 }
             }
             dialog.OverwritePrompt = true;
@@ -440,7 +435,7 @@ namespace LandaRia
         private void loadIO105Btn_Click(object sender, RoutedEventArgs e)
         {
             bool _loaded = true;
-            string temp_path, file_header;
+            string file_header;
             System.Windows.Forms.OpenFileDialog dialog = new System.Windows.Forms.OpenFileDialog();
 
             if (System.IO.File.Exists(MainWindow.file_path_name_AIIO))
@@ -450,8 +445,7 @@ namespace LandaRia
 
                 if (MainWindow.file_path_AIIO.Length > 0)
                 {
-                    temp_path = System.IO.Path.GetDirectoryName(MainWindow.file_path_AIIO);
-                    dialog.InitialDirectory = temp_path;
+                    dialog.InitialDirectory = System.IO.Path.GetDirectoryName(MainWindow.file_path_AIIO);
                 }
             }
             dialog.Filter = "Input output settings files *.aiio|*.aiio";

@@ -564,7 +564,7 @@ namespace LandaRia {
                                 n_rows = (int)Math.Floor(Math.Sqrt(num_matrix_nodes));
                                 new_total = calc_new_total(n_rows, e_rows, num_connections, node_size, short_size);
 
-                                if ((long)new_total <= total_bytes) {
+                                if (new_total <= total_bytes) {
 
                                     textBox3.Text = num_connections.ToString();
                                     acceptButton.IsEnabled = true;

@@ -537,18 +537,16 @@ namespace LandaRia
         private void constrainValue105_Sld_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
             Slider s = sender as Slider;
-            int vl = 0;
 
             s.Maximum = 36;
             s.Minimum = 0;
-            vl = (int)s.Value;
 
-            MainWindow.right_shift = vl;
+            MainWindow.right_shift = (int)s.Value;
 
 
             if (constrainValue105TxtBx != null)
             {
-                if (MainWindow.right_shift > (4 * MainWindow.BYTE_SIZE))
+                if (MainWindow.right_shift > (MainWindow.INT_BYTES * MainWindow.BYTE_SIZE))
                 {
                     this.constrainValue105TxtBx.Foreground = new SolidColorBrush(Colors.Red);
                     this.constrainValue105TxtBx.FontWeight = FontWeights.Bold;
@@ -758,19 +756,17 @@ namespace LandaRia
         {
 
             Slider s = sender as Slider;
-            float vl = 0;
 
             s.Minimum = -3;
             s.Maximum = 3;
-            vl = (float)s.Value;
-            MainWindow.shapes_inc_value_fac = (float)vl;
+            MainWindow.shapes_inc_value_fac = (float)s.Value;
 
         }
 
         private void IncShapeValuesAddReset105Btn_Click(object sender, RoutedEventArgs e)
         {
             MainWindow.shapes_inc_value_fac = 1;
-            IncShapeValuesAdd105_Sld.Value = (double)MainWindow.shapes_inc_value_fac;
+            IncShapeValuesAdd105_Sld.Value = MainWindow.shapes_inc_value_fac;
         }
 
 

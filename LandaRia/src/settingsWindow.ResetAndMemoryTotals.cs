@@ -268,7 +268,7 @@ namespace LandaRia
                         else if (MainWindow.matrix_defined == 1)
                         {
                             MainWindow.aiSetupFlag = true; // Brain niches can now be enabled.
-                            MainWindow.cuO.get_num_cycles_count((uint)0); // Set num_cycles to zero to start count anew.
+                            MainWindow.cuO.get_num_cycles_count(0); // Set num_cycles to zero to start count anew.
                             MainWindow.cycle_complete = 0;
                             MainWindow.matrix_node_count = 0;
                             MainWindow.matrix_row_count = 0;
@@ -315,8 +315,7 @@ namespace LandaRia
                                     mainWindow.label9_1.FontSize = 11;
                                 }
                                 mainWindow.label9_1.Content = label9_info;
-                                uint cur_total2 = (uint)(num_matrix_nodes * num_el_nodes);
-                                mainWindow.totalNodesNoLabel.Content = cur_total2.ToString("#,##0");
+                                mainWindow.totalNodesNoLabel.Content = ((uint)(num_matrix_nodes * num_el_nodes)).ToString("#,##0");
 
                                 mainWindow.startButton.Content = "Start F5";
                                 MainWindow.num_cycles_count = 0;
@@ -370,7 +369,7 @@ namespace LandaRia
         {
             if ((Math.Abs(whole) > 1) && (Math.Abs(part) > 1))
             {
-                return (int)((double)(part / ((double)whole / 100)));
+                return (int)(part / ((double)whole / 100));
             }
             else
             {
@@ -385,7 +384,7 @@ namespace LandaRia
             byte blue_byte = 0;
             int red_green = 510;
             int tmp_calc = 0;
-            tmp_calc = (int)((float)(red_green / 100f) * (float)perc);
+            tmp_calc = (int)(red_green / 100f * perc);
             if (tmp_calc <= red_green / 2)
             {
                 green_byte = 255;

@@ -388,7 +388,7 @@ namespace LandaRia
             MainWindow.texture_choice_flag105 = MainWindow.texture_choice_flag105_cur;
             if (MainWindow.nsh != null)     MainWindow.nsh.get_texture_choice_flag105(MainWindow.texture_choice_flag105);
             if (MainWindow.nsh != null)     MainWindow.nsh.get_rfri105(MainWindow.rfri105);
-            specularValues105_Sld.Value = (double)MainWindow.rfri105;
+            specularValues105_Sld.Value = MainWindow.rfri105;
             specularValues105TxtBx.Text = specularValues105_Sld.Value.ToString();
 
             chromAbb105ChBx.IsEnabled = true;
@@ -405,7 +405,7 @@ namespace LandaRia
                 if (MainWindow.nsh != null)     MainWindow.nsh.get_opacity105(MainWindow.opacity105);
                 MainWindow.rfri105 = MainWindow.rfri105_init_value;
                 if (MainWindow.nsh != null)     MainWindow.nsh.get_rfri105(MainWindow.rfri105);
-                specularValues105_Sld.Value = (double)MainWindow.rfri105;
+                specularValues105_Sld.Value = MainWindow.rfri105;
                 specularValues105TxtBx.Text = specularValues105_Sld.Value.ToString();
 
                 texEnhance105ChBx.IsChecked = false;
@@ -434,7 +434,7 @@ namespace LandaRia
                 if (MainWindow.nsh != null)      MainWindow.nsh.get_opacity105(MainWindow.opacity105);
                 MainWindow.rfri105 = MainWindow.rfri105_init_value;
                 if (MainWindow.nsh != null)      MainWindow.nsh.get_rfri105(MainWindow.rfri105);
-                specularValues105_Sld.Value = (double)MainWindow.rfri105;
+                specularValues105_Sld.Value = MainWindow.rfri105;
                 specularValues105TxtBx.Text = specularValues105_Sld.Value.ToString();
 
                 texEnhance105ChBx.IsChecked = false;
@@ -463,7 +463,7 @@ namespace LandaRia
                 if (MainWindow.nsh != null)      MainWindow.nsh.get_opacity105(MainWindow.opacity105);
                 MainWindow.rfri105 = MainWindow.rfri105_init_value;
                 if (MainWindow.nsh != null)      MainWindow.nsh.get_rfri105(MainWindow.rfri105);
-                specularValues105_Sld.Value = (double)MainWindow.rfri105;
+                specularValues105_Sld.Value = MainWindow.rfri105;
                 specularValues105TxtBx.Text = specularValues105_Sld.Value.ToString();
 
                 texEnhance105ChBx.IsChecked = false;

@@ -28,7 +28,6 @@ namespace LandaRia
         //--------------------
         private void saveTexture105Btn_Click(object sender, RoutedEventArgs e)
         {
-            string initPath;
             SaveFileDialog dialog = new SaveFileDialog();
 
             //start the File Dialog in the same folder as the previously saved texture details file
@@ -41,8 +40,7 @@ namespace LandaRia
                 }
                 if (MainWindow.file_path_texture.Length > 0)
                 {
-                    initPath = System.IO.Path.GetDirectoryName(MainWindow.file_path_texture);
-                    dialog.InitialDirectory = initPath;
+                    dialog.InitialDirectory = System.IO.Path.GetDirectoryName(MainWindow.file_path_texture);
                 }
             }
 
@@ -87,7 +85,6 @@ namespace LandaRia
         private void loadTexture105Btn_Click(object sender, RoutedEventArgs e)
         {
             bool is_file_ok = true;
-            string initPath;
 
             OpenFileDialog dialog = new OpenFileDialog();
 
@@ -101,8 +98,7 @@ namespace LandaRia
                 }
                 if (MainWindow.file_path_texture.Length > 0)
                 {
-                    initPath = System.IO.Path.GetDirectoryName(MainWindow.file_path_texture);
-                    dialog.InitialDirectory = initPath;
+                    dialog.InitialDirectory = System.IO.Path.GetDirectoryName(MainWindow.file_path_texture);
                 }
             }
 
@@ -267,7 +263,7 @@ namespace LandaRia
         //--------------------
         private void keepRatioRBtn_Checked(object sender, RoutedEventArgs e)
         {
-            num_connections = (int)((float)(n_rows - 2) * (float)(n_rows - 2) / 100.0f * (float)connectivity);
+            num_connections = (int)((float)(n_rows - 2) * (n_rows - 2) / 100.0f * connectivity);
             if (num_connections < MainWindow.min_num_connections) num_connections = MainWindow.min_num_connections;
             textBox3.Text = num_connections.ToString();
             acceptButton.IsEnabled = true;
@@ -348,7 +344,7 @@ namespace LandaRia
             long new_total = 0;
             num_matrix_nodes = MainWindow.min_num_matrix_nodes;
             textBox1.Text = num_matrix_nodes.ToString();
-            n_rows = (int)Math.Floor(Math.Sqrt((double)num_matrix_nodes));
+            n_rows = (int)Math.Floor(Math.Sqrt(num_matrix_nodes));
             n_cols = n_rows;
 
             new_total = calc_new_total(n_rows, e_rows, num_connections, node_size, short_size);
@@ -368,12 +364,12 @@ namespace LandaRia
             {
                 percLabel_txt.Content = perc_calc.ToString();
             }
-            percLabel_txt.Foreground = new SolidColorBrush(Color.FromArgb(255, (byte)rgb_arr[0], (byte)rgb_arr[1], (byte)rgb_arr[2]));
+            percLabel_txt.Foreground = new SolidColorBrush(Color.FromArgb(255, rgb_arr[0], rgb_arr[1], rgb_arr[2]));
 
             if (MainWindow.keep_ratio_flag == 1)
             {
                 //calculate the percentage of inner matrix nodes used for connections
-                num_connections = (int)((float)(n_rows - 2) * (float)(n_rows - 2) / 100.0f * (float)connectivity);
+                num_connections = (int)((float)(n_rows - 2) * (n_rows - 2) / 100.0f * connectivity);
                 if (num_connections < MainWindow.min_num_connections) num_connections = MainWindow.min_num_connections;
                 textBox3.Text = num_connections.ToString();
             }
@@ -458,7 +454,7 @@ namespace LandaRia
                             num_matrix_nodes = num;
                             if (num_matrix_nodes >= MainWindow.min_num_matrix_nodes)
                             {
-                                n_rows = (int)Math.Floor(Math.Sqrt((double)num_matrix_nodes));
+                                n_rows = (int)Math.Floor(Math.Sqrt(num_matrix_nodes));
                                 n_cols = n_rows;
                                 new_total = calc_new_total(n_rows, e_rows, num_connections, node_size, short_size);
                                 if (new_total <= total_bytes)
@@ -483,7 +479,7 @@ namespace LandaRia
                                     {
                                         percLabel_txt.Content = perc_calc.ToString();
                                     }
-                                    percLabel_txt.Foreground = new SolidColorBrush(Color.FromArgb(255, (byte)rgb_arr[0], (byte)rgb_arr[1], (byte)rgb_arr[2]));
+                                    percLabel_txt.Foreground = new SolidColorBrush(Color.FromArgb(255, rgb_arr[0], rgb_arr[1], rgb_arr[2]));
                                     textBox1.IsEnabled = true;
 
                                     //calculate the input and output sizes
@@ -537,7 +533,7 @@ namespace LandaRia
                                     {
                                         textBox3.IsEnabled = false;
                                         //calculate the percentage of inner matrix nodes used for connections
-                                        num_connections = (int)((float)(n_rows - 2) * (float)(n_rows - 2) / 100.0f * (float)connectivity);
+                                        num_connections = (int)((float)(n_rows - 2) * (n_rows - 2) / 100.0f * connectivity);
                                         if (num_connections < MainWindow.min_num_connections) num_connections = MainWindow.min_num_connections;
                                         textBox3.Text = num_connections.ToString();
                                         conn_depth_max = MainWindow.conn_depth_max;
@@ -640,7 +636,7 @@ namespace LandaRia
                             num_matrix_nodes = num;
                             if (num_matrix_nodes >= MainWindow.min_num_matrix_nodes)
                             {
-                                n_rows = (int)Math.Floor(Math.Sqrt((double)num_matrix_nodes));
+                                n_rows = (int)Math.Floor(Math.Sqrt(num_matrix_nodes));
                                 n_cols = n_rows;
                                 new_total = calc_new_total(n_rows, e_rows, num_connections, node_size, short_size);
                                 if (new_total <= total_bytes)
@@ -665,7 +661,7 @@ namespace LandaRia
                                     {
                                         percLabel_txt.Content = perc_calc.ToString();
                                     }
-                                    percLabel_txt.Foreground = new SolidColorBrush(Color.FromArgb(255, (byte)rgb_arr[0], (byte)rgb_arr[1], (byte)rgb_arr[2]));
+                                    percLabel_txt.Foreground = new SolidColorBrush(Color.FromArgb(255, rgb_arr[0], rgb_arr[1], rgb_arr[2]));
                                     textBox1.IsEnabled = true;
 
                                     //calculate the input and output sizes
@@ -719,7 +715,7 @@ namespace LandaRia
                                     {
                                         textBox3.IsEnabled = false;
                                         //calculate the percentage of inner matrix nodes used for connections
-                                        num_connections = (int)((float)(n_rows - 2) * (float)(n_rows - 2) / 100.0f * (float)connectivity);
+                                        num_connections = (int)((float)(n_rows - 2) * (n_rows - 2) / 100.0f * connectivity);
                                         if (num_connections < MainWindow.min_num_connections) num_connections = MainWindow.min_num_connections;
                                         textBox3.Text = num_connections.ToString();
                                         conn_depth_max = MainWindow.conn_depth_max;
@@ -787,10 +783,10 @@ namespace LandaRia
         {
             long new_total = 0;
             num_el_nodes = MainWindow.min_e_rows * MainWindow.min_e_cols;
-            e_rows = (int)Math.Floor(Math.Sqrt((double)num_el_nodes));
+            e_rows = (int)Math.Floor(Math.Sqrt(num_el_nodes));
             e_cols = e_rows;
             textBox9.Text = num_el_nodes.ToString();
-            e_rows = (int)Math.Floor(Math.Sqrt((double)num_el_nodes));
+            e_rows = (int)Math.Floor(Math.Sqrt(num_el_nodes));
             new_total = calc_new_total(n_rows, e_rows, num_connections, node_size, short_size);
             if (new_total <= total_bytes)
             {
@@ -814,7 +810,7 @@ namespace LandaRia
                 {
                     percLabel_txt.Content = perc_calc.ToString();
                 }
-                percLabel_txt.Foreground = new SolidColorBrush(Color.FromArgb(255, (byte)rgb_arr[0], (byte)rgb_arr[1], (byte)rgb_arr[2]));
+                percLabel_txt.Foreground = new SolidColorBrush(Color.FromArgb(255, rgb_arr[0], rgb_arr[1], rgb_arr[2]));
             }
         }
 

@@ -43,7 +43,7 @@ namespace LandaRia
             MainWindow.rfri105 = MainWindow.rfri105_org;
             if (MainWindow.nsh != null)
                 MainWindow.nsh.get_rfri105(MainWindow.rfri105);
-            specularValues105_Sld.Value = (double)MainWindow.rfri105;
+            specularValues105_Sld.Value = MainWindow.rfri105;
             specularValues105TxtBx.Text = specularValues105_Sld.Value.ToString();
             chromAbb105ChBx.IsEnabled = true;
             MainWindow.skybox_105_flag = 0;
@@ -246,7 +246,7 @@ namespace LandaRia
                 MainWindow.rfri105 = MainWindow.rfri105_init_value;
                 if (MainWindow.nsh != null)
                     MainWindow.nsh.get_rfri105(MainWindow.rfri105);
-                specularValues105_Sld.Value = (double)MainWindow.rfri105;
+                specularValues105_Sld.Value = MainWindow.rfri105;
                 specularValues105TxtBx.Text = specularValues105_Sld.Value.ToString();
             }
             else
@@ -254,7 +254,7 @@ namespace LandaRia
                 MainWindow.rfri105 = MainWindow.rfri105_org;
                 if (MainWindow.nsh != null)
                     MainWindow.nsh.get_rfri105(MainWindow.rfri105);
-                specularValues105_Sld.Value = (double)MainWindow.rfri105;
+                specularValues105_Sld.Value = MainWindow.rfri105;
                 specularValues105TxtBx.Text = specularValues105_Sld.Value.ToString();
             }
             texEnhance105ChBx.IsChecked = false;
@@ -293,7 +293,7 @@ namespace LandaRia
                 MainWindow.rfri105 = MainWindow.rfri105_init_value;
                 if (MainWindow.nsh != null)
                     MainWindow.nsh.get_rfri105(MainWindow.rfri105);
-                specularValues105_Sld.Value = (double)MainWindow.rfri105;
+                specularValues105_Sld.Value = MainWindow.rfri105;
                 specularValues105TxtBx.Text = specularValues105_Sld.Value.ToString();
             }
             else
@@ -301,7 +301,7 @@ namespace LandaRia
                 MainWindow.rfri105 = MainWindow.rfri105_org;
                 if (MainWindow.nsh != null)
                     MainWindow.nsh.get_rfri105(MainWindow.rfri105);
-                specularValues105_Sld.Value = (double)MainWindow.rfri105;
+                specularValues105_Sld.Value = MainWindow.rfri105;
                 specularValues105TxtBx.Text = specularValues105_Sld.Value.ToString();
             }
             texEnhance105ChBx.IsChecked = false;
@@ -340,7 +340,7 @@ namespace LandaRia
                 MainWindow.rfri105 = MainWindow.rfri105_init_value;
                 if (MainWindow.nsh != null)
                     MainWindow.nsh.get_rfri105(MainWindow.rfri105);
-                specularValues105_Sld.Value = (double)MainWindow.rfri105;
+                specularValues105_Sld.Value = MainWindow.rfri105;
                 specularValues105TxtBx.Text = specularValues105_Sld.Value.ToString();
             }
             else
@@ -348,7 +348,7 @@ namespace LandaRia
                 MainWindow.rfri105 = MainWindow.rfri105_org;
                 if (MainWindow.nsh != null)
                     MainWindow.nsh.get_rfri105(MainWindow.rfri105);
-                specularValues105_Sld.Value = (double)MainWindow.rfri105;
+                specularValues105_Sld.Value = MainWindow.rfri105;
                 specularValues105TxtBx.Text = specularValues105_Sld.Value.ToString();
             }
             texEnhance105ChBx.IsChecked = false;
@@ -388,7 +388,7 @@ namespace LandaRia
                 MainWindow.rfri105 = MainWindow.rfri105_init_value;
                 if (MainWindow.nsh != null)
                     MainWindow.nsh.get_rfri105(MainWindow.rfri105);
-                specularValues105_Sld.Value = (double)MainWindow.rfri105;
+                specularValues105_Sld.Value = MainWindow.rfri105;
                 specularValues105TxtBx.Text = specularValues105_Sld.Value.ToString();
             }
             else
@@ -396,7 +396,7 @@ namespace LandaRia
                 MainWindow.rfri105 = MainWindow.rfri105_org;
                 if (MainWindow.nsh != null)
                     MainWindow.nsh.get_rfri105(MainWindow.rfri105);
-                specularValues105_Sld.Value = (double)MainWindow.rfri105;
+                specularValues105_Sld.Value = MainWindow.rfri105;
                 specularValues105TxtBx.Text = specularValues105_Sld.Value.ToString();
             }
             texEnhance105ChBx.IsChecked = false;
@@ -538,12 +538,10 @@ namespace LandaRia
         private void chromAbb105_Sld_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
             System.Windows.Controls.Slider slider = sender as System.Windows.Controls.Slider;
-            double sliderVal = 0;
             slider.Maximum = 10.0;
             slider.Minimum = 0;
-            sliderVal = slider.Value;
 
-            MainWindow.chrom_abb_value105 = (float)sliderVal;
+            MainWindow.chrom_abb_value105 = (float)slider.Value;
             if (MainWindow.nsh != null)
                 MainWindow.nsh.get_chrom_abb_value105(MainWindow.chrom_abb_value105);
         }

@@ -206,11 +206,9 @@ namespace LandaRia
 
         public static System.Windows.Media.Brush colourvec_to_brush(colour_float colour, float alpha)
         {
-            System.Windows.Media.Brush brush;
             var asColor = Color.FromArgb(MainWindow.float_to_byte(alpha), MainWindow.float_to_byte(colour.red),
                                          MainWindow.float_to_byte(colour.green), MainWindow.float_to_byte(colour.blue));
-            brush = ToBrush(asColor);
-            return brush;
+            return ToBrush(asColor);
         }
         #endregion
     }

@@ -78,7 +78,7 @@ namespace LandaRia
             textBox11.Text = MainWindow.matrix_node_offset.ToString();
             low_num_end = MainWindow.low_num_end;
             high_num_end = MainWindow.high_num_end;
-            nodeValueRange_Sld.Value = (double)MainWindow.high_num_end;
+            nodeValueRange_Sld.Value = MainWindow.high_num_end;
            
 
             //Number of matrix nodes
@@ -326,7 +326,7 @@ namespace LandaRia
             matrix_node_offset_min = MainWindow.matrix_node_offset_min;
             low_num_end = MainWindow.low_num_end;
             high_num_end = MainWindow.high_num_end;
-            nodeValueRange_Sld.Value = (double)MainWindow.high_num_end;
+            nodeValueRange_Sld.Value = MainWindow.high_num_end;
             total_bytes = MainWindow.total_bytes;
             node_size = MainWindow.node_size;
             short_size = MainWindow.short_size;
@@ -351,7 +351,7 @@ namespace LandaRia
             label11_3.Content = ("Max prov: " + matrix_node_offset_max_prov.ToString());            
 
             //Audio right shift 
-            constrainValue105_Sld.Value = (double)MainWindow.right_shift;
+            constrainValue105_Sld.Value = MainWindow.right_shift;
             if (MainWindow.right_shift == 0)
             {
                 constrainValue105TxtBx.Foreground = new SolidColorBrush(Colors.Lime);
@@ -359,10 +359,10 @@ namespace LandaRia
             }
 
             //Audio input adjust 
-            this.adjustValue105_Sld.Value = (double)(MainWindow.input_val_fac);
+            this.adjustValue105_Sld.Value = MainWindow.input_val_fac;
 
             //Sampling min affinity value
-            minAffValue_Sld.Value = (double)MainWindow.min_aff_val;
+            minAffValue_Sld.Value = MainWindow.min_aff_val;
             if (MainWindow.min_aff_val == 0)
             {
                 minAffValueTxtBx.Foreground = new SolidColorBrush(Colors.Lime);
@@ -370,8 +370,8 @@ namespace LandaRia
             }
 
             //Inc shapes    
-            IncShapeValues105_Sld.Value = (double)MainWindow.shapes_inc_value;
-            IncShapeValuesAdd105_Sld.Value = (double)MainWindow.shapes_inc_value_fac;
+            IncShapeValues105_Sld.Value = MainWindow.shapes_inc_value;
+            IncShapeValuesAdd105_Sld.Value = MainWindow.shapes_inc_value_fac;
 
             //Radio buttons
             if (MainWindow.rightleft_flag == 1)//Right
@@ -574,7 +574,7 @@ namespace LandaRia
             }
 
             aiOutFrq105Lbl.Content = string.Format("{0:N2}", MainWindow.audio_AIout_frequency) + "Hz";
-            aiOutFrq105_Sld.Value = (double)MainWindow.audio_AIout_frequency_mult;
+            aiOutFrq105_Sld.Value = MainWindow.audio_AIout_frequency_mult;
 
             if (MainWindow.time_elapsed_total_perc == 0)
             {
@@ -587,7 +587,7 @@ namespace LandaRia
                 percTime105Lbl.FontWeight = FontWeights.Regular;
             }
             percTime105Lbl.Content = MainWindow.time_elapsed_total_perc.ToString();
-            percTime105_Sld.Value = (double)MainWindow.time_elapsed_total_perc;
+            percTime105_Sld.Value = MainWindow.time_elapsed_total_perc;
 
             if (MainWindow.file_name_AIIO.Length > 0)
             {
@@ -1030,8 +1030,8 @@ namespace LandaRia
             }
 
 
-            specularValues105_Sld.Value = (Double)MainWindow.rfri105_selected;
-            chromAbb105_Sld.Value = (Double)MainWindow.chrom_abb_value105_selected;
+            specularValues105_Sld.Value = MainWindow.rfri105_selected;
+            chromAbb105_Sld.Value = MainWindow.chrom_abb_value105_selected;
 
             if (MainWindow.file_name_texture.Length > 0)
             {
