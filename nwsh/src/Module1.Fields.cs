@@ -78,5 +78,5 @@ internal partial class Module1
     internal static bool cox, cis, bzd, bwv, bpv, cmx, bpn, bpz, cbj, bxi, bot, bpq, brx, cip, cin,
                          bty, bvb, cjr, cli, cpo, cjh, chv, cbd, cqc, cfe, brg, ccl, chi, cjp, bvn,
                          clx, byv, ccb, boy, btp, cam, cnn, ccw, clr, cdu, cil, cnd, bta, cdf, chp,
-                         bwa, cgq, cou;
+                         bwa, left_button_pressed, right_button_pressed;
 }

@@ -202,9 +202,9 @@ internal partial class Module1
     internal static void eed() { }
 
     /// <summary>
-    /// Button 0 with action 1 (a press) sets cgq and clears cou, and a button 1 press does the
-    /// reverse, so this method never leaves both flags raised. Releases and other buttons change
-    /// nothing.
+    /// Button 0 (left) with action 1 (a press) sets left_button_pressed and clears
+    /// right_button_pressed, and a button 1 (right) press does the reverse, so this method never
+    /// leaves both flags raised. Releases and other buttons change nothing.
     /// </summary>
     internal unsafe static void mouse_button_callback(GLFWwindow* window, int button, int action, int mods)
     {
@@ -212,14 +212,14 @@ internal partial class Module1
         {
             if (action == 1)
             {
-                Module1.cgq = true;
-                Module1.cou = false;
+                Module1.left_button_pressed = true;
+                Module1.right_button_pressed = false;
             }
         }
         else if (button == 1 && action == 1)
         {
-            Module1.cou = true;
-            Module1.cgq = false;
+            Module1.right_button_pressed = true;
+            Module1.left_button_pressed = false;
         }
     }
 
