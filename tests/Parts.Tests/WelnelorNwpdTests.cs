@@ -14,7 +14,7 @@ namespace Parts.Tests
             memTestObj.create_node_array_cs(500000, 44100);
             Assert.Equal(1, memTestObj.retrieve_error_flag());
             memTestObj.free_node_array_cs();
-            // at was cleared: a second free finds nothing to release.
+            // node_array was cleared: a second free finds nothing to release.
             memTestObj.free_node_array_cs();
             Assert.Equal(1, memTestObj.retrieve_error_flag());
             memTestObj.Dispose();
