@@ -46,7 +46,6 @@ namespace LandaRia
         private System.ComponentModel.IContainer components;
         private int mCapHwnd;
         private ulong m_FrameNumber;
-        private System.Drawing.Image tempImg;
 
         void WebCamCapture_ImageCaptured(Object source, WebcamEventArgs e)
         {
@@ -869,8 +868,7 @@ namespace LandaRia
 
                                 }//if (MainWindow.bmp_out_array1 != null && MainWindow.bmp_out_array1_1 != null)
 
-                                tempImg = bitmap2;
-                                frameArgs.WebCamImage = (Bitmap)tempImg.GetThumbnailImage(MainWindow.VI_WIDTH, MainWindow.VI_HEIGHT, null, IntPtr.Zero);
+                                frameArgs.WebCamImage = bitmap2.GetThumbnailImage(MainWindow.VI_WIDTH, MainWindow.VI_HEIGHT, null, IntPtr.Zero);
                                 ImageCaptured(this, frameArgs);
                             }// if (MainWindow.matrix_display_flag == 2 && MainWindow.matrix_nodes_display_flag == 10 && MainWindow.node_type_flag == 0)
 
@@ -956,8 +954,7 @@ namespace LandaRia
 
                                 }//if (MainWindow.bmp_out_array1_aff != null)
 
-                                tempImg = bitmap2;
-                                frameArgs.WebCamImage = (Bitmap)tempImg.GetThumbnailImage(MainWindow.VI_WIDTH, MainWindow.VI_HEIGHT, null, IntPtr.Zero);
+                                frameArgs.WebCamImage = bitmap2.GetThumbnailImage(MainWindow.VI_WIDTH, MainWindow.VI_HEIGHT, null, IntPtr.Zero);
                                 ImageCaptured(this, frameArgs);
                             }// if (MainWindow.matrix_display_flag == 2 && MainWindow.matrix_nodes_display_flag == 11 && MainWindow.node_type_flag == 0)
 
@@ -1050,8 +1047,7 @@ namespace LandaRia
                                    
                                     #endregion
                                 }//if (bmp_nodematrix_copy_red != null && bmp_nodematrix_copy != null)
-                                tempImg = bitmap2;
-                                frameArgs.WebCamImage = (Bitmap)tempImg.GetThumbnailImage(MainWindow.VI_WIDTH, MainWindow.VI_HEIGHT, null, IntPtr.Zero);
+                                frameArgs.WebCamImage = bitmap2.GetThumbnailImage(MainWindow.VI_WIDTH, MainWindow.VI_HEIGHT, null, IntPtr.Zero);
                                 ImageCaptured(this, frameArgs);
                                 MainWindow.pictureBox1.Image = frameArgs.WebCamImage;
                             }// if (MainWindow.matrix_display_flag == 3 && MainWindow.matrix_nodes_display_flag == 10 && MainWindow.node_type_flag == 0)
@@ -1106,8 +1102,7 @@ namespace LandaRia
 
                                     #endregion
                                 }//if (bmp_nodematrix_copy_red != null && bmp_nodematrix_copy_aff != null)
-                                tempImg = bitmap2;
-                                frameArgs.WebCamImage = (Bitmap)tempImg.GetThumbnailImage(MainWindow.VI_WIDTH, MainWindow.VI_HEIGHT, null, IntPtr.Zero);
+                                frameArgs.WebCamImage = bitmap2.GetThumbnailImage(MainWindow.VI_WIDTH, MainWindow.VI_HEIGHT, null, IntPtr.Zero);
                                 ImageCaptured(this, frameArgs);
                                 MainWindow.pictureBox1.Image = frameArgs.WebCamImage;
                             }// if (MainWindow.matrix_display_flag == 3 && MainWindow.matrix_nodes_display_flag == 11 && MainWindow.node_type_flag == 0)
@@ -1177,8 +1172,7 @@ namespace LandaRia
                                     #endregion
                                 }// if (MainWindow.bmp_nodematrix_copy_type != null)
 
-                                tempImg = bitmap2;
-                                frameArgs.WebCamImage = (Bitmap)tempImg.GetThumbnailImage(MainWindow.VI_WIDTH, MainWindow.VI_HEIGHT, null, IntPtr.Zero);
+                                frameArgs.WebCamImage = bitmap2.GetThumbnailImage(MainWindow.VI_WIDTH, MainWindow.VI_HEIGHT, null, IntPtr.Zero);
                                 ImageCaptured(this, frameArgs);
                                 MainWindow.pictureBox1.Image = frameArgs.WebCamImage;
 
@@ -1348,8 +1342,7 @@ namespace LandaRia
                                     #endregion
                                 }// if (MainWindow.bmp_out_regionnode_array != null)
 
-                                tempImg = bitmap2;
-                                frameArgs.WebCamImage = (Bitmap)tempImg.GetThumbnailImage(MainWindow.VI_WIDTH, MainWindow.VI_HEIGHT, null, IntPtr.Zero);
+                                frameArgs.WebCamImage = bitmap2.GetThumbnailImage(MainWindow.VI_WIDTH, MainWindow.VI_HEIGHT, null, IntPtr.Zero);
                                 ImageCaptured(this, frameArgs);
                                 MainWindow.pictureBox1.Image = frameArgs.WebCamImage;
                                 
